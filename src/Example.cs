@@ -1,0 +1,379 @@
+using UnityEngine;
+using System;
+using System.Text;
+using System.Collections.Generic;
+/// <summary>
+/// Demo screen: the left half edits sample values and the right half, from col2 on, lists what the
+/// last Load read back. Every widget is drawn again on each OnGUI call and writes its result
+/// straight into the field it shows.
+/// </summary>
+public class Example : MonoBehaviour
+{
+	/// <summary>
+	/// Must be assigned before play: OnGUI moves it on every call and Load writes its pose and
+	/// material colour.
+	/// </summary>
+	public Transform transformExample;
+	public Quaternion quat = Quaternion.identity;
+	public Color transformColor = Color.black;
+	public Vector2 vec2 = Vector2.zero; 
+	public Vector3 vec3 = Vector3.zero; 
+	public List<int> intList = new List<int>();
+	public List<float> floatList = new List<float>();
+	public List<bool> boolList = new List<bool>();
+	public List<string> stringList = new List<string>();
+	/// <summary>
+	/// The arrays hold exactly five items, which matches the five widgets each editor row draws.
+	/// The lists start empty, so their rows show no widgets until items are added to them.
+	/// </summary>
+	public int[] intArray = new int[5] {10, 20, 30, 40, 50};
+	public float[] floatArray = new float[5] {10.5f, 20.5f, 30.5f, 40.5f, 50.5f};
+	public bool[] boolArray = new bool[5] {false, true, true, true, false};
+	public string[] stringArray = new string[5] { "SA1", "SA2", "SA3", "SA4", "SA5" };	
+	private int inty;
+	private float floaty;
+	private bool booly;
+	private string iLS = string.Empty;
+	private string fLS = string.Empty;
+	private string bLS = string.Empty;
+	private string sLS = string.Empty;
+	private string iAS = string.Empty;
+	private string fAS = string.Empty;
+	private string bAS = string.Empty;
+	private string sAS = string.Empty;
+	private string stringy = string.Empty;
+	private int intyLoad; 
+	private float floatyLoad;
+	private bool boolyLoad;
+	private string stringyLoad = string.Empty;
+	private Vector2 vec2Load = Vector2.zero;
+	private string vec2String = string.Empty;
+	private Vector3 vec3Load = Vector3.zero;
+	private string vec3String = string.Empty;
+	private bool loaded;
+
+	void OnGUI ()
+	{
+		float textLength = 35f;
+		float textHeight = 10f;
+		// Screen.width is an int, so the halving truncates before the offset is added. For
+		// example, a width of 1025 gives 512 + 25 = 537.
+		float col2 = (Screen.width / 2) + 25;
+		float buttonWidth = 52;
+		float buttonHeight = 18f;
+		float buttonCase = 18f;
+		float labelHeight = 23f;
+		float buttonYSpacing = 5;
+		float textYMargin = 80;
+
+		GUIStyle style = new GUIStyle();
+		style.normal.textColor = Color.white;
+		style.fontSize = 18;
+		GUI.Label (new Rect (textHeight, buttonHeight - buttonYSpacing, buttonWidth, labelHeight), "Save All:", style);
+		GUI.Label (new Rect (col2, buttonHeight - buttonYSpacing, buttonWidth, labelHeight), "Load All:", style);
+		// The save buttons sit at x = 10 + 80 = 90, then 90 + 23 + 5 = 118, then 146. The load
+		// buttons use the same offsets from col2. Each slot name here must match the one its Load
+		// button passes.
+		if (GUI.Button (new Rect (textHeight + textYMargin, buttonHeight - buttonYSpacing, labelHeight, labelHeight), "1")){
+			Save("SavedGame1");
+		}
+		if (GUI.Button (new Rect (col2 + textYMargin, buttonHeight - buttonYSpacing, labelHeight, labelHeight), "1")){
+			Load("SavedGame1");
+		}
+		if (GUI.Button (new Rect (textHeight + textYMargin + labelHeight + buttonYSpacing, buttonHeight - buttonYSpacing, labelHeight, labelHeight), "2")){
+			Save("SavedGame2");
+		}
+		if (GUI.Button (new Rect (col2 + textYMargin + labelHeight + buttonYSpacing, buttonHeight - buttonYSpacing, labelHeight, labelHeight), "2")){
+			Load("SavedGame2");
+		}
+		if (GUI.Button (new Rect (textHeight + textYMargin + (labelHeight * 2f) + (buttonYSpacing * 2f), buttonHeight - buttonYSpacing, labelHeight, labelHeight), "3")){
+			Save("SavedGame3");
+		}
+		if (GUI.Button (new Rect (col2 + textYMargin + (labelHeight * 2f) + (buttonYSpacing * 2f), buttonHeight - buttonYSpacing, labelHeight, labelHeight), "3")){
+			Load("SavedGame3");
+		}
+
+		//IntList
+		GUI.Label (new Rect (textHeight, textLength + buttonHeight - buttonYSpacing, buttonWidth, labelHeight), "Int List: ");
+		for (int i = 0; i < intList.Count; i++){
+			float textYSpacing = buttonWidth;
+			// Only the first five items get a widget, because at 65 px per item a sixth would run
+			// past the row. Items beyond index 4 are still saved, just not editable here.
+			if (i <= 4){
+				// Rounding keeps the list's ints whole while the slider moves continuously over
+				// 0–100. Slider x is 52 + 10 + 65·i, so it is 62, 127, 192 and so on, and the
+				// value label sits 35 px to its right.
+				intList[i] = Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (60 * i), textLength + buttonHeight, 30, buttonCase), intList[i], 0, 100));
+				GUI.Label (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + 35 + (60 * i), textLength + buttonHeight - buttonYSpacing, 30, labelHeight), intList[i].ToString());
+			}
+		}
+		
+		//FloatList
+		GUI.Label (new Rect (textHeight, (textLength) + (buttonHeight * 2) + buttonYSpacing - buttonYSpacing, 65, labelHeight), "Float List: ");
+		for (int i = 0; i < floatList.Count; i++){
+			float textYSpacing = 65;
+			if (i <= 4){
+				floatList[i] = GUI.HorizontalSlider (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (60 * i), (textLength) + (buttonHeight * 2) + buttonYSpacing, 30, buttonCase), floatList[i], 0, 100);
+				GUI.Label (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + 35 + (60 * i), (textLength) + (buttonHeight * 2) + buttonYSpacing - buttonYSpacing, 30, labelHeight), floatList[i].ToString());
+			}
+		}
+		
+		//BoolList
+		GUI.Label (new Rect (textHeight, (textLength) + (buttonHeight * 3) + (buttonYSpacing * 2) - buttonYSpacing, 65, labelHeight), "Bool List: ");
+		for (int i = 0; i < boolList.Count; i++){
+			float textYSpacing = 65;
+			float xPos = 15;
+			if (i <= 4){
+				boolList[i] = GUI.Toggle (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (xPos * i), (textLength) + (buttonHeight * 3) + buttonYSpacing, xPos, buttonCase), boolList[i], string.Empty);
+			}
+		}
+		
+		//StringList
+		GUI.Label (new Rect (textHeight, (textLength) + (buttonHeight * 4) + (buttonYSpacing * 3) - buttonYSpacing, 68, labelHeight), "String List: ");
+		for (int i = 0; i < stringList.Count; i++){
+			float textYSpacing = 68;
+			float xPos = 65;
+			if (i <= 4){
+				// Each entry is limited to 5 characters while it is typed in this field.
+				stringList[i] = GUI.TextField (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (xPos * i), (textLength) + (buttonHeight * 4) + (buttonYSpacing * 2) + 1, xPos, buttonCase + 3), stringList[i], 5);
+			}
+		}
+		
+		//IntArray
+		GUI.Label (new Rect (textHeight, (textLength) + (buttonHeight * 7) + (buttonYSpacing * 6) - buttonYSpacing, 60f, labelHeight), "Int Array: ");
+		for (int i = 0; i < intArray.Length; i++){
+			float textYSpacing = 60f;
+			if (i <= 4){
+				intArray[i] = Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (60 * i), (textLength) + (buttonHeight * 7) + (buttonYSpacing * 6), 30, buttonCase), intArray[i], 0, 100));
+				GUI.Label (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + 35 + (60 * i), (textLength) + (buttonHeight * 7) + (buttonYSpacing * 6) - buttonYSpacing, 30, labelHeight), intArray[i].ToString());
+			}
+		}
+		
+		//FloatArray
+		GUI.Label (new Rect (textHeight, textLength + (buttonHeight * 8) + (buttonYSpacing * 7) - buttonYSpacing, 74, labelHeight), "Float Array: ");
+		for (int i = 0; i < floatArray.Length; i++){
+			float textYSpacing = 74;
+			if (i <= 4){
+				floatArray[i] = GUI.HorizontalSlider (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (60 * i), textLength + (buttonHeight * 8) + (buttonYSpacing * 7), 30, buttonCase), floatArray[i], 0, 100);
+				GUI.Label (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + 35 + (60 * i), textLength + (buttonHeight * 8) + (buttonYSpacing * 7) - buttonYSpacing, 30, labelHeight), floatArray[i].ToString());
+			}
+		}
+		
+		//BoolArray
+		GUI.Label (new Rect (textHeight, textLength + (buttonHeight * 9) + (buttonYSpacing * 8) - buttonYSpacing, 70, labelHeight), "Bool Array: ");
+		for (int i = 0; i < boolArray.Length; i++){
+			float textYSpacing = 70;
+			float xPos = 15;
+			if (i <= 4){
+				boolArray[i] = GUI.Toggle (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (xPos * i), textLength + (buttonHeight * 9) + (buttonYSpacing * 7), xPos, buttonCase), boolArray[i], string.Empty);
+			}
+		}
+		
+		//StringArray
+		GUI.Label (new Rect (textHeight, textLength + (buttonHeight * 10) + (buttonYSpacing * 9) - buttonYSpacing, 78, labelHeight), "String Array: ");
+		for (int i = 0; i < stringArray.Length; i++){
+			float textYSpacing = 78;
+			float xPos = 65;
+			if (i <= 4){
+				stringArray[i] = GUI.TextField (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (xPos * i), textLength + (buttonHeight * 10) + (buttonYSpacing * 8) + 1, xPos, buttonCase + 3), stringArray[i], 5);
+			}
+		}		
+		
+		//Int
+		float intLength = 40;
+		GUI.Label (new Rect (textHeight, textLength + (buttonHeight * 12) + (buttonYSpacing * 11) - buttonYSpacing, intLength, labelHeight), "Int: ");
+		// The int range here is 0–500, unlike the 0–100 of the list and array sliders.
+		inty = Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (intLength + textHeight, textLength + (buttonHeight * 12) + (buttonYSpacing * 11), 160, buttonCase), inty, 0, 500));
+		GUI.Label (new Rect (intLength + textHeight + 164, textLength + (buttonHeight * 12) + (buttonYSpacing * 11) - buttonYSpacing, 160, buttonCase), inty.ToString());
+
+		//Float
+		GUI.Label (new Rect (textHeight, textLength + (buttonHeight * 13) + (buttonYSpacing * 12) - buttonYSpacing, intLength, labelHeight), "Float: ");
+		// This value is rounded even though the field is a float, so the saved Float is always a
+		// whole number between 0 and 500.
+		floaty = Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (intLength + textHeight, textLength + (buttonHeight * 13) + (buttonYSpacing * 12), 160, buttonCase), floaty, 0, 500));
+		GUI.Label (new Rect (intLength + textHeight + 164, textLength + (buttonHeight * 13) + (buttonYSpacing * 12) - buttonYSpacing, 160, buttonCase), floaty.ToString());
+
+		//Bool
+		GUI.Label (new Rect (textHeight, textLength + (buttonHeight * 14) + (buttonYSpacing * 13) - buttonYSpacing, intLength, labelHeight), "Bool: ");
+		// The toggle shares the label's row offset rather than the slider rows' offset, because it
+		// is as tall as the label.
+		booly = GUI.Toggle (new Rect (intLength + textHeight, textLength + (buttonHeight * 14) + (buttonYSpacing * 13) - buttonYSpacing, intLength, labelHeight), booly, string.Empty);
+
+		//String
+		GUI.Label (new Rect (textHeight, textLength + (buttonHeight * 15) + (buttonYSpacing * 14) - buttonYSpacing, intLength, labelHeight), "String: ");
+		// Typed input is capped at 13 characters.
+		stringy = GUI.TextField (new Rect (intLength + textHeight, textLength + (buttonHeight * 15) + (buttonYSpacing * 14) - buttonYSpacing, intLength + 120, labelHeight), stringy, 13);	
+
+		//Vec2
+		GUI.Label (new Rect (textHeight, textLength + buttonHeight * 17f + buttonYSpacing * 16 - buttonYSpacing, 56f, labelHeight), "Vector 2: ");
+		// Both components are rounded, so the saved vector holds whole numbers between 0 and 100.
+		vec2 = new Vector2(Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (56f + textHeight + buttonYSpacing, textLength + buttonHeight * 17f + buttonYSpacing * 16, 90, buttonCase), vec2.x, 0, 100)), Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (56f + textHeight + buttonYSpacing + 120f, textLength + buttonHeight * 17f + buttonYSpacing * 16, 90, buttonCase), vec2.y, 0, 100)));
+		GUI.Label (new Rect (56f + textHeight + buttonYSpacing + 94, textLength + buttonHeight * 17f + buttonYSpacing * 16 - buttonYSpacing, 90, buttonCase), vec2.x.ToString());
+		GUI.Label (new Rect (56f + textHeight + buttonYSpacing + 214, textLength + buttonHeight * 17f + buttonYSpacing * 16 - buttonYSpacing, 90, buttonCase), vec2.y.ToString());		
+		
+		//Vec3
+		GUI.Label (new Rect (textHeight, textLength + buttonHeight * 18f + buttonYSpacing * 17 - buttonYSpacing, 56f, labelHeight), "Vector 3: ");
+		vec3 = new Vector3(Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (56f + textHeight + buttonYSpacing, textLength + buttonHeight * 18f + buttonYSpacing * 17, 90, buttonCase), vec3.x, 0, 100)), Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (56f + textHeight + buttonYSpacing + 120f, textLength + buttonHeight * 18f + buttonYSpacing * 17, 90, buttonCase), vec3.y, 0, 100)), Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (56f + textHeight + buttonYSpacing + 240f, textLength + buttonHeight * 18f + buttonYSpacing * 17, 90, buttonCase), vec3.z, 0, 100)));
+		GUI.Label (new Rect (56f + textHeight + buttonYSpacing + 94, textLength + buttonHeight * 18f + buttonYSpacing * 17 - buttonYSpacing, 90, buttonCase), vec3.x.ToString());
+		GUI.Label (new Rect (56f + textHeight + buttonYSpacing + 214, textLength + buttonHeight * 18f + buttonYSpacing * 17 - buttonYSpacing, 90, buttonCase), vec3.y.ToString());		
+		GUI.Label (new Rect (56f + textHeight + buttonYSpacing + 334, textLength + buttonHeight * 18f + buttonYSpacing * 17 - buttonYSpacing, 90, buttonCase), vec3.z.ToString());		
+		
+		//Color
+		GUI.Label (new Rect (textHeight, textLength + buttonHeight * 19f + buttonYSpacing * 18f - buttonYSpacing, 70, labelHeight), "Cube Color: ");
+		// Only r, g and b are editable, each from 0 to 1, and alpha is fixed at 1. This colour is
+		// only saved here; the cube shows it after Load applies the saved colour.
+		transformColor = new Color(GUI.HorizontalSlider (new Rect (70f + textHeight + buttonYSpacing, textLength + buttonHeight * 19f + buttonYSpacing * 18, 90, buttonCase), transformColor.r, 0, 1), GUI.HorizontalSlider (new Rect (70f + textHeight + buttonYSpacing + 110f, textLength + buttonHeight * 19f + buttonYSpacing * 18, 90, buttonCase), transformColor.g, 0, 1), GUI.HorizontalSlider (new Rect (70f + textHeight + buttonYSpacing + 220f, textLength + buttonHeight * 19f + buttonYSpacing * 18, 90, buttonCase), transformColor.b, 0, 1), 1);
+		
+		//InfoText
+		GUI.Label (new Rect (textHeight, Screen.height - buttonHeight - textHeight, 400f, 24), "(move the cube with the arrow keys or wasd)");
+		
+		// OnGUI can run several times per frame, once per GUI event. The cube therefore moves 0.02
+		// units per call rather than per frame or per second, because the step is not scaled by
+		// time.
+		transformExample.Translate(Input.GetAxisRaw("Horizontal") * .02f, Input.GetAxisRaw("Vertical") * .02f, 0);
+		
+		// The right-hand column stays blank until the first Load sets this flag.
+		if (loaded)
+		{		
+			// Rows step by margin plus spacing: Int List is at 10 + 35 = 45 and Float List at 20 +
+			// 35 + 5 = 60. Skipped multipliers (5, 10 and 15) leave a gap between groups.
+			const float y = 35;
+			const float margin = 10;
+			GUI.Label (new Rect (col2, margin + y, 400f, labelHeight), "Int List: " + iLS);
+			GUI.Label (new Rect (col2, margin * 2+ y + buttonYSpacing, 400f, labelHeight), "Float List: " + fLS);
+			GUI.Label (new Rect (col2, margin * 3+ y + (buttonYSpacing * 2), 400f, labelHeight), "Bool List: " + bLS);
+			GUI.Label (new Rect (col2, margin * 4+ y + (buttonYSpacing * 3), 400f, labelHeight), "String List: " + sLS);		
+			
+			GUI.Label (new Rect (col2, margin * 6+ y + (buttonYSpacing * 4), 400f, labelHeight), "Int Array: " + iAS);
+			GUI.Label (new Rect (col2, margin * 7+ y + (buttonYSpacing * 5), 400f, labelHeight), "Float Array: " + fAS);
+			GUI.Label (new Rect (col2, margin * 8+ y + (buttonYSpacing * 6), 400f, labelHeight), "Bool Array: " + bAS);
+			GUI.Label (new Rect (col2, margin * 9+ y + (buttonYSpacing * 7), 400f, labelHeight), "String Array: " + sAS);			
+			
+			GUI.Label (new Rect (col2, margin * 11 + y + (buttonYSpacing * 8), 400f, labelHeight), "Int: " + intyLoad.ToString());	
+			GUI.Label (new Rect (col2, margin * 12 + y + (buttonYSpacing * 9), 400f, labelHeight), "Float: " + floatyLoad.ToString());
+			GUI.Label (new Rect (col2, margin * 13 + y + (buttonYSpacing * 10), 400f, labelHeight), "Bool: " + boolyLoad.ToString());
+			GUI.Label (new Rect (col2, margin * 14 + y + (buttonYSpacing * 11), 400f, labelHeight), "String: " + stringyLoad.ToString());	
+			
+			GUI.Label (new Rect (col2, margin * 16 + y + (buttonYSpacing * 13), 400f, labelHeight), "Vector 2: " + vec2String);		
+			GUI.Label (new Rect (col2, margin * 17 + y + (buttonYSpacing * 14), 400f, labelHeight), "Vector 3: " + vec3String);		
+		}
+	}
+
+	/// <summary>
+	/// Every key written here must be read under the same name and type by Load. The default slot
+	/// name is used only when no argument is passed; the buttons always pass SavedGame1–3.
+	/// </summary>
+	void Save(string fileName = "playerData")
+	{
+		SaveSystem.SetTransform("Cube", transformExample, fileName);
+		SaveSystem.SetQuaternion("Quat", quat, fileName);
+		SaveSystem.SetColor("Color", transformColor, fileName);
+		SaveSystem.SetVector2("Vector2", vec2, fileName);
+		SaveSystem.SetVector3("Vector3", vec3, fileName);
+		SaveSystem.SetIntList("IntList", intList, fileName);
+		SaveSystem.SetFloatList("FloatList", floatList, fileName);
+		SaveSystem.SetBoolList("BoolList", boolList, fileName);
+		SaveSystem.SetStringList("StringList", stringList, fileName);
+		SaveSystem.SetIntArray("IntArray", intArray, fileName);
+		SaveSystem.SetFloatArray("FloatArray", floatArray, fileName);
+		SaveSystem.SetBoolArray("BoolArray", boolArray, fileName);
+		SaveSystem.SetStringArray("StringArray", stringArray, fileName);
+		SaveSystem.SetInt("Int", inty, fileName);
+		SaveSystem.SetFloat("Float", floaty, fileName);
+		SaveSystem.SetBool("Bool", booly, fileName);
+		SaveSystem.SetString("String", stringy, fileName);
+		
+		print("Saved.");
+	}
+
+	/// <summary>
+	/// The cube's pose and colour are applied to the scene directly. Every other value goes only
+	/// into the *Load and display fields, so the editors on the left keep their current values.
+	/// </summary>
+	void Load(string fileName = "playerData")
+	{
+		// The flag is set first, so the panel shows from the next OnGUI call even when some
+		// entries come back empty.
+		loaded = true;
+		// This call receives the scene transform itself and writes the saved state into it,
+		// instead of returning a value.
+		SaveSystem.GetTransform("Cube", transformExample, fileName);
+		// The loaded colour goes to the cube's material only; transformColor, and therefore its
+		// sliders, is left unchanged.
+		transformExample.renderer.material.color = SaveSystem.GetColor("Color", fileName);
+		vec2Load = SaveSystem.GetVector2("Vector2", fileName);
+		// The components are joined as "x, y", for example "40, 75".
+		vec2String = vec2Load.x.ToString() + ", " + vec2Load.y.ToString();
+		vec3Load = SaveSystem.GetVector3("Vector3", fileName);
+		vec3String = vec3Load.x.ToString() + ", " + vec3Load.y.ToString() + ", " + vec3Load.z.ToString();
+		
+		List<int> iL = SaveSystem.GetIntList("IntList", fileName);
+		string iLConvert = string.Empty;
+		// Every item is followed by ", ", so [3, 7] gives "3, 7, " and an empty list gives an
+		// empty string. The same pattern repeats for each list and array below.
+		for (int i = 0; i < iL.Count; i++){
+			// The int is converted by string concatenation, using the current culture's
+			// formatting.
+			iLConvert += iL[i] + ", ";
+		}
+		iLS = iLConvert;
+
+		List<float> fL = SaveSystem.GetFloatList("FloatList", fileName);
+		string fLConvert = string.Empty;
+		for (int i = 0; i < fL.Count; i++){
+			fLConvert += fL[i] + ", ";
+		}
+		fLS = fLConvert;
+				
+		List<bool> bL = SaveSystem.GetBoolList("BoolList", fileName);
+		string bLConvert = string.Empty;
+		for (int i = 0; i < bL.Count; i++){
+			bLConvert += bL[i] + ", ";
+		}
+		bLS = bLConvert;
+				
+		List<string> sL = SaveSystem.GetStringList("StringList", fileName);
+		string sLConvert = string.Empty;
+		for (int i = 0; i < sL.Count; i++){
+			sLConvert += sL[i] + ", ";
+		}
+		sLS = sLConvert;
+				
+		int[] iA = SaveSystem.GetIntArray("IntArray", fileName);
+		string iAConvert = string.Empty;
+		for (int i = 0; i < iA.Length; i++){
+			iAConvert += iA[i] + ", ";
+		}
+		iAS = iAConvert;
+				
+		float[] fA = SaveSystem.GetFloatArray("FloatArray", fileName);
+		string fAConvert = string.Empty;
+		for (int i = 0; i < fA.Length; i++){
+			fAConvert += fA[i] + ", ";
+		}
+		fAS = fAConvert;
+				
+		bool[] bA = SaveSystem.GetBoolArray("BoolArray", fileName);
+		string bAConvert = string.Empty;
+		for (int i = 0; i < bA.Length; i++){
+			bAConvert += bA[i] + ", ";
+		}
+		bAS = bAConvert;
+				
+		string[] sA = SaveSystem.GetStringArray("StringArray", fileName);
+		string sAConvert = string.Empty;
+		for (int i = 0; i < sA.Length; i++){
+			sAConvert += sA[i] + ", ";
+		}
+		sAS = sAConvert;
+		
+		// These go to separate display fields, so loading does not change inty, floaty, booly or
+		// stringy.
+		intyLoad = SaveSystem.GetInt("Int", fileName);
+		floatyLoad = SaveSystem.GetFloat("Float", fileName);
+		boolyLoad = SaveSystem.GetBool("Bool", fileName);
+		stringyLoad = SaveSystem.GetString("String", fileName);
+
+		print("Loaded.");
+	}
+}

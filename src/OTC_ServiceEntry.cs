@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class OTC_ServiceEntry : MonoBehaviour {
+	
+	public UILabel buttonLabel;
+	public ServiceInfo _myInfo;
+	public networkControllerOTC mainNetworkController;
+	
+	// Use this for initialization
+	void Start () 
+	{
+		buttonLabel.text = _myInfo.ipAddress.ToString() + "  @ " + _myInfo.portNumber.ToString() + "  " + _myInfo.name;
+	}
+	
+
+	
+	void OnClick()
+	{
+		// Disabling the collider stops more clicks, so the entry can only be clicked once.
+		GetComponent<BoxCollider>().enabled = false;
+		if(Debug.isDebugBuild)
+			Debug.Log( _myInfo.ipAddress + " is sent");
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class bountyMainWeaponController : MonoBehaviour {
+	
+	public Transform pistolHolsterPlaceholder;
+	public Transform pistolAtHandPlaceholder;
+	
+}

@@ -1,0 +1,96 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// The reward button; StartButton must run before Enable or Disable, since it sets thisButton.
+/// </summary>
+public class rewardedAdButtonController : MonoBehaviour {
+
+	GameObject thisButtonGo;
+	public UIButton thisButton;
+	
+	[HideInInspector]
+	public globalAdsController globalAdControl;
+	public GameObject loadingPopup;
+	public GameObject goldParticles;
+	public UIPlayTween tweener;
+	
+	public void StartButton()
+	{
+		thisButtonGo=this.gameObject;
+		thisButton=thisButtonGo.GetComponent<UIButton>();
+	}
+	
+	public void EnableButton()
+	{
+		tweener.Play(true);
+		EnableButtonVisual(true);
+		
+	}
+	
+	public void DisableButton()
+	{	
+		EnableButtonVisual(false);
+	}
+	
+	public void HideButton()
+	{
+		
+		HideShowAllVisual(false);
+	}
+	
+	/// <summary>
+	/// Passes false, so this also hides all sprites and textures, just like HideButton.
+	/// </summary>
+	public void ShowButton()
+	{
+		HideShowAllVisual(false);
+		tweener.Play(true);
+	}
+	
+	
+	void EnableButtonVisual(bool isEnabled)
+	{
+		thisButton.isEnabled=isEnabled;
+	}
+	
+	void HideShowAllVisual(bool isShow)
+	{
+		foreach (UISprite g in thisButtonGo.GetComponentsInChildren<UISprite>() ) {
+			g.enabled=isShow;
+		}
+		foreach (UITexture t in thisButtonGo.GetComponentsInChildren<UITexture>() ) {
+			t.enabled=isShow;
+		}
+	}
+	
+	/// <summary>
+	/// Disables the button and its collider to prevent repeat taps, then AutomaticLoadingPopup
+	/// restores them after two seconds.
+	/// </summary>
+	public void OnClick()
+	{
+		goldParticles.gameObject.SetActive(true);
+		
+				StartCoroutine( AutomaticLoadingPopup() );
+		
+		
+		EnableButtonVisual(false);
+		collider.enabled=false;
+		
+		tweener.Play(true);
+		
+		globalAdControl.PlayerWantsAd();
+	}
+	
+		IEnumerator AutomaticLoadingPopup()
+	{
+		loadingPopup.SetActive(true);
+		yield return new WaitForSeconds(2);
+		EnableButtonVisual(true);
+		collider.enabled=true;
+		goldParticles.gameObject.SetActive(false);
+			loadingPopup.SetActive(false);
+		
+	}
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no behaviour.
+/// </summary>
+public class targetPlacementController : MonoBehaviour
+{
+
+    public targetPlacementController()
+    {
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+    }
+
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+}
