@@ -3,13 +3,13 @@ using UnityEngine;
 public class OTC_ServiceEntry : MonoBehaviour {
 	
 	public UILabel buttonLabel;
-	public ServiceInfo _myInfo;
+	public NetworkServiceInfo _myInfo;
 	public networkControllerOTC mainNetworkController;
 	
 	// Use this for initialization
 	void Start () 
 	{
-		buttonLabel.text = _myInfo.ipAddress.ToString() + "  @ " + _myInfo.portNumber.ToString() + "  " + _myInfo.name;
+		buttonLabel.text = _myInfo.ServiceIP + "  @ " + _myInfo.ServicePort.ToString() + "  " + _myInfo.ServiceName;
 	}
 	
 
@@ -19,6 +19,6 @@ public class OTC_ServiceEntry : MonoBehaviour {
 		// Disabling the collider stops more clicks, so the entry can only be clicked once.
 		GetComponent<BoxCollider>().enabled = false;
 		if(Debug.isDebugBuild)
-			Debug.Log( _myInfo.ipAddress + " is sent");
+			Debug.Log( _myInfo.ServiceIP + " is sent");
 	}
 }

@@ -63,7 +63,7 @@ public class checkBoxController : MonoBehaviour
 			PlayerPrefs.SetInt(thisCheckboxPrefsId,0);
 			// The popup is shown only when ads are turned back on, which means the box is
 			// unticked.
-			GlobalPopup.SimplePopupInstanceSmallOneTime(ScriptLocalization.Get("settings_addActivationTitle"),ScriptLocalization.Get("settings_addActivationDesc"),.0f,false,"adsActivateQuestion");
+			GlobalPopup.SimplePopupInstanceSmallOneTime(ScriptLocalization.Get("settings_addActivationTitle"),ScriptLocalization.Get("settings_addActivationDesc"),.0f,false,"adsActivateQuestion",true);
 		}
 		GeneralTools.playerWantsToSeeAds = value;
 	}
@@ -84,7 +84,7 @@ public class checkBoxController : MonoBehaviour
 		
 		// The quality notice appears only when the new value differs from the one loaded on Awake.
 		if((startValue >0) != value )
-			GlobalPopup.SimplePopupInstance(ScriptLocalization.Get("settings_qualityTitle"), ScriptLocalization.Get("settings_QualityDesc"),false,.2f,false);
+			GlobalPopup.SimplePopupInstance(ScriptLocalization.Get("settings_qualityTitle"), ScriptLocalization.Get("settings_QualityDesc"),false,.2f,false,true);
 		
 	}
 	

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Game
+	{
+		static partial void BuildBoot() { }
+	}
+}

@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>Small helpers the scene builders and prefabs use to lay out objects with their inspector values.</summary>
+	public static class Build
+	{
+		public static GameObject Obj(string name, GameObject parent = null, string tag = null)
+		{
+			GameObject go = new GameObject(name);
+			if (parent != null) go.transform.parent = parent.transform;
+			if (tag != null) go.tag = tag;
+			return go;
+		}
+
+		public static T Add<T>(this GameObject go, Action<T> set = null) where T : Component
+		{
+			T c = go.AddComponent<T>();
+			if (set != null) set(c);
+			return c;
+		}
+
+		/// <summary>A child object carrying one component, returned for wiring into fields.</summary>
+		public static T Child<T>(this GameObject parent, string name, Action<T> set = null) where T : Component
+		{
+			return Obj(name, parent).Add(set);
+		}
+
+		public static GameObject Inactive(this GameObject go) { go.SetActive(false); return go; }
+	}
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// The screens of the main menu.
+/// </summary>
+public enum menuMode {menuBoard, menuRope, menuShop, menuCredits};
