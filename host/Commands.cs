@@ -61,11 +61,12 @@ namespace Host
 			return s;
 		}
 
-		/// <summary>The active object of that name (the last one made, as a fresh popup lies over older ones).</summary>
+		/// <summary>The object of that name, an active one first (the last one made, as a fresh popup lies over older ones).</summary>
 		public static GameObject Find(string name)
 		{
-			GameObject go = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).LastOrDefault(g => g.name == name);
-			if (go == null) throw new ArgumentException("no active object named " + name);
+			GameObject[] all = Engine.AllObjects().Where(g => g.name == name).ToArray();
+			GameObject go = all.LastOrDefault(g => g.activeInHierarchy) ?? all.LastOrDefault();
+			if (go == null) throw new ArgumentException("no object named " + name);
 			return go;
 		}
 

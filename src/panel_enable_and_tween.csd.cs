@@ -15,13 +15,13 @@ public class panelEnableAndTween : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Plays the closing tween; the object is kept active, so it is not actually hidden here.
+	/// Plays the closing tween and hides the panel.
 	/// </summary>
 	public void DisableSelf()
 	{
 		TweenThis();
 
-		this.gameObject.SetActive(true);
+		this.gameObject.SetActive(false);
 	}
 
 

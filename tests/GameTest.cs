@@ -35,12 +35,13 @@ namespace Tests
 			Assembly[] mine = { typeof(menuFlowController).Assembly, typeof(Engine).Assembly };
 			return mine.SelectMany(a => a.GetTypes()).Where(t => !t.IsGenericTypeDefinition && t.Namespace != "UnityEngine")
 				.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				.Where(f => !f.IsLiteral && !f.IsInitOnly);
+				.Where(f => !f.IsLiteral && (!f.IsInitOnly || f.GetValue(null) is IList || f.GetValue(null) is IDictionary));
 		}
 
 		static object Copy(object v)
 		{
 			if (v is Array) return ((Array)v).Clone();
+			if (v is IDictionary && v.GetType().IsGenericType) return Activator.CreateInstance(v.GetType(), v);
 			if (v is IList && v.GetType().IsGenericType) return Activator.CreateInstance(v.GetType(), v);
 			return v;
 		}
@@ -52,7 +53,15 @@ namespace Tests
 				statics = StaticFields().Select(f => new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null)))).ToList();
 				return;
 			}
-			foreach (var kv in statics) kv.Key.SetValue(null, Copy(kv.Value));
+			foreach (var kv in statics)
+			{
+				if (!kv.Key.IsInitOnly) { kv.Key.SetValue(null, Copy(kv.Value)); continue; }
+				IList list = kv.Key.GetValue(null) as IList;
+				if (list != null) { list.Clear(); foreach (object o in (IList)kv.Value) list.Add(o); continue; }
+				IDictionary dict = (IDictionary)kv.Key.GetValue(null);
+				dict.Clear();
+				foreach (DictionaryEntry e in (IDictionary)kv.Value) dict.Add(e.Key, e.Value);
+			}
 		}
 
 		/// <summary>Builds the host's boot scene and runs until the main menu has faded in.</summary>
@@ -60,6 +69,15 @@ namespace Tests
 		{
 			Host.Game.Boot();
 			Run(seconds);
+		}
+
+		/// <summary>Quits as the player does and starts the game again on the same data folder.</summary>
+		protected void Relaunch(float seconds = 3f)
+		{
+			Application.Quit();
+			RestoreStatics();
+			Host.Game.Configure(DataDir);
+			Boot(seconds);
 		}
 
 		protected static void Run(float seconds) { Engine.Run(seconds, Host.Commands.Frame); }

@@ -139,6 +139,8 @@ namespace UnityEngine
 		// ---- world ----
 		internal static void Register(GameObject go) { if (!go.isAsset) world.Add(go); }
 		internal static IEnumerable<GameObject> LiveObjects() { return world; }
+		/// <summary>Every object of the world, active or not (what an NGUI button's inspector reference could point at).</summary>
+		public static GameObject[] AllObjects() { return world.ToArray(); }
 		static List<MonoBehaviour> Behaviours()
 		{
 			List<MonoBehaviour> l = new List<MonoBehaviour>();
@@ -364,6 +366,19 @@ namespace UnityEngine
 					f.SetValue(c, l);
 				}
 			}
+		}
+		/// <summary>As Unity's serialisation does: a script's serialised arrays, lists and strings are never null.</summary>
+		internal static void Deserialize(Component c)
+		{
+			for (Type t = c.GetType(); t != null && !IsCore(t); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!(f.IsPublic || f.IsDefined(typeof(SerializeFieldAttribute), false)) || f.IsNotSerialized || f.IsInitOnly || f.GetValue(c) != null) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(c, "");
+					else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+				}
 		}
 		static bool IsCore(Type t) { return t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(Object) || t == typeof(Transform); }
 

@@ -45,6 +45,7 @@ namespace UnityEngine
 				foreach (Type need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
 					if (need != null && GetComponent(need) == null) AddComponent(need);
 			Component c = (Component)Activator.CreateInstance(type);
+			if (c is MonoBehaviour) Engine.Deserialize(c);
 			Attach(c);
 			Engine.ComponentAdded(c);
 			return c;

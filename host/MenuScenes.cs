@@ -1,0 +1,104 @@
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>The main menu scene (0, "UI_MainMenu_3") with its settings and credits panels, the popups and the boot loader scene.</summary>
+	public static partial class Game
+	{
+		public const int BootLoaderScene = 12;
+
+		static partial void RegisterMenuScenes()
+		{
+			Engine.RegisterScene(0, "UI_MainMenu_3", BuildMainMenu);
+			Engine.RegisterScene(BootLoaderScene, "AndroidObbLoader", () => Build.Obj("ObbLoader").Add<AndroidObbLoadSpecial>());
+		}
+
+		static void BuildMainMenu()
+		{
+			GameObject cam = Build.Obj("Main Camera", null, "MainCamera");
+			cam.Add<Camera>();
+			Tweened(cam).tweenTarget = cam;
+			LensDirtiness dirt = cam.Add<LensDirtiness>();
+			cam.Add<platformQualityManager>(p => p.lensDirtinessEffect = dirt);
+			BuildEnvironment();
+
+			GameObject menu = Build.Obj("Menu");
+			GameObject rope = Build.Obj("Rope", menu);
+			GameObject board = Build.Obj("Board", menu).Inactive();
+			GameObject back = MenuButton("BackButton", menu, menuMode.menuRope).Inactive();
+			menu.Add<mainMenuController>(m => { m.MainMenuRopeAnimation = rope.Add<Animation>(); m.backToMainMenuButton = back; m.menu_board = board; m.menu_rope = rope; });
+			MenuButton("BoardButton", rope, menuMode.menuBoard);
+			MenuButton("ShopButton", rope, menuMode.menuShop);
+			MenuButton("CreditsButton", rope, menuMode.menuCredits);
+			Build.Obj("MenuButtons", board).Add<RootStartLoader>();
+			BuildLanLobby(menu);
+
+			GameObject credits = Build.Obj("Credits", menu).Inactive();
+			Tweened(credits);
+			credits.Add<panelEnableAndTween>();
+			credits.Add<creditsManager>();
+			credits.Add<creditsScroller>(s => s.textLabel = credits.Child<UILabel>("CreditsText").transform);
+
+			GameObject settings = Build.Obj("Settings", menu).Inactive();
+			Tweened(settings);
+			settings.Add<panelEnableAndTween>();
+			settings.Add<settingsController>();
+			Slider(settings, "EffectVolume", "masterEffectVolume");
+			Slider(settings, "MusicVolume", "masterMusicVolume");
+			CheckBox(settings, "OffsetCheck", "fingerOffsetSetting");
+			CheckBox(settings, "ReticleCheck", "reticleSetting");
+			CheckBox(settings, "HiddenPistolCheck", "pistolHideOnDraw");
+			CheckBox(settings, "BloodCheck", "visualBloodEffects");
+			CheckBox(settings, "AdsCheck", "showAdsSetting").DisableAdsSetting = true;
+			CheckBox(settings, "HighQualityCheck", "highQualityRender");
+			settings.Child<languageSelectButton>("EnglishButton", l => l.thisButtonLanguage = GlobalLanguageSelection.Eng);
+			settings.Child<languageSelectButton>("TurkishButton", l => l.thisButtonLanguage = GlobalLanguageSelection.Tur);
+		}
+
+		static GameObject MenuButton(string name, GameObject parent, menuMode mode)
+		{
+			GameObject b = Build.Obj(name, parent);
+			b.Add<BoxCollider>();
+			b.Add<mainMenuButtonController>(m => m.ButtonMode = mode);
+			return b;
+		}
+
+		static void Slider(GameObject parent, string name, string key)
+		{
+			GameObject s = Build.Obj(name, parent);
+			s.Add<UISlider>(u => u.value = 1f);
+			s.Add<volumeSliderController>(v => v.thisSliderPrefsId = key);
+		}
+
+		static checkBoxController CheckBox(GameObject parent, string name, string key)
+		{
+			GameObject c = Build.Obj(name, parent);
+			c.Add<UIToggle>(t => t.value = true);
+			return c.Add<checkBoxController>(b => b.thisCheckboxPrefsId = key);
+		}
+
+		static partial void RegisterMenuPrefabs()
+		{
+			RegisterWeatherPrefabs();
+			Engine.RegisterAsset("POPUP_SIMPLE_ROOT", () => Popup("POPUP_SIMPLE_ROOT"));
+			Engine.RegisterAsset("POPUP_SIMPLE_SMALL_ROOT", () => Popup("POPUP_SIMPLE_SMALL_ROOT"));
+			Engine.RegisterAsset("POPUP_SIMPLE_ACHIEVEMENT", () => Popup("POPUP_SIMPLE_ACHIEVEMENT"));
+			Engine.RegisterAsset("POPUP_SIMPLE_LOADING", () => Popup("POPUP_SIMPLE_LOADING"));
+			Engine.RegisterAsset("HelpArrowTutorial", () => Build.Obj("HelpArrowTutorial"));
+		}
+
+		/// <summary>A popup: title, description, the rate-us button, its panel hidden until the popup shows.</summary>
+		static GameObject Popup(string name)
+		{
+			GameObject p = Build.Obj(name);
+			p.Add<GlobalPopupActual>(g =>
+			{
+				g._myPanel = p.Add<UIPanel>(u => u.alpha = 0f);
+				g.popupTitle = Label(p, "Title");
+				g.popupDescription = Label(p, "Description");
+				g.pleaseRateUsButton = Build.Obj("RateButton", p);
+			});
+			return p;
+		}
+	}
+}
