@@ -32,7 +32,6 @@ namespace UnityEngine
 		static readonly List<Component> pendingAwake = new List<Component>();
 		internal static bool creatingAsset;
 		static int buildDepth;
-		static bool inFrame;
 		static int pendingLevel = -1;
 		static float fixedAccumulator;
 
@@ -63,7 +62,6 @@ namespace UnityEngine
 
 		public static void Tick(float dt = 1f / 30f)
 		{
-			inFrame = true;
 			Time.unscaledDeltaTime = dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
@@ -88,6 +86,7 @@ namespace UnityEngine
 				fixedAccumulator -= Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
 				Call(Behaviours(), "FixedUpdate");
+				PhysicsStep(Time.fixedDeltaTime);
 			}
 			Time.deltaTime = frameDelta;
 
@@ -102,7 +101,6 @@ namespace UnityEngine
 			Call(Behaviours(), "OnGUI");
 			ResumeCoroutines(true);
 			InputEndFrame();
-			inFrame = false;
 			EndOfFrame();
 		}
 
@@ -116,7 +114,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			world.Clear(); pendingDestroys.Clear(); pendingAwake.Clear(); assetCache.Clear(); Exceptions.Clear();
-			buildDepth = 0; inFrame = false; pendingLevel = -1; fixedAccumulator = 0f; QuitRequested = false; creatingAsset = false;
+			buildDepth = 0; pendingLevel = -1; fixedAccumulator = 0f; QuitRequested = false; creatingAsset = false;
 			Time.ResetClock();
 			PlayerPrefs.Forget();
 			Application.loadedLevel = -1; Application.loadedLevelName = "";
@@ -205,7 +203,6 @@ namespace UnityEngine
 
 		internal static void ScheduleDestroy(Object obj, float delay)
 		{
-			if (!inFrame && delay <= 0f && buildDepth == 0) { DestroyNow(obj); return; }
 			pendingDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
 		}
 		internal static void DestroyNow(Object obj)
