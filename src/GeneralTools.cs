@@ -37,9 +37,12 @@ public static class GeneralTools {
 		RefreshMoneyLabels();
 	}
 
+	// earned prestige is checked against the achievement milestones
 	public static void AddPrestige(int amount) {
 		CryptoPlayerPrefs.SetInt("Enc_Prestige", CryptoPlayerPrefs.GetInt("Enc_Prestige") + amount);
 		RefreshMoneyLabels();
+		PlayerAchievementManager achievements = Object.FindObjectOfType<PlayerAchievementManager>();
+		if (amount > 0 && achievements != null) achievements.CheckPrestigeAchievement(CryptoPlayerPrefs.GetInt("Enc_Prestige"));
 	}
 
 	public static bool isBankGoldCoinEnough(int price) {

@@ -12,13 +12,6 @@ public class chartboostController : MonoBehaviour {
 	public bool isIntersitialActive=true;
 
 	
-    /// <summary>
-    /// Handlers are attached here and again in OnEnable, so on the first enable each one is added
-    /// twice and fires twice until OnDisable removes one copy.
-    /// </summary>
-    void Awake() {
-		OnstartEvents();
-    }
 
 	
 	public void StartAdPlatform()
@@ -103,6 +96,9 @@ public class chartboostController : MonoBehaviour {
 	}
 	
 	///// EVENTS CONTROL
+	/// <summary>
+	/// Handlers are attached here only, so each fires once until OnDisable removes it.
+	/// </summary>
 	void OnEnable() {
 		OnstartEvents();
 	}

@@ -140,9 +140,8 @@ public class globalAdsController : MonoBehaviour {
 		
 		bool playerWantsToSeeAds=GeneralTools.playerWantsToSeeAds;
 		
-		// && binds tighter than ||, so the player preference only gates ssIntAct and any ready
-		// Chartboost or Unity interstitial sets the flag regardless.
-		if(playerWantsToSeeAds && ssIntAct || cbIntAct || uaIntAct)
+		// The player preference gates every platform's interstitial.
+		if(playerWantsToSeeAds && (ssIntAct || cbIntAct || uaIntAct))
 		{
 			intersititialToShowReady=true;
 		}
