@@ -82,6 +82,9 @@ namespace UnityEngine
 		static bool queueRunning = true;
 		static readonly HashSet<int> sendingDisabled = new HashSet<int>();
 		static float syncTimer;
+		static bool realTime;
+		static System.Diagnostics.Stopwatch wallClock;
+		static double wallBase;
 		internal static int syncEpoch;
 		internal static readonly ConcurrentQueue<NetworkEvent> inbox = new ConcurrentQueue<NetworkEvent>();
 
@@ -95,7 +98,8 @@ namespace UnityEngine
 		/// <summary>While false, received messages are held and delivered once it is true again.</summary>
 		public static bool isMessageQueueRunning { get { return queueRunning; } set { queueRunning = value; } }
 
-		public static NetworkPlayer player { get { return new NetworkPlayer(myIndex); } }
+		/// <summary>This side; asking for it is the game's first use of the network, from which on frames keep to the wall clock.</summary>
+		public static NetworkPlayer player { get { realTime = true; return new NetworkPlayer(myIndex); } }
 
 		public static NetworkPlayer[] connections
 		{
@@ -109,6 +113,7 @@ namespace UnityEngine
 
 		public static NetworkConnectionError InitializeServer(int connections, int listenPort, bool useNat)
 		{
+			realTime = true;
 			if (peer != Peer.Disconnected)
 			{
 				Debug.LogError("Network.InitializeServer: the network is already running");
@@ -137,6 +142,7 @@ namespace UnityEngine
 
 		public static NetworkConnectionError Connect(string IP, int remotePort)
 		{
+			realTime = true;
 			if (peer != Peer.Disconnected) return NetworkConnectionError.AlreadyConnectedToAnotherServer;
 			NetworkLink k = new NetworkLink();
 			k.ip = IP;
@@ -264,9 +270,24 @@ namespace UnityEngine
 		/// <summary>Each frame, before Update: delivers what arrived (unless the queue is paused), then sends observed state.</summary>
 		internal static void Tick(float dt)
 		{
+			KeepToWallClock();
 			NetworkEvent e;
 			while (queueRunning && inbox.TryDequeue(out e)) Handle(e);
 			SyncState(dt);
+		}
+
+		/// <summary>
+		/// Once the network is in use, a frame waits until the wall clock has caught up with the game's clock: the other
+		/// copy of the game runs on the wall clock, so its messages arrive at the game times they would in play.
+		/// A copy that falls behind does not hurry to catch up.
+		/// </summary>
+		static void KeepToWallClock()
+		{
+			if (!realTime || !Engine.NetworkRealTime) return;
+			if (wallClock == null) { wallClock = System.Diagnostics.Stopwatch.StartNew(); wallBase = Time.realtimeSinceStartup; return; }
+			double ahead = Time.realtimeSinceStartup - wallBase - wallClock.Elapsed.TotalSeconds;
+			if (ahead > 0.001) Thread.Sleep((int)(ahead * 1000));
+			else if (ahead < -0.5) wallBase -= ahead;
 		}
 
 		internal static void Shutdown()
@@ -286,6 +307,9 @@ namespace UnityEngine
 			sendingDisabled.Clear();
 			syncTimer = 0f;
 			nextIndex = 1;
+			realTime = false;
+			wallClock = null;
+			Engine.NetworkRealTime = true;
 		}
 
 		static void Handle(NetworkEvent e)

@@ -1,0 +1,105 @@
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// The LAN duel: the lobby that the main menu holds, the networkRoot prefab (the NETWORKVIEW object), the found
+	/// games' rows, the LAN end screen and the LAN duel scene 7.
+	/// </summary>
+	public static partial class Game
+	{
+		public const int LanScene = 7;
+
+		/// <summary>
+		/// The lobby panel: name and portrait, host (with its loading bar), search with the list of found games, manual join.
+		/// Buttons: LanLobby LoadNetworkControls / StartNetworkServerOTC / SearchServerOTC / RemoveNetworkControlsAndClose,
+		/// ManualJoin EnterGame; a found game's row is named by its address.
+		/// </summary>
+		public static NetworkConnectionManager BuildLanLobby(GameObject parent)
+		{
+			GameObject lobby = Build.Obj("LanLobby", parent);
+			UIPlayTween tween = Tweened(lobby);
+			GameObject grid = Build.Obj("ServiceGrid", lobby);
+			grid.Add<UIGrid>();
+			GameObject loading = Build.Obj("ServerLoadingBar", lobby);
+			Tweened(loading);
+			loading.Add<serverLoadingBar>(b =>
+			{
+				b._mySlider = loading.Child<UISlider>("Slider", s => s.value = 0f);
+				b.loadingLabel = Label(loading, "LoadingLabel");
+				b.loadingDoneTweener = Tweened(Build.Obj("LoadingDone", loading));
+				b.cancelButton = loading.Child<UIButton>("CancelButton");
+				b.serverInformationLabel = Label(loading, "ServerInformation");
+			});
+			GameObject manual = Build.Obj("ManualJoin", lobby);
+			NetworkManualJoinManager join = manual.Add<NetworkManualJoinManager>(m =>
+			{
+				m.firstOctet = LanInput(manual, "FirstOctet"); m.secondOctet = LanInput(manual, "SecondOctet");
+				m.thirdOctet = LanInput(manual, "ThirdOctet"); m.fourthOctet = LanInput(manual, "FourthOctet");
+				m.port = LanInput(manual, "Port");
+				m.enterGameButton = manual.Child<UIButton>("EnterGameButton");
+			});
+			return lobby.Add<NetworkConnectionManager>(n =>
+			{
+				n.networkRoot = Resources.Load("networkRoot") as GameObject;
+				n._myTweener = tween;
+				n.playerNameInput = LanInput(lobby, "PlayerNameInput");
+				n.serviceEntryPrefab = Resources.Load("LanServiceEntry") as GameObject;
+				n.serviceEntryGrid = grid;
+				n.StartServerButton = lobby.Child<UIButton>("StartServerButton").gameObject;
+				n.searchingNotificationLabel = Label(lobby, "SearchingLabel").gameObject;
+				n.searchRefreshButton = lobby.Child<UIButton>("SearchButton");
+				n.manualJoinController = join;
+				n.playerPortraitButton = lobby.Child<UITexture>("PortraitButton");
+			});
+		}
+
+		static UIInput LanInput(GameObject parent, string name)
+		{
+			GameObject go = Build.Obj(name, parent);
+			UILabel label = Label(go, "Label");
+			return go.Add<UIInput>(i => i.label = label);
+		}
+
+		static partial void RegisterLanPrefabs()
+		{
+			Engine.RegisterAsset("networkRoot", NetworkRoot);
+			Engine.RegisterAsset("LanServiceEntry", () =>
+			{
+				GameObject row = Build.Obj("LanServiceEntry");
+				row.Add<UIButton>();
+				row.Add<UDP_ServiceEntry>(e => e.buttonLabel = Label(row, "Label"));
+				return row;
+			});
+			Engine.RegisterAsset("GAME_END_LAN", () =>
+			{
+				GameObject end = Build.Obj("GAME_END_LAN");
+				end.Add<EndGameVisualManager>(e =>
+				{
+					e.wonVisual = Build.Obj("Won", end); e.lostVisual = Build.Obj("Lost", end); e.drawVisual = Build.Obj("Draw", end);
+					e.flickTimeLabel = Label(end, "FlickTime"); e.hitLabel = Label(end, "Hit");
+					e.moneyLabel = Label(end, "Money"); e.prestigeLabel = Label(end, "Prestige");
+				});
+				return end;
+			});
+		}
+
+		/// <summary>The NETWORKVIEW object, kept across scene loads: discovery, connection, messages, the LAN game state and the synced clock.</summary>
+		static GameObject NetworkRoot()
+		{
+			GameObject n = Build.Obj("networkRoot", null, "NETWORKVIEW");
+			n.Add<musicDontDestroy>();
+			NetworkView view = n.Add<NetworkView>();
+			view.observed = n.Add<synchronizedData>();
+			UDP_BroadcastService udp = n.Add<UDP_BroadcastService>();
+			n.Add<networkStartAndFindController>(c => { c.netView = view; c._myUdpBroadcaster = udp; });
+			n.Add<LAN_GameManager>();
+			n.Add<LAN_Messages>();
+			return n;
+		}
+
+		static partial void RegisterLanScenes()
+		{
+		}
+	}
+}
