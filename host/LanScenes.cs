@@ -42,6 +42,7 @@ namespace Host
 			return lobby.Add<NetworkConnectionManager>(n =>
 			{
 				n.networkRoot = Resources.Load("networkRoot") as GameObject;
+				n.CustomizationScreen = Resources.Load("PlayerCustomization") as GameObject;
 				n._myTweener = tween;
 				n.playerNameInput = LanInput(lobby, "PlayerNameInput");
 				n.serviceEntryPrefab = Resources.Load("LanServiceEntry") as GameObject;

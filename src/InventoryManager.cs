@@ -55,8 +55,8 @@ public class InventoryManager : MonoBehaviour
     {
 
         // GET WEAPON AND ACC ID SETTINGS
-        currentMainPistolId = PlayerPrefs.GetInt("RightPistolID");
-        currentOffHandPistolId = PlayerPrefs.GetInt("LeftPistolID");
+        currentMainPistolId = PlayerPrefs.GetInt("Acc_PistolRight");
+        currentOffHandPistolId = PlayerPrefs.GetInt("Acc_PistolLeft");
         headExtrasId = PlayerPrefs.GetInt("Acc_head");
         protectionId = PlayerPrefs.GetInt("Acc_bodyArmor");
 
