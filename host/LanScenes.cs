@@ -42,7 +42,6 @@ namespace Host
 			return lobby.Add<NetworkConnectionManager>(n =>
 			{
 				n.networkRoot = Resources.Load("networkRoot") as GameObject;
-				n.CustomizationScreen = Resources.Load("PlayerCustomization") as GameObject;
 				n._myTweener = tween;
 				n.playerNameInput = LanInput(lobby, "PlayerNameInput");
 				n.serviceEntryPrefab = Resources.Load("LanServiceEntry") as GameObject;
@@ -52,6 +51,7 @@ namespace Host
 				n.searchRefreshButton = lobby.Child<UIButton>("SearchButton");
 				n.manualJoinController = join;
 				n.playerPortraitButton = lobby.Child<UITexture>("PortraitButton");
+				n.CustomizationScreen = Resources.Load("PlayerCustomization") as GameObject;
 			});
 		}
 
@@ -92,15 +92,81 @@ namespace Host
 			n.Add<musicDontDestroy>();
 			NetworkView view = n.Add<NetworkView>();
 			view.observed = n.Add<synchronizedData>();
-			UDP_BroadcastService udp = n.Add<UDP_BroadcastService>();
+			int o = LanPortOffset();
+			UDP_BroadcastService udp = n.Add<UDP_BroadcastService>(u =>
+			{
+				u.gamePortMinNumber += o; u.gamePortMaxNumber += o; u.broadcastPortMinNumber += o; u.broadcastPortMaxNumber += o;
+				u.listenerPortMin += o; u.listenerPortMax += o;
+			});
 			n.Add<networkStartAndFindController>(c => { c.netView = view; c._myUdpBroadcaster = udp; });
 			n.Add<LAN_GameManager>();
 			n.Add<LAN_Messages>();
 			return n;
 		}
 
+		/// <summary>$GAME_LAN_PORT_OFFSET moves every LAN port range (game, broadcast, listener) by that much, so that
+		/// copies started together (e.g. by a test) meet only each other; 0 by default.</summary>
+		static int LanPortOffset()
+		{
+			int o;
+			return int.TryParse(System.Environment.GetEnvironmentVariable("GAME_LAN_PORT_OFFSET"), out o) ? o : 0;
+		}
+
 		static partial void RegisterLanScenes()
 		{
+			Engine.RegisterScene(LanScene, "Lan_MultiplayerSceneMainOTC", BuildLanDuel);
+		}
+
+		/// <summary>
+		/// The LAN duel: the duel's player, pistols, HUD and weather; the object tagged mainController with the LAN level
+		/// manager, the score and the clock (the host starts it: mainController CountStartActual); the start screens with
+		/// both players' portraits, names and tally.
+		/// </summary>
+		static void BuildLanDuel()
+		{
+			Transform right, left;
+			Camera cam = BuildPlayerCamera(out right, out left);
+			cam.gameObject.Add<Animation>();
+			BuildPlayerManager();
+			GameObject place = BuildPlace("BountyPlace", new Vector3(0f, 0f, 10f));
+			Build.Obj("Terrain", null, "terrain");
+			Build.Obj("BountyLight", null, "bountyLight").Add<Light>();
+			BuildDuelHud();
+			BuildEnvironment();
+
+			GameObject main = Build.Obj("mainController", null, "mainController");
+			GameObject eyes = Build.Obj("StartEyesScreen", main);
+			GameObject start = Build.Obj("StartScreen", main);
+			Texture2D[] bountyEyes = new Texture2D[12];
+			string[] outlaws = new string[12];
+			for (int i = 0; i < 12; i++) { bountyEyes[i] = new Texture2D(2, 2); outlaws[i] = OutlawNames[i % OutlawNames.Length]; }
+			Build.Obj("EyeTextures", main).Add<EyeTextureHolderTemporary>(e => e.bountyEyes = bountyEyes);
+			main.Add<LevelScoreManager>(s => s.multiplayerLevel = true);
+			main.Add<mainShootClock>(c =>
+			{
+				c.MultiplayerLevel = true;
+				c.mainCountdownClock = 5f;
+				c.serverSideStartScreen = Build.Obj("ServerStartScreen", start);
+				c.clientSideStartScreen = Build.Obj("ClientStartScreen", start);
+			});
+			main.Add<levelManager_Lan_OTC>(l =>
+			{
+				l.bountyPlace = place;
+				l.bountyPrefabId = outlaws;
+				l.bountyPistol = Resources.Load("BountyPistol") as GameObject;
+				l.rightPistolRoot = right;
+				l.leftPistolRoot = left;
+				l.sceneryPrefab = new[] { Resources.Load("scenery01") as GameObject };
+				l.mainCam = cam;
+				l.startEyesScreenRoot = eyes.Add<UIPanel>();
+				l.mainStartScreenRoot = start.Add<UIPanel>();
+				l.ServerEyesTexture = new[] { eyes.Child<UITexture>("ServerEyes") };
+				l.ClientEyesTexture = new[] { eyes.Child<UITexture>("ClientEyes") };
+				l.ServerNameLabel = new[] { Label(start, "ServerName") };
+				l.ClientNameLabel = new[] { Label(start, "ClientName") };
+				l.ServerScoreLabel = new[] { Label(start, "ServerScore") };
+				l.ClientScoreLabel = new[] { Label(start, "ClientScore") };
+			});
 		}
 	}
 }

@@ -65,9 +65,6 @@ public class levelManager : MonoBehaviour
 
 	private void Start()
 	{
-		// Keep the starting count, because BountyInstancePlacement decrements countOfBounties to
-		// zero and GetPlacementPositionList may lower it.
-		countOfBountiesStart = countOfBounties;
 		if (selfRunningScene)
 		{
 			// When selfRunningScene is false, another script must start StartActual or the level
@@ -78,6 +75,9 @@ public class levelManager : MonoBehaviour
 
 	public IEnumerator StartActual()
 	{
+		// Keep the starting count, as the loader has just set it, because BountyInstancePlacement
+		// decrements countOfBounties to zero and GetPlacementPositionList may lower it.
+		countOfBountiesStart = countOfBounties;
 		// Any mode not listed keeps the multiplier at 1; the multiplier only reaches a bounty when
 		// randomBountyDifficulty is set.
 		switch (LevelMode)

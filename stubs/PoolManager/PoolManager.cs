@@ -14,13 +14,14 @@ namespace PathologicalGames
 	{
 		readonly Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
 
-		/// <summary>The pool of that name, made on first use (again if the engine destroyed it).</summary>
+		/// <summary>The pool of that name, made on first use (again if the engine destroyed or dropped it).</summary>
 		public SpawnPool this[string poolName]
 		{
 			get
 			{
 				SpawnPool pool;
-				if (!pools.TryGetValue(poolName, out pool) || pool == null)
+				// a pool left from a world the engine has reset (tests) is not among the live objects: make it again
+				if (!pools.TryGetValue(poolName, out pool) || pool == null || System.Array.IndexOf(Object.FindObjectsOfType(typeof(SpawnPool)), pool) < 0)
 				{
 					GameObject go = new GameObject(poolName);
 					Object.DontDestroyOnLoad(go);

@@ -6,11 +6,10 @@ public class ISRTSCamera : MonoBehaviour
 	static ISRTSCamera instance;
 	Transform target;
 
-	/// <summary>The camera with this component (the main camera gets one when none has it) turns to the transform from now on.</summary>
+	/// <summary>The camera with this component (the story map's) turns to the transform from now on; without one nothing moves.</summary>
 	public static void Follow(Transform followTarget)
 	{
 		if (instance == null) instance = (ISRTSCamera)FindObjectOfType(typeof(ISRTSCamera));
-		if (instance == null && Camera.main != null) instance = Camera.main.gameObject.AddComponent<ISRTSCamera>();
 		if (instance == null) return;
 		instance.target = followTarget;
 		instance.transform.LookAt(followTarget);

@@ -264,7 +264,11 @@ namespace UnityEngine
 			Application.isLoadingLevel = false;
 			Time.levelLoadTime = Time.time;
 			Build(scenes[index].Value);
-			foreach (MonoBehaviour mb in Behaviours()) CallMethod(mb, "OnLevelWasLoaded", index, true);
+			foreach (MonoBehaviour mb in Behaviours())
+			{
+				object r = CallMethod(mb, "OnLevelWasLoaded", index, true);
+				if (r is IEnumerator) StartRoutine(mb, (IEnumerator)r, null);
+			}
 		}
 		internal static Object LoadAsset(string path, Type type)
 		{

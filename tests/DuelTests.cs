@@ -1,0 +1,239 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>The player's way into a duel or a practice, and the touches that draw, aim and shoot.</summary>
+	public abstract class DuelTestBase : GameTest
+	{
+		protected static void WaitFor(Func<bool> done, float seconds = 20f)
+		{
+			for (float t = 0f; t < seconds && !done(); t += 0.1f) Run(0.1f);
+			Assert.True(done());
+		}
+
+		/// <summary>Boots, opens the board and presses a RootStartLoader button, then waits for the fade.</summary>
+		protected void FromBoard(string loader, Action saved = null)
+		{
+			Boot();
+			if (saved != null) saved();
+			Do("BoardButton ButtonPressed");
+			Run(1f);
+			Do("MenuButtons " + loader);
+			Run(2f);
+		}
+
+		/// <summary>Taps "click to continue" (the HUD comes in, the clock starts).</summary>
+		protected static void StartClock()
+		{
+			Do("tap ClickToContinue");
+			Do("mainController CountStartActual");
+		}
+
+		protected static void WaitForTriggers() { WaitFor(() => GeneralTools.countDownClockMode == 4); }
+
+		protected static string At(Transform t) { return At(t.position); }
+
+		protected static string At(Vector3 world)
+		{
+			Vector3 p = Camera.main.WorldToScreenPoint(world);
+			return p.x.ToString(CultureInfo.InvariantCulture) + " " + p.y.ToString(CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>A flick from the right trigger zone: touch, drag onto the target, hold, release.</summary>
+		protected static void Shoot(Transform target, float hold = 0.2f)
+		{
+			Do("touch 1100 100");
+			Do("drag " + At(target));
+			Run(hold);
+			Do("release");
+		}
+
+		protected static Transform Part(GameObject body, string name) { return body.transform.Find(name); }
+		protected static int Dollars { get { return CryptoPlayerPrefs.GetInt("Enc_PlayersDollar"); } }
+		protected static string Text(string panel, string label) { return Named(panel).transform.Find(label).GetComponent<UILabel>().text; }
+	}
+
+	public class DuelTests : DuelTestBase
+	{
+		void StoryDuel(int wanted, Action saved = null)
+		{
+			FromBoard("LoadStoryMapMenu", saved);
+			for (int i = 0; i < wanted; i++) Do("WantedPoster GoNext");
+			Do("WantedPoster SelectSceneAndStart");
+			Run(2f);
+			StartClock();
+			WaitForTriggers();
+		}
+
+		static GameObject Outlaw() { return Find<mainBountyController>().gameObject; }
+
+		/// <summary>Wanted alive (as the random modes may draw) takes a leg shot; dead or alive, the head.</summary>
+		static string Aim() { return Find<levelManager>().isWantedAlive ? "LegL" : "Head"; }
+
+		[Fact]
+		public void StoryDuelWonByAHeadShotPaysAndKeepsTheStars()
+		{
+			StoryDuel(0);
+			GameObject outlaw = Outlaw();
+			Shoot(Part(outlaw, "Head"));
+			Run(0.5f);
+			Assert.True(outlaw.GetComponent<Animation>().IsPlaying("death_HEAD_1_001"));
+			Assert.Same(Part(outlaw, "Head"), Named("BloodDecal(Clone)").transform.parent);
+			Run(8f);
+			Assert.Equal("Head", Text("SuccessPanel", "Accuracy"));
+			int reward = int.Parse(Text("SuccessPanel", "Reward"));
+			Assert.True(reward > 150, "base 100 plus the flick and head bonus");
+			Assert.Equal(250 + reward, Dollars);
+			Assert.Equal("(+" + (reward - 100) + ")", Text("SuccessPanel", "RewardBonus"));
+			Assert.Equal(3, CryptoPlayerPrefs.GetInt("Enc_Prestige"));
+			Assert.Equal("+3 Prestige", Text("SuccessPanel", "Prestige"));
+			Do("Root AssignWonGameScoreActual");
+			Assert.Equal(3, PlayerPrefs.GetInt("0_Outlaw0"));
+			NoScriptErrors();
+		}
+
+		[Fact]
+		public void StoryDuelLostToTheOutlawShowsTheDeadPanelAndRetries()
+		{
+			StoryDuel(0);
+			WaitFor(() => Named("FailDeadPanel").activeSelf);
+			Assert.True(Find<playerCameraController>().isPlayerDead);
+			Assert.True(Find<LevelScoreManager>().playerHitDamage > 9);
+			int prestige = CryptoPlayerPrefs.GetInt("Enc_Prestige");
+			Assert.True(prestige <= 0);
+			Assert.Equal("Lost " + prestige + " Prestige", Text("FailDeadPanel", "Prestige"));
+			Assert.Equal(250, Dollars);
+			GameObject old = Named("mainController");
+			Do("Root ReloadLevelActual");
+			Run(2f);
+			Assert.True(old == null);
+			Assert.False(Find<playerCameraController>().isPlayerDead);
+			Assert.Single(Find<levelManager>().pistolTriggerArray);
+		}
+
+		[Fact]
+		public void InstantDuelWonPaysItsRandomRewardInDollars()
+		{
+			FromBoard("LoadInstantDuel");
+			Assert.Equal(lastLoadedLevelType.instantDuel, Find<menuFlowController>().lastLoadedLevel);
+			StartClock();
+			WaitForTriggers();
+			Shoot(Part(Outlaw(), Aim()), 0.1f);
+			Run(10f);
+			Assert.True(Named("SuccessInstantDuelPanel").activeSelf);
+			Assert.Equal("dollarSymbol", Named("RewardType").GetComponent<UISprite>().spriteName);
+			int reward = int.Parse(Text("SuccessInstantDuelPanel", "Reward"));
+			Assert.Equal(Find<levelManager>().bountyReward, reward - int.Parse(Text("SuccessInstantDuelPanel", "RewardBonus").Trim('(', '+', ')')));
+			Assert.Equal(250 + reward, Dollars);
+			NoScriptErrors();
+		}
+
+		[Fact]
+		public void GangHuntHardDownsFourOutlawsForGold()
+		{
+			Boot();
+			PlayerPrefs.SetInt("Acc_PistolRight", 1003);
+			Do("BoardButton ButtonPressed");
+			Run(1f);
+			Do("MenuButtons LoadGangHuntHard");
+			Run(2f);
+			StartClock();
+			WaitForTriggers();
+			mainBountyController[] gang = UnityEngine.Object.FindObjectsOfType<mainBountyController>();
+			Transform[] heads = gang.Select(b => Part(b.gameObject, Aim())).ToArray();
+			Assert.Equal(4, heads.Length);
+			Shoot(heads[0], 0.1f);
+			for (int i = 1; i < 4; i++) { Run(0.1f); Do("touch " + At(heads[i])); Do("release"); }
+			Run(1f);
+			Assert.DoesNotContain(true, gang.Select(b => b.bountyAlive));
+			Run(10f);
+			Assert.True(Named("SuccessInstantDuelPanel").activeSelf);
+			Assert.Equal("150", Text("SuccessInstantDuelPanel", "Reward"));
+			Assert.Equal(1000 + 150, CryptoPlayerPrefs.GetInt("Enc_GC"));
+			Assert.Equal(250, Dollars);
+			Assert.Equal(0, CryptoPlayerPrefs.GetInt("Enc_Prestige") % 4);
+			NoScriptErrors();
+		}
+
+		[Fact]
+		public void StoryMapUnlocksFromSavedStarsAndWrapsNextAndPrevious()
+		{
+			Boot();
+			PlayerPrefs.SetInt("1_Outlaw1", 2);
+			Do("BoardButton ButtonPressed");
+			Run(1f);
+			Do("MenuButtons LoadStoryMapMenu");
+			Run(2f);
+			wantedLevelEntry[] w = Find<menuFlowController>().wantedArray;
+			Assert.Equal(new[] { false, false, false, true }, w.Select(e => e.lockedWanted));
+			Assert.False(Part(w[2].gameObject, "Lock").GetComponent<MeshRenderer>().enabled);
+			Assert.True(Part(w[3].gameObject, "Lock").GetComponent<MeshRenderer>().enabled);
+			Assert.Same(w[1].GetComponent<wantedLevelEntryVisual>().starsArray[2], Part(w[1].gameObject, "Stars").GetComponent<MeshRenderer>().material.mainTexture);
+			Do("WantedPoster GoPrevious");
+			Assert.Equal("400", Named("PosterReward").GetComponent<UILabel>().text);
+			Assert.False(Named("WantedPoster").transform.Find("HuntButton").gameObject.activeSelf);
+			Do("WantedPoster GoNext");
+			Assert.Equal("100", Named("PosterReward").GetComponent<UILabel>().text);
+			Do("WantedPoster GoNext");
+			Do("WantedPoster GoNext");
+			Assert.Equal("Wanted Alive", Named("PosterHuntMode").GetComponent<UILabel>().text);
+			Assert.True(Named("HuntButton").activeSelf);
+			NoScriptErrors();
+		}
+
+		[Fact]
+		public void KillingAWantedAliveFailsThePrerequisite()
+		{
+			StoryDuel(2, () => PlayerPrefs.SetInt("1_Outlaw1", 1));
+			Assert.True(Find<levelManager>().isWantedAlive);
+			Shoot(Part(Outlaw(), "Head"));
+			WaitFor(() => Named("PrereqFailPanel").activeSelf);
+			Assert.False(Named("SuccessPanel").activeSelf);
+			Assert.Equal(250, Dollars);
+			NoScriptErrors();
+		}
+
+		[Fact]
+		public void ASlowLegShotEarnsNoStarsAndTheBestStarsAreKept()
+		{
+			StoryDuel(0, () => PlayerPrefs.SetInt("0_Outlaw0", 3));
+			Shoot(Part(Outlaw(), "LegL"), 1f);
+			Run(10f);
+			Assert.Equal("Leg", Text("SuccessPanel", "Accuracy"));
+			Assert.Equal("103", Text("SuccessPanel", "Reward"));
+			Assert.Equal("+0 Prestige", Text("SuccessPanel", "Prestige"));
+			Assert.Same(Find<menuFlowController>().success_starTextures[0], Named("SuccessPanel").transform.Find("Stars").GetComponent<UITexture>().mainTexture);
+			Do("Root AssignWonGameScoreActual");
+			Assert.Equal(3, PlayerPrefs.GetInt("0_Outlaw0"));
+			NoScriptErrors();
+		}
+
+		[Fact]
+		public void TheHealerTakesLimbHitsWhileItLastsThenTwoLimbHitsKill()
+		{
+			StoryDuel(0, () => { PlayerPrefs.SetInt("Acc_Health", 1); CryptoPlayerPrefs.SetInt("Enc_HealerCount", 2); });
+			LevelScoreManager score = Find<LevelScoreManager>();
+			playerCameraController player = Find<playerCameraController>();
+			// the outlaw's bullets land on the player's boxes: left arm, right arm, leg, head, body
+			Func<int, int> hit = i =>
+			{
+				hitBoxController hb = player.fatalityLevelHitBoxes[i].GetComponent<hitBoxController>();
+				hb.StartCoroutine(hb.shotMessage(new bulletShotData()));
+				return score.playerHitDamage;
+			};
+			Assert.Equal(0, hit(0));
+			Assert.Equal(0, hit(2));
+			Assert.Equal(0, GeneralTools.healerCount);
+			Assert.Equal(5, hit(1));
+			Assert.False(player.isPlayerDead);
+			Assert.Equal(10, hit(2));
+			Assert.True(player.isPlayerDead);
+			WaitFor(() => Named("FailDeadPanel").activeSelf);
+			Assert.Equal(0, CryptoPlayerPrefs.GetInt("Enc_HealerCount"));
+		}
+	}
+}
