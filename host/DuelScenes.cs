@@ -316,6 +316,8 @@ namespace Host
 				{
 					w.wantedID = id;
 					w.bountyNameOriginal = "Outlaw" + id;
+					w.bountyNameKeyId = "bounty_name_" + id;
+					w.bountySalutationLocKeyId = "bounty_salutation_" + id;
 					w.bountyReward = 100 * (id + 1);
 					w.bountyPrefab = Resources.Load(OutlawNames[id % OutlawNames.Length]) as GameObject;
 					w.wantedPortrait = new Texture2D(2, 2);

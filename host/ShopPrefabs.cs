@@ -110,6 +110,7 @@ namespace Host
 			return e.Add<buyAsset>(b =>
 			{
 				b.assetUniqueId = id;
+				b.localizationIdKey = "item_" + id;
 				b.assetPrice = price;
 				b.purchaseWithDollarOrGold = gold ? buyAsset.assetPriceType.Gold : buyAsset.assetPriceType.Dollars;
 				b.maxNumberOfBuyableAsset = 1;
