@@ -120,7 +120,7 @@ namespace Host
 		/// <summary>
 		/// The LAN duel: the duel's player, pistols, HUD and weather; the object tagged mainController with the LAN level
 		/// manager, the score and the clock (the host starts it: mainController CountStartActual); the start screens with
-		/// both players' portraits, names and tally.
+		/// both players' portraits, names and tally. Leaving: networkRoot(Clone) CloseTheServerAndBroadcast.
 		/// </summary>
 		static void BuildLanDuel()
 		{
