@@ -9,6 +9,9 @@ namespace Tests
 	/// <summary>The player's way into a duel or a practice, and the touches that draw, aim and shoot.</summary>
 	public abstract class DuelTestBase : GameTest
 	{
+		/// <summary>The outlaws' draw speeds are random: the duels are played with the same draws every run.</summary>
+		protected override int? Seed { get { return 7; } }
+
 		protected static void WaitFor(Func<bool> done, float seconds = 20f)
 		{
 			for (float t = 0f; t < seconds && !done(); t += 0.1f) Run(0.1f);

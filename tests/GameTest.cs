@@ -21,8 +21,12 @@ namespace Tests
 		{
 			RestoreStatics();
 			DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+			Engine.RandomSeed = Seed;
 			Host.Game.Configure(DataDir);
 		}
+
+		/// <summary>The seed Random starts from, where a test needs the same draws every run (null: a new run's draws).</summary>
+		protected virtual int? Seed { get { return null; } }
 
 		public void Dispose()
 		{

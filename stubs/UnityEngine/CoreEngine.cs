@@ -19,6 +19,8 @@ namespace UnityEngine
 		public static string LocalAddress = "127.0.0.1";
 		public static string BroadcastAddress = "127.255.255.255";
 		public static bool DebugBuild;
+		/// <summary>The seed Random starts from at each Reset; null (the default) draws differently every run, as Unity does.</summary>
+		public static int? RandomSeed;
 
 		/// <summary>Exceptions thrown by scripts' callbacks (each is also logged, and the frame goes on).</summary>
 		public static readonly List<Exception> Exceptions = new List<Exception>();
@@ -116,6 +118,7 @@ namespace UnityEngine
 			world.Clear(); pendingDestroys.Clear(); pendingAwake.Clear(); assetCache.Clear(); Exceptions.Clear();
 			buildDepth = 0; pendingLevel = -1; fixedAccumulator = 0f; QuitRequested = false; creatingAsset = false;
 			Time.ResetClock();
+			Random.Restart(RandomSeed);
 			PlayerPrefs.Forget();
 			Application.loadedLevel = -1; Application.loadedLevelName = "";
 			ResetInput(); ResetMedia(); ResetNetwork();

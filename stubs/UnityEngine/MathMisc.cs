@@ -192,7 +192,10 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random s_Random = new System.Random();
+        static System.Random s_Random = new System.Random();
+
+        /// <summary>Stand-in only: Engine.Reset starts the generator again from Engine.RandomSeed, or unseeded when it is null.</summary>
+        internal static void Restart(int? seed) { s_Random = seed.HasValue ? new System.Random(seed.Value) : new System.Random(); }
 
         // Minimum and maximum both included.
         public static float Range(float min, float max) { return min + (max - min) * (float)(s_Random.Next(0, 16777217) / 16777216.0); }
