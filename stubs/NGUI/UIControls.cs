@@ -1,4 +1,4 @@
-// Stand-in for NGUI: the input controls (UIInput, UISlider, UIToggle, UIButton); they keep their state.
+// Stand-in for NGUI: the input controls (UIInput, UISlider, UIToggle, UIButton, UIButtonMessage); they keep their state.
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
@@ -94,5 +94,17 @@ public class UIButton : MonoBehaviour
 		Init();
 		UIWidget w = TargetWidget;
 		if (w != null) w.color = isEnabled ? mDefaultColor : disabledColor;
+	}
+}
+
+/// <summary>An inspector-wired button: a click sends functionName to the target (this object when none is set).</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick()
+	{
+		(target != null ? target : gameObject).SendMessage(functionName, SendMessageOptions.DontRequireReceiver);
 	}
 }
