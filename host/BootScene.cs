@@ -4,7 +4,7 @@ namespace Host
 {
 	/// <summary>
 	/// The boot scene: the kept root tagged ROOTDATACONTROLLER with the game's persistent controllers and the NGUI
-	/// objects their fields read (counters, result panels, the pause panel), and the main menu's loader.
+	/// objects their fields read (counters, result panels), and the main menu's loader.
 	/// </summary>
 	public static partial class Game
 	{
@@ -35,11 +35,6 @@ namespace Host
 			GameObject interscene = Build.Obj("MainMenuButton", ui);
 			interscene.Add<escapeKeyGotoMainMenu>();
 			GameObject hud = Build.Obj("InGameHud", ui);
-			GameObject pause = Build.Obj("PausePanel", hud).Inactive();
-			Tweened(pause);
-			pause.Add<panelEnableAndTween>();
-			pause.Add<pauseMenuController>();
-			pause.Add<Button_MenuAndPanelSceneOpener>();
 
 			GameObject ad = Build.Obj("ShowMeAdPanel", ui);
 			menuFlowController flow = root.Add<menuFlowController>(f =>
@@ -53,15 +48,27 @@ namespace Host
 				f.success_flicktime = Label(success, "FlickTime"); f.success_accuracy = Label(success, "Accuracy");
 				f.success_reward = Label(success, "Reward"); f.success_rewardBonus = Label(success, "RewardBonus");
 				f.success_prestige = Label(success, "Prestige"); f.success_stars = success.Child<UITexture>("Stars");
+				ResultButton(success, root, "RetryButton", "ReloadLevelActual");
+				ResultButton(success, root, "MapButton", "AssignWonGameScoreActual", "LoadStoryMapMenu");
 				GameObject instant = ResultPanel("SuccessInstantDuelPanel", ui, out f.successInstantDuelTweener);
 				f.instantDuel_flicktime = Label(instant, "FlickTime"); f.instantDuel_accuracy = Label(instant, "Accuracy");
 				f.instantDuel_reward = Label(instant, "Reward"); f.instantDuel_rewardBonus = Label(instant, "RewardBonus");
 				f.instantDuel_prestige = Label(instant, "Prestige"); f.instantDuel_stars = instant.Child<UITexture>("Stars");
 				f.instantDuel_RewardType = instant.Child<UISprite>("RewardType");
+				ResultButton(instant, root, "RetryButton", "ReloadLevelActual");
+				ResultButton(instant, root, "MenuButton", "LoadMainMenu");
 				GameObject practice = ResultPanel("PracticeFinishedPanel", ui, out f.practiceFinishedTweener);
 				f.practice_fstflicktime = Label(practice, "FastestFlickTime"); f.practice_rewardBonus = Label(practice, "RewardBonus");
-				f.dead_failPrestige = Label(ResultPanel("FailDeadPanel", ui, out f.failDeadTweener), "Prestige");
-				f.prereq_failPrestige = Label(ResultPanel("PrereqFailPanel", ui, out f.prereqFailTweener), "Prestige");
+				ResultButton(practice, root, "RetryButton", "ReloadLevelActual");
+				ResultButton(practice, root, "MenuButton", "LoadMainMenu");
+				GameObject dead = ResultPanel("FailDeadPanel", ui, out f.failDeadTweener);
+				f.dead_failPrestige = Label(dead, "Prestige");
+				ResultButton(dead, root, "RetryButton", "ReloadLevelActual");
+				ResultButton(dead, root, "MenuButton", "LoadMainMenu");
+				GameObject prereq = ResultPanel("PrereqFailPanel", ui, out f.prereqFailTweener);
+				f.prereq_failPrestige = Label(prereq, "Prestige");
+				ResultButton(prereq, root, "RetryButton", "ReloadLevelActual");
+				ResultButton(prereq, root, "MapButton", "LoadStoryMapMenu");
 			});
 			root.Add<RootGameDataSaveLoad>(r =>
 			{
@@ -92,6 +99,16 @@ namespace Host
 			GameObject panel = Build.Obj(name, parent);
 			tween = Tweened(panel);
 			return panel;
+		}
+
+		/// <summary>A result panel's button: it sends its functions to the root's menuFlowController and plays the panel
+		/// out, which hides it.</summary>
+		static void ResultButton(GameObject panel, GameObject root, string name, params string[] functions)
+		{
+			GameObject b = Build.Obj(name, panel);
+			b.Add<BoxCollider>();
+			foreach (string f in functions) b.Add<UIButtonMessage>(m => { m.target = root; m.functionName = f; });
+			b.Add<UIPlayTween>(t => { t.tweenTarget = panel; t.playOnClick = true; t.clickForward = false; t.disableWhenFinished = true; });
 		}
 
 		public static UIPlayTween Tweened(GameObject go)

@@ -150,6 +150,27 @@ namespace Host
 			GameObject slider = Build.Obj("MainTimeSlider", hud, "mainTimeSlider");
 			slider.Add<UISprite>();
 			slider.Add<UISlider>();
+			BuildPausePanel(hud);
+		}
+
+		/// <summary>The pause button and the scene's pause panel: Escape on it returns to the main menu (and the game destroys
+		/// it), its resume button plays its closing tween, which hides it.</summary>
+		static void BuildPausePanel(GameObject hud)
+		{
+			GameObject root = GameObject.FindGameObjectWithTag("ROOTDATACONTROLLER");
+			GameObject pause = Build.Obj("PausePanel", hud).Inactive();
+			Tweened(pause).disableWhenFinished = true;
+			pause.Add<panelEnableAndTween>();
+			pause.Add<pauseMenuController>();
+			pause.Add<Button_MenuAndPanelSceneOpener>();
+			GameObject button = Build.Obj("PauseButton", hud);
+			button.Add<BoxCollider>();
+			button.Add<UIButtonMessage>(m => { m.target = pause; m.functionName = "EnableSelfAndTween"; });
+			button.Add<UIButtonMessage>(m => { m.target = root; m.functionName = "PauseTimeStep"; });
+			GameObject resume = Build.Obj("ResumeButton", pause);
+			resume.Add<BoxCollider>();
+			resume.Add<UIButtonMessage>(m => { m.target = root; m.functionName = "UnPauseTimeStep"; });
+			resume.Add<UIButtonMessage>(m => { m.target = pause; m.functionName = "DisableSelf"; });
 		}
 
 		/// <summary>The spawn markers: a child per point (hidden renderers), at least as many as the outlaws or targets.</summary>

@@ -36,10 +36,11 @@ namespace Host
 			Engine.Tick(Commands.Frame);
 		}
 
-		/// <summary>The text of every active label, top of the hierarchy first: what the screen shows.</summary>
+		/// <summary>The text of every active label that is not faded out (nor its panels), top of the hierarchy first: what the screen shows.</summary>
 		public static IEnumerable<string> ScreenText()
 		{
-			return Object.FindObjectsOfType<UILabel>().Where(l => l.enabled && !string.IsNullOrEmpty(l.text)).Select(l => l.name + ": " + l.text);
+			return Object.FindObjectsOfType<UILabel>().Where(l => l.enabled && !string.IsNullOrEmpty(l.text) && l.alpha > 0f
+				&& l.GetComponentsInParent<UIPanel>().All(p => p.alpha > 0f)).Select(l => l.name + ": " + l.text);
 		}
 
 		static partial void BuildBoot();

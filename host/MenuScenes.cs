@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Host
 {
-	/// <summary>The main menu scene (0, "UI_MainMenu_3") with its settings and credits panels, the popups and the boot loader scene.</summary>
+	/// <summary>The main menu scene (0, "UI_MainMenu_3") with its settings and credits buttons and panels, the popups and the boot loader scene.</summary>
 	public static partial class Game
 	{
 		public const int BootLoaderScene = 12;
@@ -29,17 +29,31 @@ namespace Host
 			menu.Add<mainMenuController>(m => { m.MainMenuRopeAnimation = rope.Add<Animation>(); m.backToMainMenuButton = back; m.menu_board = board; m.menu_rope = rope; });
 			MenuButton("BoardButton", rope, menuMode.menuBoard);
 			MenuButton("ShopButton", rope, menuMode.menuShop);
-			MenuButton("CreditsButton", rope, menuMode.menuCredits);
+			MenuButton("CreditsButton", rope, menuMode.menuCredits).Add<PanelOpener>(o => o.prefab = "Credits");
 			Build.Obj("MenuButtons", board).Add<RootStartLoader>();
+			Build.Obj("SettingsButton", board).Add<PanelOpener>(o => o.prefab = "Settings").gameObject.Add<BoxCollider>();
 			BuildLanLobby(menu);
+		}
 
-			GameObject credits = Build.Obj("Credits", menu).Inactive();
-			Tweened(credits);
+		/// <summary>The credits panel: scrolls in when opened, closed by its close button (or Escape) with its tween.</summary>
+		static GameObject Credits()
+		{
+			GameObject credits = Build.Obj("Credits");
+			Tweened(credits).disableWhenFinished = true;
 			credits.Add<panelEnableAndTween>();
 			credits.Add<creditsManager>();
 			credits.Add<creditsScroller>(s => s.textLabel = credits.Child<UILabel>("CreditsText").transform);
+			GameObject close = Build.Obj("CloseButton", credits);
+			close.Add<BoxCollider>();
+			close.Add<UIButtonMessage>(m => { m.target = credits; m.functionName = "DestroyCreditsInstance"; });
+			close.Add<UIPlayTween>(t => { t.tweenTarget = credits; t.playOnClick = true; t.clickForward = false; t.disableWhenFinished = true; });
+			return credits;
+		}
 
-			GameObject settings = Build.Obj("Settings", menu).Inactive();
+		/// <summary>The settings panel, with the saved values its controls read when it opens; it destroys itself on close.</summary>
+		static GameObject Settings()
+		{
+			GameObject settings = Build.Obj("Settings");
 			Tweened(settings);
 			settings.Add<panelEnableAndTween>();
 			settings.Add<settingsController>();
@@ -53,6 +67,10 @@ namespace Host
 			CheckBox(settings, "HighQualityCheck", "highQualityRender");
 			settings.Child<languageSelectButton>("EnglishButton", l => l.thisButtonLanguage = GlobalLanguageSelection.Eng);
 			settings.Child<languageSelectButton>("TurkishButton", l => l.thisButtonLanguage = GlobalLanguageSelection.Tur);
+			GameObject close = Build.Obj("CloseButton", settings);
+			close.Add<BoxCollider>();
+			close.Add<UIButtonMessage>(m => { m.target = settings; m.functionName = "DestroySettingsInstance"; });
+			return settings;
 		}
 
 		static GameObject MenuButton(string name, GameObject parent, menuMode mode)
@@ -60,6 +78,7 @@ namespace Host
 			GameObject b = Build.Obj(name, parent);
 			b.Add<BoxCollider>();
 			b.Add<mainMenuButtonController>(m => m.ButtonMode = mode);
+			b.Add<UIButtonMessage>(m => m.functionName = "ButtonPressed");
 			return b;
 		}
 
@@ -80,11 +99,13 @@ namespace Host
 		static partial void RegisterMenuPrefabs()
 		{
 			RegisterWeatherPrefabs();
+			Engine.RegisterAsset("Credits", Credits);
+			Engine.RegisterAsset("Settings", Settings);
 			Engine.RegisterAsset("POPUP_SIMPLE_ROOT", () => Popup("POPUP_SIMPLE_ROOT"));
 			Engine.RegisterAsset("POPUP_SIMPLE_SMALL_ROOT", () => Popup("POPUP_SIMPLE_SMALL_ROOT"));
 			Engine.RegisterAsset("POPUP_SIMPLE_ACHIEVEMENT", () => Popup("POPUP_SIMPLE_ACHIEVEMENT"));
 			Engine.RegisterAsset("POPUP_SIMPLE_LOADING", () => Popup("POPUP_SIMPLE_LOADING"));
-			Engine.RegisterAsset("HelpArrowTutorial", () => Build.Obj("HelpArrowTutorial"));
+			Engine.RegisterAsset("HelpArrowTutorial", () => { GameObject a = Build.Obj("HelpArrowTutorial"); a.Add<BoxCollider>(c => c.isTrigger = true); a.Add<PopupWarningSpecial>(); return a; });
 		}
 
 		/// <summary>A popup: title, description, the rate-us button, its panel hidden until the popup shows.</summary>
@@ -99,6 +120,17 @@ namespace Host
 				g.pleaseRateUsButton = Build.Obj("RateButton", p);
 			});
 			return p;
+		}
+	}
+
+	/// <summary>A menu button wired in the inspector to open a panel: each click adds a new one from its prefab and plays it in.</summary>
+	public class PanelOpener : MonoBehaviour
+	{
+		public string prefab;
+
+		void OnClick()
+		{
+			NGUITools.AddChild(transform.root.gameObject, Resources.Load(prefab) as GameObject).SendMessage("EnableSelfAndTween");
 		}
 	}
 }

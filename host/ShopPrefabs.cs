@@ -80,6 +80,7 @@ namespace Host
 				s.messageLabel = Label(window, "Message");
 				s.pleaseWaitLabel = Label(window, "PleaseWait");
 				s.popupWindowButtonCollider = window.Child<BoxCollider>("ContinueButton");
+				s.popupWindowButtonCollider.gameObject.Add<messageWindowSpecial>(m => m._myRoot = window);
 				s.cancelButton = Build.Obj("CancelButton", window);
 			});
 			return shop;

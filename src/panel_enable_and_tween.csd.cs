@@ -15,13 +15,13 @@ public class panelEnableAndTween : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Plays the closing tween and hides the panel.
+	/// Plays the closing tween; the object is kept active, so it is not actually hidden here.
 	/// </summary>
 	public void DisableSelf()
 	{
 		TweenThis();
 
-		this.gameObject.SetActive(false);
+		this.gameObject.SetActive(true);
 	}
 
 

@@ -94,8 +94,12 @@ namespace Tests
 			Assert.Equal("(+" + (reward - 100) + ")", Text("SuccessPanel", "RewardBonus"));
 			Assert.Equal(3, CryptoPlayerPrefs.GetInt("Enc_Prestige"));
 			Assert.Equal("+3 Prestige", Text("SuccessPanel", "Prestige"));
-			Do("Root AssignWonGameScoreActual");
+			WaitFor(() => Named("SuccessPanel").activeSelf);
+			Do("tap MapButton");
+			Run(2f);
 			Assert.Equal(3, PlayerPrefs.GetInt("0_Outlaw0"));
+			Assert.Equal("StoryMap", Application.loadedLevelName);
+			Assert.False(Named("SuccessPanel").activeSelf);
 			NoScriptErrors();
 		}
 
@@ -111,11 +115,41 @@ namespace Tests
 			Assert.Equal("Lost " + prestige + " Prestige", Text("FailDeadPanel", "Prestige"));
 			Assert.Equal(250, Dollars);
 			GameObject old = Named("mainController");
-			Do("Root ReloadLevelActual");
+			Do("tap RetryButton");
 			Run(2f);
 			Assert.True(old == null);
 			Assert.False(Find<playerCameraController>().isPlayerDead);
 			Assert.Single(Find<levelManager>().pistolTriggerArray);
+			StartClock();
+			WaitForTriggers();
+			Shoot(Part(Outlaw(), "Head"));
+			WaitFor(() => Named("SuccessPanel").activeSelf);
+			Assert.Equal(new[] { "Prestige: +3 Prestige" }, Host.Game.ScreenText().Where(t => t.EndsWith(" Prestige")));
+
+			Do("tap MapButton");
+			Run(2f);
+			Do("WantedPoster SelectSceneAndStart");
+			Run(2f);
+			for (int i = 0; i < 2; i++)
+			{
+				Do("tap PauseButton");
+				Run(0.5f);
+				Assert.Equal(0f, Time.timeScale);
+				Assert.True(Named("PausePanel").activeInHierarchy);
+				if (i == 1) break;
+				Do("key Escape");
+				Run(3f);
+				Assert.Equal("UI_MainMenu_3", Application.loadedLevelName);
+				Do("BoardButton ButtonPressed");
+				Do("MenuButtons LoadStoryMapMenu");
+				Run(2f);
+				Do("WantedPoster SelectSceneAndStart");
+				Run(2f);
+			}
+			Do("tap ResumeButton");
+			Run(0.5f);
+			Assert.Equal(1f, Time.timeScale);
+			Assert.False(Named("PausePanel").activeSelf);
 		}
 
 		[Fact]
@@ -210,7 +244,8 @@ namespace Tests
 			Assert.Equal("103", Text("SuccessPanel", "Reward"));
 			Assert.Equal("+0 Prestige", Text("SuccessPanel", "Prestige"));
 			Assert.Same(Find<menuFlowController>().success_starTextures[0], Named("SuccessPanel").transform.Find("Stars").GetComponent<UITexture>().mainTexture);
-			Do("Root AssignWonGameScoreActual");
+			WaitFor(() => Named("SuccessPanel").activeSelf);
+			Do("tap MapButton");
 			Assert.Equal(3, PlayerPrefs.GetInt("0_Outlaw0"));
 			NoScriptErrors();
 		}

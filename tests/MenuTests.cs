@@ -51,7 +51,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void MainMenuModesBackButtonEscapeCreditsAndPause()
+		public void MainMenuModesBackButtonEscapeAndCreditsOpenedTwice()
 		{
 			Boot();
 			Do("BoardButton ButtonPressed");
@@ -63,22 +63,19 @@ namespace Tests
 			Assert.False(Find<mainMenuController>().menu_board.activeSelf);
 			Assert.False(Find<mainMenuController>().backToMainMenuButton.activeSelf);
 
-			Do("Credits EnableSelfAndTween");
-			Transform text = Named("CreditsText").transform;
-			float y = text.localPosition.y;
-			Run(1f);
-			Assert.True(text.localPosition.y < y);
-			Do("Credits DestroyCreditsInstance");
-			Run(2.1f);
-			Assert.Null(GameObject.Find("Credits"));
-
-			Do("PausePanel EnableSelfAndTween");
-			Do("Root PauseTimeStep");
-			Assert.Equal(0f, Time.timeScale);
-			Assert.True(GeneralTools.GamePaused);
-			Do("Root UnPauseTimeStep");
-			Assert.Equal(1f, Time.timeScale);
-			Assert.False(GeneralTools.GamePaused);
+			for (int i = 0; i < 2; i++)
+			{
+				Do("tap CreditsButton");
+				Transform text = Named("CreditsText").transform;
+				float y = text.localPosition.y;
+				Run(1f);
+				Assert.True(text.localPosition.y < y);
+				Assert.Equal(menuMode.menuCredits, Find<mainMenuController>().MenuModeActual);
+				Do(i == 0 ? "tap CloseButton" : "key Escape");
+				Run(2.1f);
+				Assert.DoesNotContain(Host.Game.ScreenText(), t => t.StartsWith("CreditsText"));
+			}
+			Assert.Null(GameObject.Find("Credits(Clone)"));
 
 			Do("key Escape");
 			Run(0.1f);
@@ -90,8 +87,8 @@ namespace Tests
 		public void SettingsSaveAndApplyVolumesCheckBoxesLanguageAndQuality()
 		{
 			Boot();
-			GameObject settings = Named("Settings");
-			Do("Settings EnableSelfAndTween");
+			Do("BoardButton ButtonPressed");
+			Do("tap SettingsButton");
 			Run(0.5f);
 			Do("EffectVolume SetEffectsVolumeLevel 0.3");
 			Do("EffectVolume SaveSoundLevel");
@@ -123,8 +120,13 @@ namespace Tests
 			Do("tap EnglishButton");
 			Assert.Equal("Thank You!", ScriptLocalization.Get("ThankYou"));
 
-			Do("Settings DisableSelf");
-			Assert.False(settings.activeSelf);
+			Do("tap CloseButton");
+			Run(1f);
+			Assert.Null(GameObject.Find("Settings(Clone)"));
+			Do("tap SettingsButton");
+			Run(0.5f);
+			Assert.Equal(0.3f, Named("EffectVolume").GetComponent<UISlider>().value);
+			Assert.False(Named("BloodCheck").GetComponent<UIToggle>().value);
 			Relaunch();
 			Assert.Equal(0, QualitySettings.GetQualityLevel());
 			Assert.Equal(0, PlayerPrefs.GetInt("PlatformQualityLevel"));

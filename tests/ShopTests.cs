@@ -67,6 +67,8 @@ namespace Tests
 			Assert.Equal(gold, Gold);
 			Assert.True(Named("StorePopup").activeSelf);
 			Assert.Contains("not made", Named("Message").GetComponent<UILabel>().text);
+			Do("tap ContinueButton");
+			Assert.False(Named("StorePopup").activeSelf);
 
 			OnePF.OpenIAB.TestPayNextPurchase();
 			Do("STORE_MANAGER_LANTERIO BuyGoldCoins_TierOne");
