@@ -419,6 +419,7 @@ namespace UnityEngine
 		}
 		internal static bool Deliver(GameObject go, string name, object value, bool hasValue)
 		{
+			if (!go.activeInHierarchy) return false;
 			bool received = false;
 			foreach (Component c in go.components.ToArray())
 			{
