@@ -41,7 +41,7 @@ namespace Host
 				case "drag": Engine.TouchMove(0, F(p[1]), F(p[2])); break;
 				case "release": Engine.TouchUp(0); break;
 				case "answer": UnionAssets.FLE.MobileNativeDialogs.NextAnswer = (UnionAssets.FLE.MNDialogResult)Enum.Parse(typeof(UnionAssets.FLE.MNDialogResult), p[1], true); return;
-				case "tap": Send(Find(Rest(p, 1)), "OnClick", null); break;
+				case "tap": Tap(Rest(p, 1), output); break;
 				default:
 					object arg = p.Length > 2 ? Arg(string.Join(" ", p.Skip(2))) : null;
 					Send(Find(p[0]), p[1], arg);
@@ -70,8 +70,17 @@ namespace Host
 			return go;
 		}
 
+		/// <summary>A tap reaches, as NGUI's UICamera does, only an active object whose collider is enabled.</summary>
+		static void Tap(string name, TextWriter output)
+		{
+			GameObject go = Engine.AllObjects().LastOrDefault(g => g.name == name && g.activeInHierarchy && g.GetComponents<Collider>().Any(c => c.enabled));
+			if (go == null) output.WriteLine("nothing there can be tapped: " + name);
+			else Send(go, "OnClick", null);
+		}
+
 		static void Send(GameObject go, string method, object arg)
 		{
+			if (!go.activeInHierarchy) throw new ArgumentException("no active object named " + go.name);
 			if (arg == null) go.SendMessage(method, SendMessageOptions.RequireReceiver);
 			else go.SendMessage(method, arg, SendMessageOptions.RequireReceiver);
 		}

@@ -178,7 +178,7 @@ namespace Host
 			Build.Obj("Terrain", null, "terrain");
 			Build.Obj("BountyLight", null, "bountyLight").Add<Light>();
 			BuildDuelHud();
-			Build.Obj("ClickToContinue").Add<duelStartButtonSpecial>();
+			Build.Obj("ClickToContinue").Add<BoxCollider>().gameObject.Add<duelStartButtonSpecial>();
 			BuildEnvironment();
 
 			GameObject main = Build.Obj("mainController", null, "mainController");

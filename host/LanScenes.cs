@@ -68,6 +68,7 @@ namespace Host
 			Engine.RegisterAsset("LanServiceEntry", () =>
 			{
 				GameObject row = Build.Obj("LanServiceEntry");
+				row.Add<BoxCollider>();
 				row.Add<UIButton>();
 				row.Add<UDP_ServiceEntry>(e => e.buttonLabel = Label(row, "Label"));
 				return row;

@@ -51,8 +51,8 @@ namespace Host
 			CheckBox(settings, "BloodCheck", "visualBloodEffects");
 			CheckBox(settings, "AdsCheck", "showAdsSetting").DisableAdsSetting = true;
 			CheckBox(settings, "HighQualityCheck", "highQualityRender");
-			settings.Child<languageSelectButton>("EnglishButton", l => l.thisButtonLanguage = GlobalLanguageSelection.Eng);
-			settings.Child<languageSelectButton>("TurkishButton", l => l.thisButtonLanguage = GlobalLanguageSelection.Tur);
+			settings.Child<BoxCollider>("EnglishButton").gameObject.Add<languageSelectButton>(l => l.thisButtonLanguage = GlobalLanguageSelection.Eng);
+			settings.Child<BoxCollider>("TurkishButton").gameObject.Add<languageSelectButton>(l => l.thisButtonLanguage = GlobalLanguageSelection.Tur);
 		}
 
 		static GameObject MenuButton(string name, GameObject parent, menuMode mode)

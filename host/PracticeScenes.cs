@@ -56,7 +56,7 @@ namespace Host
 		static void BuildPractice(bool timed)
 		{
 			BuildPracticeController(timed, 3, false);
-			Build.Obj("ClickToContinue").Add<duelStartButtonSpecial>();
+			Build.Obj("ClickToContinue").Add<BoxCollider>().gameObject.Add<duelStartButtonSpecial>();
 		}
 
 		/// <summary>The tutorial: a practice controller that starts itself with two random pistols (no targets), the clock

@@ -133,6 +133,7 @@ namespace Host
 		static void GoldPack(Transform grid, shop_PopupInfoPanel info, int amount, float price)
 		{
 			GameObject e = Build.Obj("Gold" + amount, grid.gameObject);
+			e.Add<BoxCollider>();
 			GameObject button = Build.Obj("BuyButton", e);
 			Label(button, "Price");
 			e.Add<buyGold>(b =>

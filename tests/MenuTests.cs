@@ -12,6 +12,8 @@ namespace Tests
 	public class MenuTests : GameTest
 	{
 		static int Gold { get { return CryptoPlayerPrefs.GetInt("Enc_GC"); } }
+		/// <summary>Opens a hidden panel as its NGUI button does (a message would not reach it).</summary>
+		static void Open(string panel) { Named(panel).GetComponent<panelEnableAndTween>().EnableSelfAndTween(); }
 		static string[] Popups(string name) { return Object.FindObjectsOfType<GlobalPopupActual>().Where(p => p.name == name + "(Clone)").Select(p => p.popupTitle.text).ToArray(); }
 
 		[Fact]
@@ -63,7 +65,7 @@ namespace Tests
 			Assert.False(Find<mainMenuController>().menu_board.activeSelf);
 			Assert.False(Find<mainMenuController>().backToMainMenuButton.activeSelf);
 
-			Do("Credits EnableSelfAndTween");
+			Open("Credits");
 			Transform text = Named("CreditsText").transform;
 			float y = text.localPosition.y;
 			Run(1f);
@@ -72,7 +74,7 @@ namespace Tests
 			Run(2.1f);
 			Assert.Null(GameObject.Find("Credits"));
 
-			Do("PausePanel EnableSelfAndTween");
+			Open("PausePanel");
 			Do("Root PauseTimeStep");
 			Assert.Equal(0f, Time.timeScale);
 			Assert.True(GeneralTools.GamePaused);
@@ -91,7 +93,7 @@ namespace Tests
 		{
 			Boot();
 			GameObject settings = Named("Settings");
-			Do("Settings EnableSelfAndTween");
+			Open("Settings");
 			Run(0.5f);
 			Do("EffectVolume SetEffectsVolumeLevel 0.3");
 			Do("EffectVolume SaveSoundLevel");

@@ -27,6 +27,8 @@ namespace Tests
 			Boot();
 			UIButton button = Named("ShowMeAdButton").GetComponent<UIButton>();
 			Assert.False(button.isEnabled);
+			Do("tap ShowMeAdButton");
+			Assert.False(Named("AdLoadingPopup").activeSelf);
 			Advertisement.TestMakeReady("rewardedVideo");
 			Run(8.5f);
 			Assert.True(button.isEnabled);
