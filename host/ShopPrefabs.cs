@@ -145,7 +145,6 @@ namespace Host
 				b.infoPopupPanel = info;
 				b.assetInfoPopupTweener = info.GetComponent<UIPlayTween>();
 			});
-			e.Add<purchaseGoldCoin>(p => { p.purchasableGoldCoin = amount; p.realPrice = price; });
 		}
 
 		/// <summary>The item info popup (played in by its UIPlayTween; "InfoPopup Play false" closes it).</summary>
