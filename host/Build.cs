@@ -28,5 +28,15 @@ namespace Host
 		}
 
 		public static GameObject Inactive(this GameObject go) { go.SetActive(false); return go; }
+
+		/// <summary>An NGUI button (collider and UIButton) whose click calls the methods of its On Click list.</summary>
+		public static GameObject Button(string name, GameObject parent, params EventDelegate.Callback[] onClick)
+		{
+			GameObject b = Obj(name, parent);
+			b.Add<BoxCollider>();
+			UIButton button = b.Add<UIButton>();
+			foreach (EventDelegate.Callback c in onClick) button.onClick.Add(new EventDelegate(c));
+			return b;
+		}
 	}
 }

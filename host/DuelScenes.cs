@@ -328,7 +328,6 @@ namespace Host
 				});
 			}
 			GameObject poster = Build.Obj("WantedPoster", null, "WantedPoster");
-			GameObject hunt = Build.Obj("HuntButton", poster);
 			poster.Add<wantedPosterInfoLoader>(p =>
 			{
 				p.posterNameLabel = poster.Child<UILabel>("PosterName");
@@ -336,8 +335,8 @@ namespace Host
 				p.huntModeLabel = poster.Child<UILabel>("PosterHuntMode");
 				p.salutationLabel = poster.Child<UILabel>("PosterSalutation");
 				p.wanterPortraitPoster = poster.Child<UITexture>("PosterPortrait");
-				p.huntButton = hunt;
-				p.noTraceLabel = Build.Obj("NoTrace", poster);
+				p.huntButton = Build.Button("HuntButton", poster, p.SelectSceneAndStart);
+				p.noTraceLabel = poster.Child<UILabel>("NoTrace", l => l.text = "No trace of him yet").gameObject;
 			});
 			BuildEnvironment();
 		}

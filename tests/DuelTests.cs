@@ -66,7 +66,7 @@ namespace Tests
 		{
 			FromBoard("LoadStoryMapMenu", saved);
 			for (int i = 0; i < wanted; i++) Do("WantedPoster GoNext");
-			Do("WantedPoster SelectSceneAndStart");
+			Do("tap HuntButton");
 			Run(2f);
 			StartClock();
 			WaitForTriggers();
@@ -179,6 +179,9 @@ namespace Tests
 			Do("WantedPoster GoPrevious");
 			Assert.Equal("400", Named("PosterReward").GetComponent<UILabel>().text);
 			Assert.False(Named("WantedPoster").transform.Find("HuntButton").gameObject.activeSelf);
+			Assert.True(Named("NoTrace").activeSelf);
+			Do("tap HuntButton");
+			Assert.Equal(0, PlayerPrefs.GetInt("selectedStoryLevel"));
 			Do("WantedPoster GoNext");
 			Assert.Equal("100", Named("PosterReward").GetComponent<UILabel>().text);
 			Do("WantedPoster GoNext");

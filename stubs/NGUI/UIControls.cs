@@ -1,4 +1,5 @@
-// Stand-in for NGUI: the input controls (UIInput, UISlider, UIToggle, UIButton); they keep their state.
+// Stand-in for NGUI: the input controls (UIInput, UISlider, UIToggle, UIButton with the EventDelegates it calls on click); they keep their state.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
@@ -47,6 +48,8 @@ public class UIButton : MonoBehaviour
 	public Color hover = new Color(0.88f, 0.78f, 0.59f, 1f);
 	public Color pressed = new Color(0.72f, 0.64f, 0.48f, 1f);
 	public Color disabledColor = Color.grey;
+	/// <summary>What a click on the button calls (its inspector's On Click list).</summary>
+	public List<EventDelegate> onClick;
 
 	Color mDefaultColor = Color.white;
 	bool mInitDone = false;
@@ -89,10 +92,23 @@ public class UIButton : MonoBehaviour
 		}
 	}
 
+	void OnClick() { if (isEnabled) foreach (EventDelegate d in onClick.ToArray()) d.Execute(); }
+
 	void UpdateColor()
 	{
 		Init();
 		UIWidget w = TargetWidget;
 		if (w != null) w.color = isEnabled ? mDefaultColor : disabledColor;
 	}
+}
+
+/// <summary>A script's method a button calls on click.</summary>
+public class EventDelegate
+{
+	public delegate void Callback();
+	readonly Callback mCall;
+
+	public EventDelegate(Callback call) { mCall = call; }
+
+	public void Execute() { mCall(); }
 }
