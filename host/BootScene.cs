@@ -105,10 +105,7 @@ namespace Host
 		/// out, which hides it.</summary>
 		static void ResultButton(GameObject panel, GameObject root, string name, params string[] functions)
 		{
-			GameObject b = Build.Obj(name, panel);
-			b.Add<BoxCollider>();
-			foreach (string f in functions) b.Add<UIButtonMessage>(m => { m.target = root; m.functionName = f; });
-			b.Add<UIPlayTween>(t => { t.tweenTarget = panel; t.playOnClick = true; t.clickForward = false; t.disableWhenFinished = true; });
+			Build.Button(name, panel, root, functions).Add<UIPlayTween>(t => { t.tweenTarget = panel; t.playOnClick = true; t.clickForward = false; t.disableWhenFinished = true; });
 		}
 
 		public static UIPlayTween Tweened(GameObject go)

@@ -28,5 +28,14 @@ namespace Host
 		}
 
 		public static GameObject Inactive(this GameObject go) { go.SetActive(false); return go; }
+
+		/// <summary>An NGUI button: a collider to take the tap and a UIButtonMessage for each function it sends to the target.</summary>
+		public static GameObject Button(string name, GameObject parent, GameObject target, params string[] functions)
+		{
+			GameObject b = Obj(name, parent);
+			b.Add<BoxCollider>();
+			foreach (string f in functions) b.Add<UIButtonMessage>(m => { m.target = target; m.functionName = f; });
+			return b;
+		}
 	}
 }

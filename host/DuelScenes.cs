@@ -163,14 +163,8 @@ namespace Host
 			pause.Add<panelEnableAndTween>();
 			pause.Add<pauseMenuController>();
 			pause.Add<Button_MenuAndPanelSceneOpener>();
-			GameObject button = Build.Obj("PauseButton", hud);
-			button.Add<BoxCollider>();
-			button.Add<UIButtonMessage>(m => { m.target = pause; m.functionName = "EnableSelfAndTween"; });
-			button.Add<UIButtonMessage>(m => { m.target = root; m.functionName = "PauseTimeStep"; });
-			GameObject resume = Build.Obj("ResumeButton", pause);
-			resume.Add<BoxCollider>();
-			resume.Add<UIButtonMessage>(m => { m.target = root; m.functionName = "UnPauseTimeStep"; });
-			resume.Add<UIButtonMessage>(m => { m.target = pause; m.functionName = "DisableSelf"; });
+			Build.Button("PauseButton", hud, root, "PauseTimeStep").Add<PanelOpener>(o => o.panel = pause.GetComponent<panelEnableAndTween>());
+			Build.Button("ResumeButton", pause, pause, "DisableSelf").Add<UIButtonMessage>(m => { m.target = root; m.functionName = "UnPauseTimeStep"; });
 		}
 
 		/// <summary>The spawn markers: a child per point (hidden renderers), at least as many as the outlaws or targets.</summary>
@@ -199,7 +193,7 @@ namespace Host
 			Build.Obj("Terrain", null, "terrain");
 			Build.Obj("BountyLight", null, "bountyLight").Add<Light>();
 			BuildDuelHud();
-			Build.Obj("ClickToContinue").Add<duelStartButtonSpecial>();
+			Build.Obj("ClickToContinue").Add<BoxCollider>().gameObject.Add<duelStartButtonSpecial>();
 			BuildEnvironment();
 
 			GameObject main = Build.Obj("mainController", null, "mainController");
@@ -349,7 +343,6 @@ namespace Host
 				});
 			}
 			GameObject poster = Build.Obj("WantedPoster", null, "WantedPoster");
-			GameObject hunt = Build.Obj("HuntButton", poster);
 			poster.Add<wantedPosterInfoLoader>(p =>
 			{
 				p.posterNameLabel = poster.Child<UILabel>("PosterName");
@@ -357,8 +350,8 @@ namespace Host
 				p.huntModeLabel = poster.Child<UILabel>("PosterHuntMode");
 				p.salutationLabel = poster.Child<UILabel>("PosterSalutation");
 				p.wanterPortraitPoster = poster.Child<UITexture>("PosterPortrait");
-				p.huntButton = hunt;
-				p.noTraceLabel = Build.Obj("NoTrace", poster);
+				p.huntButton = Build.Button("HuntButton", poster, poster, "SelectSceneAndStart");
+				p.noTraceLabel = poster.Child<UILabel>("NoTrace", l => l.text = "No trace of him yet").gameObject;
 			});
 			BuildEnvironment();
 		}

@@ -31,7 +31,7 @@ namespace Host
 			MenuButton("ShopButton", rope, menuMode.menuShop);
 			MenuButton("CreditsButton", rope, menuMode.menuCredits).Add<PanelOpener>(o => o.prefab = "Credits");
 			Build.Obj("MenuButtons", board).Add<RootStartLoader>();
-			Build.Obj("SettingsButton", board).Add<PanelOpener>(o => o.prefab = "Settings").gameObject.Add<BoxCollider>();
+			Build.Button("SettingsButton", board, null).Add<PanelOpener>(o => o.prefab = "Settings");
 			BuildLanLobby(menu);
 		}
 
@@ -43,10 +43,7 @@ namespace Host
 			credits.Add<panelEnableAndTween>();
 			credits.Add<creditsManager>();
 			credits.Add<creditsScroller>(s => s.textLabel = credits.Child<UILabel>("CreditsText").transform);
-			GameObject close = Build.Obj("CloseButton", credits);
-			close.Add<BoxCollider>();
-			close.Add<UIButtonMessage>(m => { m.target = credits; m.functionName = "DestroyCreditsInstance"; });
-			close.Add<UIPlayTween>(t => { t.tweenTarget = credits; t.playOnClick = true; t.clickForward = false; t.disableWhenFinished = true; });
+			Build.Button("CloseButton", credits, credits, "DestroyCreditsInstance").Add<UIPlayTween>(t => { t.tweenTarget = credits; t.playOnClick = true; t.clickForward = false; t.disableWhenFinished = true; });
 			return credits;
 		}
 
@@ -65,20 +62,16 @@ namespace Host
 			CheckBox(settings, "BloodCheck", "visualBloodEffects");
 			CheckBox(settings, "AdsCheck", "showAdsSetting").DisableAdsSetting = true;
 			CheckBox(settings, "HighQualityCheck", "highQualityRender");
-			settings.Child<languageSelectButton>("EnglishButton", l => l.thisButtonLanguage = GlobalLanguageSelection.Eng);
-			settings.Child<languageSelectButton>("TurkishButton", l => l.thisButtonLanguage = GlobalLanguageSelection.Tur);
-			GameObject close = Build.Obj("CloseButton", settings);
-			close.Add<BoxCollider>();
-			close.Add<UIButtonMessage>(m => { m.target = settings; m.functionName = "DestroySettingsInstance"; });
+			settings.Child<BoxCollider>("EnglishButton").gameObject.Add<languageSelectButton>(l => l.thisButtonLanguage = GlobalLanguageSelection.Eng);
+			settings.Child<BoxCollider>("TurkishButton").gameObject.Add<languageSelectButton>(l => l.thisButtonLanguage = GlobalLanguageSelection.Tur);
+			Build.Button("CloseButton", settings, settings, "DestroySettingsInstance");
 			return settings;
 		}
 
 		static GameObject MenuButton(string name, GameObject parent, menuMode mode)
 		{
-			GameObject b = Build.Obj(name, parent);
-			b.Add<BoxCollider>();
+			GameObject b = Build.Button(name, parent, null, "ButtonPressed");
 			b.Add<mainMenuButtonController>(m => m.ButtonMode = mode);
-			b.Add<UIButtonMessage>(m => m.functionName = "ButtonPressed");
 			return b;
 		}
 
@@ -123,14 +116,16 @@ namespace Host
 		}
 	}
 
-	/// <summary>A menu button wired in the inspector to open a panel: each click adds a new one from its prefab and plays it in.</summary>
+	/// <summary>A button wired in the inspector to open a panel (its On Click calls the panel's EnableSelfAndTween, which
+	/// reaches a hidden panel too): a scene's panel, or else a new one from the prefab each click.</summary>
 	public class PanelOpener : MonoBehaviour
 	{
+		public panelEnableAndTween panel;
 		public string prefab;
 
 		void OnClick()
 		{
-			NGUITools.AddChild(transform.root.gameObject, Resources.Load(prefab) as GameObject).SendMessage("EnableSelfAndTween");
+			(panel != null ? panel : NGUITools.AddChild(transform.root.gameObject, Resources.Load(prefab) as GameObject).GetComponent<panelEnableAndTween>()).EnableSelfAndTween();
 		}
 	}
 }

@@ -134,6 +134,7 @@ namespace Host
 		static void GoldPack(Transform grid, shop_PopupInfoPanel info, int amount, float price)
 		{
 			GameObject e = Build.Obj("Gold" + amount, grid.gameObject);
+			e.Add<BoxCollider>();
 			GameObject button = Build.Obj("BuyButton", e);
 			Label(button, "Price");
 			e.Add<buyGold>(b =>
@@ -145,7 +146,6 @@ namespace Host
 				b.infoPopupPanel = info;
 				b.assetInfoPopupTweener = info.GetComponent<UIPlayTween>();
 			});
-			e.Add<purchaseGoldCoin>(p => { p.purchasableGoldCoin = amount; p.realPrice = price; });
 		}
 
 		/// <summary>The item info popup (played in by its UIPlayTween; "InfoPopup Play false" closes it).</summary>

@@ -66,7 +66,7 @@ namespace Tests
 		{
 			FromBoard("LoadStoryMapMenu", saved);
 			for (int i = 0; i < wanted; i++) Do("WantedPoster GoNext");
-			Do("WantedPoster SelectSceneAndStart");
+			Do("tap HuntButton");
 			Run(2f);
 			StartClock();
 			WaitForTriggers();
@@ -128,7 +128,7 @@ namespace Tests
 
 			Do("tap MapButton");
 			Run(2f);
-			Do("WantedPoster SelectSceneAndStart");
+			Do("tap HuntButton");
 			Run(2f);
 			for (int i = 0; i < 2; i++)
 			{
@@ -143,7 +143,7 @@ namespace Tests
 				Do("BoardButton ButtonPressed");
 				Do("MenuButtons LoadStoryMapMenu");
 				Run(2f);
-				Do("WantedPoster SelectSceneAndStart");
+				Do("tap HuntButton");
 				Run(2f);
 			}
 			Do("tap ResumeButton");
@@ -213,6 +213,9 @@ namespace Tests
 			Do("WantedPoster GoPrevious");
 			Assert.Equal("400", Named("PosterReward").GetComponent<UILabel>().text);
 			Assert.False(Named("WantedPoster").transform.Find("HuntButton").gameObject.activeSelf);
+			Assert.True(Named("NoTrace").activeSelf);
+			Do("tap HuntButton");
+			Assert.Equal(0, PlayerPrefs.GetInt("selectedStoryLevel"));
 			Do("WantedPoster GoNext");
 			Assert.Equal("100", Named("PosterReward").GetComponent<UILabel>().text);
 			Do("WantedPoster GoNext");
