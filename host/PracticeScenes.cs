@@ -60,7 +60,8 @@ namespace Host
 		}
 
 		/// <summary>The tutorial: a practice controller that starts itself with two random pistols (no targets), the clock
-		/// leaving the triggers open, and tutorialMainFlow with its pointers, labels and step buttons.</summary>
+		/// leaving the triggers open, and tutorialMainFlow (it starts itself) with its pointers, labels and step buttons
+		/// (next, previous, show again).</summary>
 		static void BuildTutorial()
 		{
 			levelManagerPractice practice = BuildPracticeController(false, 0, true);
@@ -84,9 +85,19 @@ namespace Host
 				t.secondStepAnimationTapper = Anim("tutTap2");
 				t.thirdStepAnimationHandOffhand = Anim("tutHand3Off"); t.thirdStepAnimationTapper = Anim("tutTap3");
 				t.navigateStepButtons = nav;
-				t.nextButton = Build.Obj("NextStepButton", nav);
-				t.prevButton = Build.Obj("PrevStepButton", nav);
+				t.nextButton = StepButton("NextStepButton", nav, "GoNextStep");
+				t.prevButton = StepButton("PrevStepButton", nav, "GoPrevStep");
+				StepButton("ShowAgainButton", nav, "ShowMeAgain");
 			});
+		}
+
+		/// <summary>A tutorial button: a tap sends its function to TutorialFlow, the parent of its row.</summary>
+		static GameObject StepButton(string name, GameObject nav, string function)
+		{
+			GameObject b = Build.Obj(name, nav);
+			b.Add<BoxCollider>();
+			b.Add<UIButtonMessage>(m => { m.target = nav.transform.parent.gameObject; m.functionName = function; });
+			return b;
 		}
 
 		static AnimationClip Anim(string name) { return new AnimationClip { name = name }; }

@@ -42,6 +42,12 @@ public GameObject navigateStepButtons;
 public GameObject nextButton;
 public GameObject prevButton;
 
+IEnumerator Start () {
+	// Waits a frame, so the practice controller has made the pistols read here.
+	yield return null;
+	StartTutorials();
+}
+
 /// <summary>
 /// Must run before any step, next, previous or replay call, because it caches the tween, handler,
 /// trigger and renderer references the steps use.
