@@ -696,7 +696,7 @@ public class pistolHandlerRealtime : MonoBehaviour {
 		
 		if (isPracticeLevel){
 			// Times of 0.05 s or less are skipped, as is any shot not flagged as successful.
-			if (flickTime<fastestFlick && flickTime>0.05f && shotSuccesfull){
+			if (flickTime<practiceLevelController.fastestFlickTime && flickTime>0.05f && shotSuccesfull){
 				fastestFlick=flickTime;
 				practiceLevelController.fastestFlickTime=fastestFlick;
 			}
