@@ -18,7 +18,7 @@ namespace Host
 		static partial void RegisterDuelScenes()
 		{
 			Engine.RegisterScene(1, "StoryMap", BuildStoryMap);
-			Engine.RegisterScene(3, "Duel_StoryBase", () => BuildDuelScene(levelManager.levelMode.storyMap, lastLoadedLevelType.storyLevel, 1));
+			Engine.RegisterScene(3, "Duel_StoryBase", () => { BuildDuelScene(levelManager.levelMode.storyMap, lastLoadedLevelType.storyLevel, 1); BuildPoster(); });
 			Engine.RegisterScene(4, "Duel_InstantDuel", () => BuildDuelScene(levelManager.levelMode.instantDuel, lastLoadedLevelType.instantDuel, 1));
 			Engine.RegisterScene(9, "Duel_GangHunt", () => BuildDuelScene(levelManager.levelMode.gangHunt, lastLoadedLevelType.GangHunt, 4));
 		}
@@ -327,19 +327,24 @@ namespace Host
 					if (id == 0) w.bountyAddonTime = 1.5f;
 				});
 			}
+			wantedPosterInfoLoader poster = BuildPoster();
+			poster.salutationLabel = poster.gameObject.Child<UILabel>("PosterSalutation");
+			poster.huntButton = Build.Obj("HuntButton", poster.gameObject);
+			poster.noTraceLabel = Build.Obj("NoTrace", poster.gameObject);
+			BuildEnvironment();
+		}
+
+		/// <summary>The poster tagged WantedPoster that menuFlowController fills with the wanted's name, reward, hunt mode and portrait.</summary>
+		static wantedPosterInfoLoader BuildPoster()
+		{
 			GameObject poster = Build.Obj("WantedPoster", null, "WantedPoster");
-			GameObject hunt = Build.Obj("HuntButton", poster);
-			poster.Add<wantedPosterInfoLoader>(p =>
+			return poster.Add<wantedPosterInfoLoader>(p =>
 			{
 				p.posterNameLabel = poster.Child<UILabel>("PosterName");
 				p.rewardLabel = poster.Child<UILabel>("PosterReward");
 				p.huntModeLabel = poster.Child<UILabel>("PosterHuntMode");
-				p.salutationLabel = poster.Child<UILabel>("PosterSalutation");
 				p.wanterPortraitPoster = poster.Child<UITexture>("PosterPortrait");
-				p.huntButton = hunt;
-				p.noTraceLabel = Build.Obj("NoTrace", poster);
 			});
-			BuildEnvironment();
 		}
 	}
 }

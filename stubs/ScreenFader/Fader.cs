@@ -85,7 +85,8 @@ public abstract class Fader : MonoBehaviour, IFader
 		try { done = Advance(current, Time.unscaledDeltaTime); }
 		catch (Exception e)
 		{
-			// a step whose enumerator threw is dropped so the chain goes on
+			// a step whose enumerator threw is dropped so the chain goes on; the throw is kept with the scripts' exceptions
+			Engine.Exceptions.Add(e);
 			Debug.LogException(e);
 			done = true;
 		}
