@@ -46,10 +46,10 @@ namespace Tests
 			return p.x.ToString(CultureInfo.InvariantCulture) + " " + p.y.ToString(CultureInfo.InvariantCulture);
 		}
 
-		/// <summary>A flick from the right trigger zone: touch, drag onto the target, hold, release.</summary>
-		protected static void Shoot(Transform target, float hold = 0.2f)
+		/// <summary>A flick from a trigger zone (the right one unless told): touch, drag onto the target, hold, release.</summary>
+		protected static void Shoot(Transform target, float hold = 0.2f, string from = "1100 100")
 		{
-			Do("touch 1100 100");
+			Do("touch " + from);
 			Do("drag " + At(target));
 			Run(hold);
 			Do("release");
@@ -81,6 +81,8 @@ namespace Tests
 		public void StoryDuelWonByAHeadShotPaysAndKeepsTheStars()
 		{
 			StoryDuel(0);
+			Assert.Equal("Slow Jim", Text("WantedPoster", "PosterName"));
+			Assert.Equal("100", Text("WantedPoster", "PosterReward"));
 			GameObject outlaw = Outlaw();
 			Shoot(Part(outlaw, "Head"));
 			Run(0.5f);

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,9 +9,9 @@ namespace Tests
 	{
 		static practiceTargetController Standing() { return UnityEngine.Object.FindObjectsOfType<practiceTargetController>().FirstOrDefault(t => t.targetActive); }
 
-		practiceTargetController TimedPractice()
+		practiceTargetController TimedPractice(Action saved = null)
 		{
-			FromBoard("LoadPracticeTimed");
+			FromBoard("LoadPracticeTimed", saved);
 			StartClock();
 			WaitFor(() => Standing() != null, 5f);
 			return Standing();
@@ -19,13 +20,14 @@ namespace Tests
 		[Fact]
 		public void TimedPracticeCountsTheTargetsShotAndPaysTheBonusWhenTheClockEnds()
 		{
-			TimedPractice();
+			TimedPractice(() => PlayerPrefs.SetInt("Acc_PistolLeft", 1002));
 			for (int i = 0; i < 3; i++)
 			{
 				WaitFor(() => Standing() != null, 5f);
 				Run(0.3f);
 				practiceTargetController target = Standing();
-				Shoot(target.transform.Find("Head"), 0.2f);
+				// a slow flick between two quick ones, the last by the left hand: the fastest stays the right hand's
+				Shoot(target.transform.Find("Head"), i == 1 ? 0.5f : 0.2f, i < 2 ? "1100 100" : "180 100");
 				Run(1.5f);
 				Assert.False(target.targetActive);
 				Assert.False(target.transform.Find("Head").GetComponent<Collider>().enabled);
@@ -36,7 +38,7 @@ namespace Tests
 			Assert.False(Named("PracticeFinishedPanel").activeSelf);
 			WaitFor(() => Named("PracticeFinishedPanel").activeSelf, 30f);
 			Assert.Equal(Find<levelManagerPractice>().fastestFlickTime.ToString("0.000"), Text("PracticeFinishedPanel", "FastestFlickTime"));
-			Assert.True(Find<levelManagerPractice>().fastestFlickTime < 1f);
+			Assert.True(Find<levelManagerPractice>().fastestFlickTime < 0.3f, "the right hand's flick, the faster one");
 			Assert.Equal(score.ToString(), Text("PracticeFinishedPanel", "RewardBonus"));
 			Assert.Equal(250 + score, Dollars);
 			NoScriptErrors();
@@ -68,10 +70,9 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ShootingTutorialWalksItsThreeStepsWithNextPreviousAndShowAgain()
+		public void ShootingTutorialStartsByItselfAndWalksItsThreeStepsWithNextPreviousAndShowAgain()
 		{
 			FromBoard("LoadTutorialShooting");
-			Do("TutorialFlow StartTutorials");
 			tutorialMainFlow flow = Find<tutorialMainFlow>();
 			Assert.Equal("Step 1", Named("TutorialStepName").GetComponent<UILabel>().text);
 			Assert.False(Named("PrevStepButton").activeSelf);
@@ -80,7 +81,7 @@ namespace Tests
 			Run(24f);
 			Assert.True(Named("NextStepButton").activeSelf);
 			Assert.Equal(1f, Time.timeScale);
-			Do("TutorialFlow GoNextStep");
+			Do("tap NextStepButton");
 			Assert.Equal(2, flow.tutorialStep);
 			Assert.True(flow.prevButton.activeSelf);
 			Assert.True(flow.offHandPistolRoot.GetComponentInChildren<SkinnedMeshRenderer>().enabled);
@@ -90,12 +91,14 @@ namespace Tests
 			Assert.False(flow.nextButton.activeSelf);
 			Assert.False(flow.mainPistolRoot.GetComponentInChildren<SkinnedMeshRenderer>().enabled);
 			Assert.True(flow.offHandPistolRoot.GetComponent<pistolTrigger>().triggerActive);
-			Do("TutorialFlow GoPrevStep");
+			Run(28f);
+			Do("tap PrevStepButton");
 			Assert.Equal(2, flow.tutorialStep);
-			Run(3f);
-			Do("TutorialFlow ShowMeAgain");
+			Run(24f);
+			Do("tap ShowAgainButton");
+			Assert.Equal(2, flow.tutorialStep);
+			Assert.False(flow.navigateStepButtons.activeSelf);
 			Assert.Equal("Step 2", flow.tutorialStepName.text);
-			Assert.Equal(string.Empty, flow.dialogueLabel.text);
 			NoScriptErrors();
 		}
 
