@@ -52,6 +52,10 @@ public class LanterioShopManager : MonoBehaviour {
         {
             asset.StartActualAsset();
         }
+        foreach (buyGold gold in GetComponentsInChildren<buyGold>())
+        {
+            gold.StartActualAsset();
+        }
     }
 
     /// <summary>
