@@ -18,8 +18,11 @@ public static class GeneralTools {
 	public static Texture2D playerPortraitBig;
 	public static Texture2D enemyPortraitBig;
 
-	// healers left; read from prefs by ReadCacheHealerData and written back by SaveHealerCount
-	public static int healerCount = 0;
+	// healers left, kept in prefs, so that every label shows the saved count
+	public static int healerCount {
+		get { return CryptoPlayerPrefs.GetInt(healerCountPrefsEntry); }
+		set { CryptoPlayerPrefs.SetInt(healerCountPrefsEntry, value); }
+	}
 	const string healerCountPrefsEntry = "Enc_HealerCount";
 	const string healerSlotPrefsEntry = "Acc_Health";
 

@@ -248,8 +248,7 @@ public class LevelScoreManager : MonoBehaviour
 		// Levels 1 to 3 are limb hits that a healer can absorb. Levels 4 and 5 always add damage.
 		if(shotFatalityLevel <=3) // if arm or leg
 		{
-			// A healer use absorbs the whole hit and adds no damage. The count is only saved to
-			// disk when the duel ends, in GameEndFinalDecision.
+			// A healer use absorbs the whole hit and adds no damage.
 			if(isHealerActive && GeneralTools.healerCount > 0)
 			{
 				if(Debug.isDebugBuild)
