@@ -59,6 +59,11 @@ public class mainInventoryManager : MonoBehaviour
 			offhandPistolNoneImg.SetActive(true);
 			PlayerPrefs.SetInt ("Acc_PistolLeft",0);
 		}
+		else
+		{
+			PlayerPrefs.SetInt ("OffhandHolster",1);
+			GameObject.FindGameObjectWithTag("INVENTORYMANAGER").GetComponent<InventoryManager>().ActivateSecondHolster();
+		}
 		
 		RepositionAllContainer();
 		ResetSvAllContainer();
