@@ -8,7 +8,7 @@ namespace Host
 	/// Buttons: SHOP(Clone) PistolsActivate / ArmorActivate / BankActivate / InstanceInventory / DestroyShopInstance;
 	/// ItemNNNN BuyAsset (tap ItemNNNN shows its info); STORE_MANAGER_LANTERIO BuyGoldCoins_TierOne..TierFour /
 	/// CancelLoading; INVENTORY_BUTTONED(Clone) DestroyInventoryInstance / InstanceShop / SendChangePistolsMessage;
-	/// Slot_XXX OpenSelectionScreen; NNNN OnClickEquip (with NNNN AssignAsset for the loadout thumbnails) /
+	/// Slot_XXX OpenSelectionScreen; NNNN OnClickEquip (the loadout thumbnails follow) /
 	/// OnClickResetContainer; PlayerCustomization(Clone) TakePhotoFromCamera / RotateWebcamPortraitScreen /
 	/// StartCamera / UsePhotoAsPortrait / DestroyCustomizationInstance.
 	/// </summary>
@@ -242,7 +242,7 @@ namespace Host
 			return inv.Child<assetContainer>(name, a => { a.playerPrefsEntryId = prefsKey; a._myBackpackScrollView = backpack._myBackpackScrollView; }).gameObject;
 		}
 
-		/// <summary>An inventory entry, named by its item id; pistols, armor and head gear also set their loadout thumbnail.</summary>
+		/// <summary>An inventory entry, named by its item id.</summary>
 		static GameObject InventoryEntry(int id)
 		{
 			GameObject e = Build.Obj(id.ToString());
@@ -259,8 +259,6 @@ namespace Host
 					i.itemCountLabel = Label(e, "Count");
 				}
 			});
-			string key = id < 2000 ? "Acc_PistolRight" : id == 2099 ? null : id < 3000 ? "Acc_bodyArmor" : "Acc_head";
-			if (key != null) e.Add<assignIDtoPlayerPrefID>(a => { a.ThisAssetsID = id; a.PlayerPrefsID = key; });
 			return e;
 		}
 

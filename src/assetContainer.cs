@@ -74,6 +74,7 @@ public class assetContainer : MonoBehaviour {
 		myBackpackTweener.Play(false);
 
 		mainInventoryController.ShowSheriff();
+		GameObject.FindGameObjectWithTag("INVENTORYMANAGER").GetComponent<InventoryManager>().AssignTextureActual();
 	}
 	
 	public void ResetContainer() {
