@@ -36,8 +36,6 @@ namespace Host
 			shop_PopupInfoPanel info = InfoPopup(shop);
 			GameObject pistols = ShopTab(shop, "PistolsTab"), armor = ShopTab(shop, "ArmorTab"), bank = ShopTab(shop, "BankTab");
 			Transform pistolGrid = pistols.transform.GetChild(0), armorGrid = armor.transform.GetChild(0), bankGrid = bank.transform.GetChild(0);
-			bank.Add<UIPlayTween>();
-			bank.Add<BankManager>();
 
 			ShopItem(pistolGrid, info, 1001, "Bronco", 0, true, 0, 0.5f);
 			ShopItem(pistolGrid, info, 1002, "Peacemaker", 200, false, 0, 0.7f);
