@@ -11,10 +11,10 @@ namespace Tests
 		static int Gold { get { return CryptoPlayerPrefs.GetInt("Enc_GC"); } }
 		static int Dollars { get { return CryptoPlayerPrefs.GetInt("Enc_PlayersDollar"); } }
 
-		/// <summary>Boots, then opens the shop from the main menu's board as the player does.</summary>
-		void OpenShop()
+		/// <summary>Boots (or relaunches), then opens the shop from the main menu's board as the player does.</summary>
+		void OpenShop(bool relaunch = false)
 		{
-			Boot();
+			if (relaunch) Relaunch(); else Boot();
 			Do("BoardButton ButtonPressed");
 			Run(0.5f);
 			Do("MenuButtons LoadShop");
@@ -36,18 +36,28 @@ namespace Tests
 			Assert.Equal(50, Dollars);
 			Assert.Equal(1, CryptoPlayerPrefs.GetInt("1002"));
 			Assert.False(Named("Item1002").transform.Find("BuyButton").gameObject.activeSelf);
+			Do("Item1099 BuyAsset");
 
 			Do("SHOP(Clone) InstanceInventory");
 			Run(0.2f);
+			Assert.True(Named("OffhandPistolButton").activeSelf);
+			Assert.False(Named("SecondHolsterButton").activeSelf);
 			Assert.Equal("Slot_PistolRight", Named("1001").transform.parent.name);
-			Do("Slot_PistolRight OpenSelectionScreen");
+			Do("Slot_PistolLeft OpenSelectionScreen");
 			Do("1002 OnClickEquip");
-			Do("1002 AssignAsset");
-			Assert.Equal(1002, PlayerPrefs.GetInt("Acc_PistolRight"));
-			Assert.Equal("Slot_PistolRight", Named("1002").transform.parent.name);
-			Assert.Equal("Table", Named("1001").transform.parent.name);
+			Assert.Equal(1002, PlayerPrefs.GetInt("Acc_PistolLeft"));
+			Assert.Equal(1001, PlayerPrefs.GetInt("Acc_PistolRight"));
 			InventoryManager loadout = Find<InventoryManager>();
-			Assert.Same(loadout.MainPistolIdThumbnails[1002], loadout.mainPistolTextureHolder.mainTexture);
+			Assert.Same(loadout.OffHandPistolIdThumbnails[1002], loadout.offhandPistolTextureHolder.mainTexture);
+
+			OpenShop(true);
+			Do("SHOP(Clone) InstanceInventory");
+			Run(0.2f);
+			Assert.Equal("Slot_PistolRight", Named("1001").transform.parent.name);
+			Assert.Equal("Slot_PistolLeft", Named("1002").transform.parent.name);
+			loadout = Find<InventoryManager>();
+			Assert.Same(loadout.MainPistolIdThumbnails[1001], loadout.mainPistolTextureHolder.mainTexture);
+			Assert.Same(loadout.OffHandPistolIdThumbnails[1002], loadout.offhandPistolTextureHolder.mainTexture);
 
 			Do("INVENTORY_BUTTONED(Clone) DestroyInventoryInstance");
 			Do("SHOP(Clone) DestroyShopInstance");
@@ -62,6 +72,7 @@ namespace Tests
 		{
 			OpenShop();
 			Do("SHOP(Clone) BankActivate");
+			Assert.Equal("$ 0.99", Named("Gold1000").transform.Find("BuyButton").GetComponentInChildren<UILabel>().text);
 			int gold = Gold;
 			Do("STORE_MANAGER_LANTERIO BuyGoldCoins_TierOne");
 			Assert.Equal(gold, Gold);
@@ -77,6 +88,9 @@ namespace Tests
 			Do("STORE_MANAGER_LANTERIO CancelLoading");
 			Assert.Equal("Purchase cancelled.", Named("Message").GetComponent<UILabel>().text);
 			Assert.False(Named("StorePopup").transform.Find("CancelButton").gameObject.activeSelf);
+			Do("SHOP(Clone) PistolsActivate");
+			Do("SHOP(Clone) BankActivate");
+			Assert.True(Named("BankTab").activeSelf);
 			NoScriptErrors();
 		}
 
@@ -154,6 +168,7 @@ namespace Tests
 			Assert.Equal(new[] { "1001", "2099", "3002" }, Find<mainInventoryManager>().GetComponentsInChildren<inventoryEntryItem>().Select(i => i.name).OrderBy(n => n));
 			Assert.Equal("AccessoryBackpack", Named("3002").GetComponentInParent<inventoryContainer>().name);
 			Assert.Equal("ArmorBackpack", Named("2099").GetComponentInParent<inventoryContainer>().name);
+			Assert.Equal("3", Named("Count").GetComponent<UILabel>().text);
 			Assert.False(Named("INVENTORY_BUTTONED(Clone)").transform.Find("Slot_PistolLeft").gameObject.activeSelf);
 
 			Do("Slot_Health OpenSelectionScreen");
@@ -163,6 +178,10 @@ namespace Tests
 			Do("2099 OnClickResetContainer");
 			Assert.False(GeneralTools.isHealerActive);
 			Assert.False(moneyGuiManager.isHealerSelected);
+			OpenShop(true);
+			Do("SHOP(Clone) InstanceInventory");
+			Run(0.2f);
+			Assert.Equal("3", Named("Count").GetComponent<UILabel>().text);
 			NoScriptErrors();
 		}
 	}
