@@ -1,4 +1,5 @@
-// Stand-in for I2 Localization: languages and terms read from the game's language data file (Resources/I2Languages.csv).
+// Stand-in for I2 Localization: languages and terms read from the game's language data file (Resources/I2Languages.csv);
+// it starts in the language its last run kept, else in the device's language when the data has it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,20 +12,27 @@ namespace I2.Loc
 		static List<string> languages;
 		static Dictionary<string, string[]> terms;
 		static string currentLanguage;
+		const string LanguagePrefsKey = "I2 CurrentLanguage";
 
 		public static string CurrentLanguage
 		{
 			get { Load(); return currentLanguage; }
-			set { Load(); currentLanguage = value; }
+			set { Load(); currentLanguage = value; UnityEngine.PlayerPrefs.SetString(LanguagePrefsKey, value); }
 		}
 
 		/// <summary>True when the data file has this language; with discardRegion, "English" also matches "English (United States)".</summary>
 		public static bool HasLanguage(string language, bool discardRegion = true)
 		{
 			Load();
+			return Match(language, discardRegion) != null;
+		}
+
+		/// <summary>The data file's name of this language, or null.</summary>
+		static string Match(string language, bool discardRegion)
+		{
 			foreach (string l in languages)
-				if (l == language || (discardRegion && StripRegion(l) == StripRegion(language))) return true;
-			return false;
+				if (l == language || (discardRegion && StripRegion(l) == StripRegion(language))) return l;
+			return null;
 		}
 
 		/// <summary>The term's text in the current language; empty when the term or its text is missing.</summary>
@@ -65,7 +73,8 @@ namespace I2.Loc
 							terms[rows[r][0]] = rows[r].GetRange(1, rows[r].Count - 1).ToArray();
 				}
 			}
-			if (currentLanguage == null && languages.Count > 0) currentLanguage = languages[0];
+			if (currentLanguage == null)
+				currentLanguage = Match(UnityEngine.PlayerPrefs.GetString(LanguagePrefsKey), false) ?? Match(UnityEngine.Application.systemLanguage.ToString(), true) ?? (languages.Count > 0 ? languages[0] : null);
 		}
 
 		/// <summary>RFC 4180 style: fields split by commas, quoted fields may hold commas, quotes ("") and line breaks.</summary>
