@@ -41,6 +41,16 @@ namespace Host
 			pause.Add<pauseMenuController>();
 			pause.Add<Button_MenuAndPanelSceneOpener>();
 
+			// before menuFlowController: its Start creates the saved volumes that menuFlowController.Start applies
+			root.Add<RootGameDataSaveLoad>(r =>
+			{
+				r.goldCoinLabel = hud.Child<UILabel>("GoldLabel");
+				r.dollarsLabel = hud.Child<UILabel>("DollarLabel");
+				r.visitBankScreenQuestion = ui.Child<TweenPosition>("VisitBankQuestion");
+				r.thankYouScreenPopup = ui.Child<TweenPosition>("ThankYouPopup");
+				r.RootNGUIforInstances = ui;
+			});
+
 			GameObject ad = Build.Obj("ShowMeAdPanel", ui);
 			menuFlowController flow = root.Add<menuFlowController>(f =>
 			{
@@ -62,14 +72,6 @@ namespace Host
 				f.practice_fstflicktime = Label(practice, "FastestFlickTime"); f.practice_rewardBonus = Label(practice, "RewardBonus");
 				f.dead_failPrestige = Label(ResultPanel("FailDeadPanel", ui, out f.failDeadTweener), "Prestige");
 				f.prereq_failPrestige = Label(ResultPanel("PrereqFailPanel", ui, out f.prereqFailTweener), "Prestige");
-			});
-			root.Add<RootGameDataSaveLoad>(r =>
-			{
-				r.goldCoinLabel = flow.inGameHud.Child<UILabel>("GoldLabel");
-				r.dollarsLabel = flow.inGameHud.Child<UILabel>("DollarLabel");
-				r.visitBankScreenQuestion = ui.Child<TweenPosition>("VisitBankQuestion");
-				r.thankYouScreenPopup = ui.Child<TweenPosition>("ThankYouPopup");
-				r.RootNGUIforInstances = ui;
 			});
 			flow.gameLevelLoader = root.Add<wantedLevelLoader>(w => w.sceneryPrefabs = new Object[] { Resources.Load("scenery01"), Resources.Load("scenery02") });
 			root.Add<LanguageLocalizationManager>();
