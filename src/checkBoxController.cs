@@ -61,8 +61,7 @@ public class checkBoxController : MonoBehaviour
 			PlayerPrefs.SetInt(thisCheckboxPrefsId,1);	
 		else{
 			PlayerPrefs.SetInt(thisCheckboxPrefsId,0);
-			// The popup is shown only when ads are turned back on, which means the box is
-			// unticked.
+			// The popup is shown only when the box is unticked, which turns ads off.
 			GlobalPopup.SimplePopupInstanceSmallOneTime(ScriptLocalization.Get("settings_addActivationTitle"),ScriptLocalization.Get("settings_addActivationDesc"),.0f,false,"adsActivateQuestion",true);
 		}
 		GeneralTools.playerWantsToSeeAds = value;
