@@ -23,6 +23,8 @@ namespace Tests
 			Assert.Equal(0, CryptoPlayerPrefs.GetInt("Enc_Prestige"));
 			Assert.Equal(1001, PlayerPrefs.GetInt("Acc_PistolRight"));
 			Assert.Equal(1f, PlayerPrefs.GetFloat("masterMusicVolume"));
+			Assert.Equal(1f, MasterAudio.PlaylistMasterVolume);
+			Assert.Equal(1f, MasterAudio.MasterVolumeLevel);
 			Assert.Equal(1, PlayerPrefs.GetInt("visualBloodEffects"));
 			Assert.Equal(2, PlayerPrefs.GetInt("PlatformQualityLevel"));
 			Assert.Equal(1, PlayerPrefs.GetInt("GamePlayCount"));
@@ -38,11 +40,13 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheSecondGiftComesOnTheFourthLaunchOnlyAndTheArrowShowsOnce()
+		public void TheSecondGiftComesOnTheFourthLaunchOnlyInTheDevicesLanguageAndTheArrowShowsOnce()
 		{
+			Engine.SystemLanguage = SystemLanguage.Turkish;
 			Boot();
+			Assert.Equal(new[] { "Teşekkürler!" }, Popups("POPUP_SIMPLE_SMALL_ROOT"));
 			var gold = new List<int> { Gold };
-			for (int i = 0; i < 4; i++) { Relaunch(); gold.Add(Gold); }
+			for (int i = 0; i < 4; i++) { Relaunch(); gold.Add(Gold); if (i == 2) Assert.Equal(new[] { "Teşekkürler!" }, Popups("POPUP_SIMPLE_ROOT")); }
 			Assert.Equal(new[] { 1000, 1000, 1000, 2000, 2000 }, gold);
 			Assert.Equal(5, PlayerPrefs.GetInt("GamePlayCount"));
 			Assert.DoesNotContain(Object.FindObjectsOfType<Transform>(), t => t.name == "HelpArrowTutorial(Clone)");
@@ -111,7 +115,7 @@ namespace Tests
 			Do("AdsCheck SetDisableAds false");
 			Do("AdsCheck SetDisableAds false");
 			Assert.False(GeneralTools.playerWantsToSeeAds);
-			Assert.Equal(new[] { "Ads Turned On" }, Popups("POPUP_SIMPLE_SMALL_ROOT").Where(t => t != "Thank You!"));
+			Assert.Equal(new[] { "Ads Turned Off" }, Popups("POPUP_SIMPLE_SMALL_ROOT").Where(t => t != "Thank You!"));
 			Do("HighQualityCheck SetEnableHighQuality false");
 			Run(0.5f);
 			Assert.Equal(0, PlayerPrefs.GetInt("highQualityRender"));
