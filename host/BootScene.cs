@@ -36,6 +36,16 @@ namespace Host
 			interscene.Add<escapeKeyGotoMainMenu>();
 			GameObject hud = Build.Obj("InGameHud", ui);
 
+			// before menuFlowController: its Start creates the saved volumes that menuFlowController.Start applies
+			root.Add<RootGameDataSaveLoad>(r =>
+			{
+				r.goldCoinLabel = hud.Child<UILabel>("GoldLabel");
+				r.dollarsLabel = hud.Child<UILabel>("DollarLabel");
+				r.visitBankScreenQuestion = ui.Child<TweenPosition>("VisitBankQuestion");
+				r.thankYouScreenPopup = ui.Child<TweenPosition>("ThankYouPopup");
+				r.RootNGUIforInstances = ui;
+			});
+
 			GameObject ad = Build.Obj("ShowMeAdPanel", ui);
 			menuFlowController flow = root.Add<menuFlowController>(f =>
 			{
@@ -69,14 +79,6 @@ namespace Host
 				f.prereq_failPrestige = Label(prereq, "Prestige");
 				ResultButton(prereq, root, "RetryButton", "ReloadLevelActual");
 				ResultButton(prereq, root, "MapButton", "LoadStoryMapMenu");
-			});
-			root.Add<RootGameDataSaveLoad>(r =>
-			{
-				r.goldCoinLabel = flow.inGameHud.Child<UILabel>("GoldLabel");
-				r.dollarsLabel = flow.inGameHud.Child<UILabel>("DollarLabel");
-				r.visitBankScreenQuestion = ui.Child<TweenPosition>("VisitBankQuestion");
-				r.thankYouScreenPopup = ui.Child<TweenPosition>("ThankYouPopup");
-				r.RootNGUIforInstances = ui;
 			});
 			flow.gameLevelLoader = root.Add<wantedLevelLoader>(w => w.sceneryPrefabs = new Object[] { Resources.Load("scenery01"), Resources.Load("scenery02") });
 			root.Add<LanguageLocalizationManager>();
