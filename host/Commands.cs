@@ -8,7 +8,7 @@ namespace Host
 {
 	/// <summary>
 	/// The typed commands, one a line: "&lt;object&gt; &lt;method&gt; [argument]" sends the message as an NGUI button does;
-	/// tap, touch, drag, release, key, answer, wait, load, screen and quit drive the rest.
+	/// tap, touch, drag, release, key, type, answer, wait, load, screen and quit drive the rest.
 	/// </summary>
 	public static class Commands
 	{
@@ -42,6 +42,7 @@ namespace Host
 				case "release": Engine.TouchUp(0); break;
 				case "answer": UnionAssets.FLE.MobileNativeDialogs.NextAnswer = (UnionAssets.FLE.MNDialogResult)Enum.Parse(typeof(UnionAssets.FLE.MNDialogResult), p[1], true); return;
 				case "tap": Send(Find(Rest(p, 1)), "OnClick", null); break;
+				case "type": Engine.Type(Rest(p, 1)); break;
 				default:
 					object arg = p.Length > 2 ? Arg(string.Join(" ", p.Skip(2))) : null;
 					Send(Find(p[0]), p[1], arg);

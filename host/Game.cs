@@ -36,10 +36,11 @@ namespace Host
 			Engine.Tick(Commands.Frame);
 		}
 
-		/// <summary>The text of every active label, top of the hierarchy first: what the screen shows.</summary>
+		/// <summary>The text of every active label, top of the hierarchy first, then what the last frame's OnGUI showed and every active GUIText: what the screen shows.</summary>
 		public static IEnumerable<string> ScreenText()
 		{
-			return Object.FindObjectsOfType<UILabel>().Where(l => l.enabled && !string.IsNullOrEmpty(l.text)).Select(l => l.name + ": " + l.text);
+			return Object.FindObjectsOfType<UILabel>().Where(l => l.enabled && !string.IsNullOrEmpty(l.text)).Select(l => l.name + ": " + l.text)
+				.Concat(Engine.GUIShown).Concat(Object.FindObjectsOfType<GUIText>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text)).Select(t => t.name + ": " + t.text));
 		}
 
 		static partial void BuildBoot();

@@ -34,16 +34,16 @@ namespace Host
 			GameObject manual = Build.Obj("ManualJoin", lobby);
 			NetworkManualJoinManager join = manual.Add<NetworkManualJoinManager>(m =>
 			{
-				m.firstOctet = LanInput(manual, "FirstOctet"); m.secondOctet = LanInput(manual, "SecondOctet");
-				m.thirdOctet = LanInput(manual, "ThirdOctet"); m.fourthOctet = LanInput(manual, "FourthOctet");
-				m.port = LanInput(manual, "Port");
+				m.firstOctet = LanInput(manual, "FirstOctet", 3, m.GenerateServiceInfo); m.secondOctet = LanInput(manual, "SecondOctet", 3, m.GenerateServiceInfo);
+				m.thirdOctet = LanInput(manual, "ThirdOctet", 3, m.GenerateServiceInfo); m.fourthOctet = LanInput(manual, "FourthOctet", 3, m.GenerateServiceInfo);
+				m.port = LanInput(manual, "Port", 5, m.GenerateServiceInfo);
 				m.enterGameButton = manual.Child<UIButton>("EnterGameButton");
 			});
 			return lobby.Add<NetworkConnectionManager>(n =>
 			{
 				n.networkRoot = Resources.Load("networkRoot") as GameObject;
 				n._myTweener = tween;
-				n.playerNameInput = LanInput(lobby, "PlayerNameInput");
+				n.playerNameInput = LanInput(lobby, "PlayerNameInput", 0, n.ChangePlayerNameAndSave);
 				n.serviceEntryPrefab = Resources.Load("LanServiceEntry") as GameObject;
 				n.serviceEntryGrid = grid;
 				n.StartServerButton = lobby.Child<UIButton>("StartServerButton").gameObject;
@@ -55,11 +55,13 @@ namespace Host
 			});
 		}
 
-		static UIInput LanInput(GameObject parent, string name)
+		/// <summary>A typed field: a tap gives it the keyboard; it takes up to limit characters (0: any) and calls submit when typed into.</summary>
+		static UIInput LanInput(GameObject parent, string name, int limit, System.Action submit)
 		{
 			GameObject go = Build.Obj(name, parent);
+			go.Add<BoxCollider>();
 			UILabel label = Label(go, "Label");
-			return go.Add<UIInput>(i => i.label = label);
+			return go.Add<UIInput>(i => { i.label = label; i.characterLimit = limit; i.onSubmit = submit; });
 		}
 
 		static partial void RegisterLanPrefabs()

@@ -125,6 +125,7 @@ yield return null;
 	
 	IEnumerator timeCounter()
 	{
+		flickTime = 0;
 		while(true)
 		{
 			flickTime += Time.deltaTime;
@@ -172,7 +173,7 @@ if(Application.platform == RuntimePlatform.Android || Application.platform == Ru
 
 	
 	/// <summary>
-	/// flickTime is not cleared here; it only returns to zero after CalculateSpeed.
+	/// flickTime is not cleared here; timeCounter starts it from zero at each touch.
 	/// </summary>
 	public bool resetData()
 	{

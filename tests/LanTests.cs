@@ -135,8 +135,8 @@ namespace Tests
 			closed.Start();
 			int port = ((IPEndPoint)closed.LocalEndpoint).Port;
 			closed.Stop();
-			Named("Port").GetComponent<UIInput>().value = port.ToString();
-			Do("ManualJoin GenerateServiceInfo");
+			Do("tap Port");
+			Do("type " + port);
 			Do("ManualJoin EnterGame");
 			Run(1f);
 			Assert.Contains("Description: Could not connect to the address you entered.", Host.Game.ScreenText());

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using ChartboostSDK;
 using SimpleRagdoll;
 using UnityEngine;
@@ -12,7 +11,6 @@ namespace Tests
 	public class MiscTests : GameTest
 	{
 		static int Gold { get { return CryptoPlayerPrefs.GetInt("Enc_GC"); } }
-		static object Private(object o, string field) { return o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o); }
 		static string[] Achievements() { return Object.FindObjectsOfType<GlobalPopupActual>().Where(p => p.name == "POPUP_SIMPLE_ACHIEVEMENT(Clone)").Select(p => p.popupDescription.text).ToArray(); }
 		// A tap on an OnGUI button, given in GUI coordinates (y from the top).
 		static void Click(float x, float y) { Do("touch " + x + " " + (720 - y)); Do("release"); }
@@ -141,30 +139,34 @@ namespace Tests
 		// ---- 18 the save-system demo ----
 
 		[Fact]
-		public void SaveDemoSavesSlotsAndLoadsThemBackIntoTheShownFields()
+		public void SaveDemoSavesTheEditedValuesToASlotAndLoadsThemBackIntoTheShownPanel()
 		{
 			Boot();
 			Do("load " + Host.Game.SaveDemoScene);
-			Example demo = Find<Example>();
 			Transform cube = Named("Cube").transform;
-			demo.vec2 = new Vector2(40, 75);
-			demo.intArray[0] = 7;
+			// the Int slider runs from x 50 to 210 (0 to 500) at y 405; the String field lies at GUI y 381
+			Do("touch 60 405");
+			Do("drag 130 405");
+			Do("release");
+			Click(100, 381);
+			Do("type hello");
 			Do("key RightArrow");
 			Run(0.1f);
-			Click(101, 24);
-			demo.vec2 = new Vector2(1, 2);
-			demo.intArray[0] = 9;
+			Click(129, 24);
+			Do("touch 180 405");
+			Do("release");
+			Click(100, 381);
+			Do("type bye");
 			Do("key UpArrow");
 			Run(0.1f);
-			Click(157, 24);
-			Click(665 + 80 + 11, 24);
+			Click(101, 24);
+			Click(665 + 108 + 11, 24);
 			Assert.Equal(new Vector3(0.02f, 0f, 0f), cube.position);
-			Assert.Equal("40, 75", Private(demo, "vec2String"));
-			Assert.Equal("7, 20, 30, 40, 50, ", Private(demo, "iAS"));
-			Click(665 + 136 + 11, 24);
-			Assert.Equal(new Vector3(0.02f, 0.02f, 0f), cube.position);
-			Assert.Equal("1, 2", Private(demo, "vec2String"));
-			Assert.Equal(new Vector2(1, 2), demo.vec2);
+			string[] screen = Host.Game.ScreenText().ToArray();
+			Assert.Contains("GUI.Label: Int: 250", screen);
+			Assert.Contains("GUI.Label: String: hello", screen);
+			Assert.Contains("GUI.Label: 406", screen);
+			Assert.Contains("GUI.TextField: bye", screen);
 			NoScriptErrors();
 		}
 

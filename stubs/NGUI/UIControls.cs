@@ -1,4 +1,4 @@
-// Stand-in for NGUI: the input controls (UIInput, UISlider, UIToggle, UIButton); they keep their state.
+// Stand-in for NGUI: the input controls (UIInput, UISlider, UIToggle, UIButton); they keep their state, a tapped UIInput takes the keyboard.
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
@@ -15,6 +15,19 @@ public class UIInput : MonoBehaviour
 			mValue = value ?? "";
 			if (label != null) label.text = mValue;
 		}
+	}
+	/// <summary>The most characters the field takes; 0: no limit.</summary>
+	public int characterLimit;
+	/// <summary>What the field calls when the keyboard submits it (the inspector's On Submit); nothing when null.</summary>
+	public System.Action onSubmit;
+
+	/// <summary>A tap gives the field the keyboard, which opens with its text selected: what is typed takes its place, cut at characterLimit, and is submitted.</summary>
+	void OnClick() { Engine.Keyboard = Submit; }
+
+	void Submit(string text)
+	{
+		value = characterLimit > 0 && text.Length > characterLimit ? text.Substring(0, characterLimit) : text;
+		if (onSubmit != null) onSubmit();
 	}
 }
 

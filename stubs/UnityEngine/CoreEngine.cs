@@ -100,6 +100,7 @@ namespace UnityEngine
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components.ToArray())
 						if (!(c is MonoBehaviour) && !c.destroyed) Guard(c.OnEngineTick);
+			GUI.BeginFrame();
 			Call(Behaviours(), "OnGUI");
 			ResumeCoroutines(true);
 			InputEndFrame();
