@@ -36,11 +36,13 @@ namespace Host
 			Engine.Tick(Commands.Frame);
 		}
 
-		/// <summary>The text of every active label that is not faded out (nor its panels), top of the hierarchy first: what the screen shows.</summary>
+		/// <summary>The text of every active label that is not faded out (nor its panels), top of the hierarchy first, then what
+		/// the last frame's OnGUI showed and every active GUIText: what the screen shows.</summary>
 		public static IEnumerable<string> ScreenText()
 		{
 			return Object.FindObjectsOfType<UILabel>().Where(l => l.enabled && !string.IsNullOrEmpty(l.text) && l.alpha > 0f
-				&& l.GetComponentsInParent<UIPanel>().All(p => p.alpha > 0f)).Select(l => l.name + ": " + l.text);
+				&& l.GetComponentsInParent<UIPanel>().All(p => p.alpha > 0f)).Select(l => l.name + ": " + l.text)
+				.Concat(Engine.GUIShown).Concat(Object.FindObjectsOfType<GUIText>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text)).Select(t => t.name + ": " + t.text));
 		}
 
 		static partial void BuildBoot();
