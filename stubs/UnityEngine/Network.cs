@@ -81,6 +81,7 @@ namespace UnityEngine
 		static int levelPrefix;
 		static bool queueRunning = true;
 		static readonly HashSet<int> sendingDisabled = new HashSet<int>();
+		static readonly List<KeyValuePair<int, Action>> held = new List<KeyValuePair<int, Action>>();
 		static float syncTimer;
 		static bool realTime;
 		static System.Diagnostics.Stopwatch wallClock;
@@ -197,7 +198,7 @@ namespace UnityEngine
 			if (enabled) sendingDisabled.Remove(group); else sendingDisabled.Add(group);
 		}
 
-		/// <summary>Messages sent under an older prefix than this side's are dropped on arrival.</summary>
+		/// <summary>Messages sent under an older prefix than this side's are dropped on arrival, those under a newer one held (see Deliver); the prefix goes back to 0 when this side's network shuts down.</summary>
 		public static void SetLevelPrefix(int prefix) { levelPrefix = prefix; }
 
 		// ---- stand-in internals ----
@@ -263,6 +264,8 @@ namespace UnityEngine
 			}
 			if (listener != null) { listener.Stop(); listener = null; }
 			peer = Peer.Disconnected;
+			levelPrefix = 0;
+			held.Clear();
 			myIndex = 0;
 			myPort = 0;
 		}
@@ -271,6 +274,8 @@ namespace UnityEngine
 		internal static void Tick(float dt)
 		{
 			KeepToWallClock();
+			KeyValuePair<int, Action> h;
+			while (queueRunning && held.Count > 0 && (h = held[0]).Key <= levelPrefix) { held.RemoveAt(0); Deliver(h.Key, h.Value); }
 			NetworkEvent e;
 			while (queueRunning && inbox.TryDequeue(out e)) Handle(e);
 			SyncState(dt);
@@ -302,7 +307,6 @@ namespace UnityEngine
 			useNat = false;
 			maxConnections = 0;
 			sendRate = 15f;
-			levelPrefix = 0;
 			queueRunning = true;
 			sendingDisabled.Clear();
 			syncTimer = 0f;
@@ -472,10 +476,22 @@ namespace UnityEngine
 				}
 			}
 			if (!runHere) return;
-			if (prefix < levelPrefix) return;
-			NetworkView view = FindView(key);
-			if (view == null) { Debug.LogWarning("RPC " + name + " received for a network view that does not exist here: " + key); return; }
-			InvokeRpc(view, name, args, new NetworkMessageInfo(new NetworkPlayer(sender), time, view));
+			Deliver(prefix, () =>
+			{
+				NetworkView view = FindView(key);
+				if (view == null) { Debug.LogWarning("RPC " + name + " received for a network view that does not exist here: " + key); return; }
+				InvokeRpc(view, name, args, new NetworkMessageInfo(new NetworkPlayer(sender), time, view));
+			});
+		}
+
+		/// <summary>
+		/// Runs a message sent under this side's level prefix and drops one of an older prefix. One of a newer prefix is meant
+		/// for a level this side has not loaded yet: it is held until this side has set that prefix and its queue runs again.
+		/// </summary>
+		static void Deliver(int prefix, Action run)
+		{
+			if (prefix > levelPrefix) held.Add(new KeyValuePair<int, Action>(prefix, run));
+			else if (prefix == levelPrefix) run();
 		}
 
 		/// <summary>Runs the [RPC] method of that name on every script of the view's game object.</summary>
@@ -578,10 +594,11 @@ namespace UnityEngine
 			double time = r.reader.ReadDouble();
 			string key = r.reader.ReadString();
 			byte[] state = r.reader.ReadBytes(r.reader.ReadInt32());
-			if (prefix < levelPrefix) return;
-			NetworkView view = FindView(key);
-			if (view == null || view.observed == null) return;
-			CallSerialize(view.observed, new BitStream(state), new NetworkMessageInfo(new NetworkPlayer(sender), time, view));
+			Deliver(prefix, () =>
+			{
+				NetworkView view = FindView(key);
+				if (view != null && view.observed != null) CallSerialize(view.observed, new BitStream(state), new NetworkMessageInfo(new NetworkPlayer(sender), time, view));
+			});
 		}
 
 		static bool CallSerialize(Component c, BitStream s, NetworkMessageInfo info)
