@@ -207,6 +207,9 @@ public class LAN_Messages : MonoBehaviour
 		}
 		else
 		{
+			// As late as an image would leave, so neither side loads the duel (dropping the lobby's messages)
+			// before the other's portrait has arrived.
+			yield return new WaitForSeconds(0.4f);
 			// The false flag tells the receiver there is no image so it clears its enemy portrait.
 			networkView.RPC("ReceiveOtherPortrait", RPCMode.Others, null, false); // false for image cant be sent )	
 		}
@@ -253,6 +256,7 @@ public class LAN_Messages : MonoBehaviour
 			if(Debug.isDebugBuild){
 				Debug.Log("ReceivePortraitActual File.WriteAllBytes byte length " + receiveDataBytes.Length + "to path : "  +   enemyPortraitPath);    }
 			
+			Directory.CreateDirectory(enemyPortraitPathFolder);
 			File.WriteAllBytes(enemyPortraitPath, receiveDataBytes);
 		
 			yield return new WaitForSeconds(0.5f);
