@@ -514,6 +514,7 @@ public class pistolHandlerRealtime : MonoBehaviour {
 		bulletShotData newBullet=new bulletShotData();
 		newBullet.flickTimeOfBullet=flickTime;
 		newBullet.isPunchingPistol=pistolsData.isPunchingPistol;
+		bulletData.isNullBullet=false;
 		bulletData.BulletSpawned(newBullet,levelScoreController);
 		
 		// The flash and light last about one and a half frames.

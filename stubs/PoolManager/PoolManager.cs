@@ -24,7 +24,6 @@ namespace PathologicalGames
 				if (!pools.TryGetValue(poolName, out pool) || pool == null || System.Array.IndexOf(Object.FindObjectsOfType(typeof(SpawnPool)), pool) < 0)
 				{
 					GameObject go = new GameObject(poolName);
-					Object.DontDestroyOnLoad(go);
 					pool = go.AddComponent<SpawnPool>();
 					pool.poolName = poolName;
 					pools[poolName] = pool;
