@@ -17,7 +17,7 @@ namespace Tests
 		{
 			readonly Process p;
 			readonly List<string> lines = new List<string>();
-			int mark;
+			int mark, stepped = -1;
 			public readonly string Dir;
 
 			public Copy(string dir, string playerName, byte[] portrait, int portOffset)
@@ -43,6 +43,8 @@ namespace Tests
 
 			public void Do(params string[] commands) { foreach (string c in commands) p.StandardInput.WriteLine(c); p.StandardInput.Flush(); }
 			public void Mark() { lock (lines) mark = lines.Count; }
+			/// <summary>Plays a quarter second and shows the screen, once the last screen has shown: a busy copy falls no further behind.</summary>
+			public void Step() { lock (lines) { if (lines.Count <= stepped) return; stepped = lines.Count; } Do("wait 0.25", "screen"); }
 			/// <summary>Whether a line since the last mark holds the text.</summary>
 			public bool Saw(string text) { lock (lines) return lines.FindIndex(mark, l => l.Contains(text)) >= 0; }
 			public string Output { get { lock (lines) return string.Join("\n", lines); } }
@@ -57,43 +59,61 @@ namespace Tests
 			while (!done())
 			{
 				Assert.True(w.Elapsed.TotalSeconds < seconds, "timed out waiting\n" + string.Join("\n=====\n", Array.ConvertAll(copies, c => c.Output)));
-				foreach (Copy c in copies) c.Do("wait 0.25", "screen");
+				foreach (Copy c in copies) c.Step();
 				Thread.Sleep(250);
 			}
 		}
+
+		static string Id(Copy c) { return File.ReadAllText(Path.Combine(c.Dir, "deviceUniqueIdentifier.txt")).Trim(); }
 
 		[Fact]
 		public void TwoCopiesFindEachOtherDuelAndBothSaveTheResult()
 		{
 			Texture2D face = new Texture2D(8, 8);
 			int ports = 100 * new System.Random().Next(1, 250);
-			using (Copy a = new Copy(Path.Combine(DataDir, "a"), "Anna", face.EncodeToJPG(), ports))
+			using (Copy a = new Copy(Path.Combine(DataDir, "a"), "Anna", null, ports))
 			using (Copy b = new Copy(Path.Combine(DataDir, "b"), "Bob", face.EncodeToJPG(), ports))
+			using (Copy c = new Copy(Path.Combine(DataDir, "c"), "The Dude", null, ports))
 			{
 				a.Do("wait 3", "LanLobby LoadNetworkControls", "LanLobby StartNetworkServerOTC");
 				b.Do("wait 3", "LanLobby LoadNetworkControls", "LanLobby SearchServerOTC");
+				c.Do("wait 3");
 				Until(() => b.Saw("127.0.0.1  @ ") && b.Saw("  Anna"), 30, a, b);
 				b.Do("tap 127.0.0.1");
 				Until(() => a.Saw("ClientName: Bob") && b.Saw("ServerName: Anna"), 30, a, b);
 				a.Do("mainController CountStartActual");
 				Until(() => b.Saw("FIRE!"), 40, a, b);
+				// Bob misses; Anna's head shot comes after his figure's fake bullet went back to the pool
 				b.Do("touch 1100 100", "drag 100 650", "release");
-				a.Do("touch 1100 100", "drag 640 362", "release");
+				a.Do("wait 5", "touch 1100 100", "drag 640 362", "release");
 				a.Mark(); b.Mark();
 				Until(() => a.Saw("Money:") && b.Saw("Money:"), 30, a, b);
 				Assert.True(a.Saw("Hit: Head hit") && !a.Saw("Money: 0") && a.Saw("Prestige: +"), a.Output);
 				Assert.True(b.Saw("Money: 0") && b.Saw("FlickTime: 0.000"), b.Output);
-				foreach (Copy c in new[] { a, b })
-				{
-					Assert.Contains("\\u00221,0\\u0022", File.ReadAllText(Path.Combine(c.Dir, "mpIdList.save")));
-					Assert.True(File.Exists(Path.Combine(c.Dir, "Portrait", "enemyPortrait.jpg")));
-				}
+				foreach (Copy x in new[] { a, b }) Assert.Contains("\\u00221,0\\u0022", File.ReadAllText(Path.Combine(x.Dir, "mpIdList.save")));
+				Assert.True(File.Exists(Path.Combine(a.Dir, "Portrait", "enemyPortrait.jpg")));
 
 				b.Do("networkRoot(Clone) CloseTheServerAndBroadcast");
 				a.Mark(); b.Mark();
 				Until(() => a.Saw("Label: Anna") && b.Saw("Label: Bob"), 30, a, b);
-				Assert.True(a.Quit() && b.Quit());
-				Assert.DoesNotContain("Exception", a.Output + b.Output);
+				Assert.True(b.Quit());
+
+				// Anna takes a photo and hosts again; The Dude, who has none, joins and loses to her head shot
+				a.Do("LanLobby OpenPhotoMenu", "wait 0.5", "PlayerCustomization(Clone) TakePhotoFromCamera", "wait 0.5", "PlayerCustomization(Clone) UsePhotoAsPortrait",
+					"LanLobby LoadNetworkControls", "LanLobby StartNetworkServerOTC");
+				c.Do("LanLobby LoadNetworkControls", "LanLobby SearchServerOTC");
+				Until(() => c.Saw("  Anna"), 30, a, c);
+				c.Do("tap 127.0.0.1");
+				Until(() => a.Saw("ClientName: The Dude") && c.Saw("ServerName: Anna"), 30, a, c);
+				a.Do("mainController CountStartActual");
+				Until(() => a.Saw("FIRE!"), 40, a, c);
+				a.Do("touch 1100 100", "drag 640 362", "release");
+				a.Mark(); c.Mark();
+				Until(() => a.Saw("Money:") && c.Saw("Money:"), 30, a, c);
+				Assert.Contains(Id(a) + "," + Id(c), File.ReadAllText(Path.Combine(a.Dir, "mpIdList.save")));
+				Assert.True(File.Exists(Path.Combine(c.Dir, "Portrait", "enemyPortrait.jpg")));
+				Assert.True(a.Quit() && c.Quit());
+				Assert.DoesNotContain("Exception", a.Output + b.Output + c.Output);
 			}
 		}
 
