@@ -292,7 +292,7 @@ namespace UnityEngine
 			if (wallClock == null) { wallClock = System.Diagnostics.Stopwatch.StartNew(); wallBase = Time.realtimeSinceStartup; return; }
 			double ahead = Time.realtimeSinceStartup - wallBase - wallClock.Elapsed.TotalSeconds;
 			if (ahead > 0.001) Thread.Sleep((int)(ahead * 1000));
-			else if (ahead < -0.5) wallBase -= ahead;
+			else if (ahead < -0.5) wallBase += ahead;
 		}
 
 		internal static void Shutdown()
