@@ -199,7 +199,6 @@ public class LAN_Messages : MonoBehaviour
 		if( GeneralTools.playerPortraitBig != null)
 		{
 			byte[] bytesToSend = GeneralTools.playerPortraitBig.EncodeToJPG();
-			yield return new WaitForSeconds(0.4f);
 			if( bytesToSend.Length > 0)
 			{
 				networkView.RPC("ReceiveOtherPortrait", RPCMode.Others, bytesToSend, true); // true for image could be sent
@@ -207,12 +206,12 @@ public class LAN_Messages : MonoBehaviour
 		}
 		else
 		{
-			// As late as an image would leave, so neither side loads the duel (dropping the lobby's messages)
-			// before the other's portrait has arrived.
-			yield return new WaitForSeconds(0.4f);
 			// The false flag tells the receiver there is no image so it clears its enemy portrait.
 			networkView.RPC("ReceiveOtherPortrait", RPCMode.Others, null, false); // false for image cant be sent )	
 		}
+		// Either answer leaves at the same time and has this while to arrive before either side loads the duel
+		// (which drops the lobby's messages).
+		yield return new WaitForSeconds(0.4f);
 		yield break;
 	}
 	
