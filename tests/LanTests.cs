@@ -17,7 +17,7 @@ namespace Tests
 		{
 			readonly Process p;
 			readonly List<string> lines = new List<string>();
-			int mark, stepped = -1;
+			int mark, stepsDone, steps;
 			public readonly string Dir;
 
 			public Copy(string dir, string playerName, byte[] portrait, int portOffset)
@@ -35,7 +35,7 @@ namespace Tests
 				si.Environment["GAME_DATA_DIR"] = dir;
 				si.Environment["GAME_LAN_PORT_OFFSET"] = portOffset.ToString();
 				p = Process.Start(si);
-				p.OutputDataReceived += (s, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
+				p.OutputDataReceived += (s, e) => { if (e.Data != null) lock (lines) { if (e.Data.EndsWith("no object named step-end")) stepsDone++; lines.Add(e.Data); } };
 				p.BeginOutputReadLine();
 			}
 
@@ -43,8 +43,11 @@ namespace Tests
 
 			public void Do(params string[] commands) { foreach (string c in commands) p.StandardInput.WriteLine(c); p.StandardInput.Flush(); }
 			public void Mark() { lock (lines) mark = lines.Count; }
-			/// <summary>Plays a quarter second and shows the screen, once the last screen has shown: a busy copy falls no further behind.</summary>
-			public void Step() { lock (lines) { if (lines.Count <= stepped) return; stepped = lines.Count; } Do("wait 0.25", "screen"); }
+			/// <summary>
+			/// Plays a quarter second and shows the screen, once the last step is done (a tap on no object marks its end in
+			/// the output): a slow copy falls no further behind.
+			/// </summary>
+			public void Step() { lock (lines) { if (stepsDone < steps) return; steps++; } Do("wait 0.25", "screen", "tap step-end"); }
 			/// <summary>Whether a line since the last mark holds the text.</summary>
 			public bool Saw(string text) { lock (lines) return lines.FindIndex(mark, l => l.Contains(text)) >= 0; }
 			public string Output { get { lock (lines) return string.Join("\n", lines); } }
@@ -60,7 +63,7 @@ namespace Tests
 			{
 				Assert.True(w.Elapsed.TotalSeconds < seconds, "timed out waiting\n" + string.Join("\n=====\n", Array.ConvertAll(copies, c => c.Output)));
 				foreach (Copy c in copies) c.Step();
-				Thread.Sleep(250);
+				Thread.Sleep(50);
 			}
 		}
 
@@ -82,10 +85,10 @@ namespace Tests
 				b.Do("tap 127.0.0.1");
 				Until(() => a.Saw("ClientName: Bob") && b.Saw("ServerName: Anna"), 30, a, b);
 				a.Do("mainController CountStartActual");
-				Until(() => b.Saw("FIRE!"), 40, a, b);
-				// Bob misses; Anna's head shot comes after his figure's fake bullet went back to the pool
-				b.Do("touch 1100 100", "drag 100 650", "release");
-				a.Do("wait 5", "touch 1100 100", "drag 640 362", "release");
+				Until(() => a.Saw("FIRE!"), 40, a, b);
+				// Bob misses; Anna's head shot comes after his figure's fake bullet went back to the pool (4 s), before the end (7 s)
+				b.Do("wait 0.25", "touch 1100 100", "drag 100 650", "release");
+				a.Do("wait 5.25", "touch 1100 100", "drag 640 362", "release");
 				a.Mark(); b.Mark();
 				Until(() => a.Saw("Money:") && b.Saw("Money:"), 30, a, b);
 				Assert.True(a.Saw("Hit: Head hit") && !a.Saw("Money: 0") && a.Saw("Prestige: +"), a.Output);
