@@ -199,7 +199,6 @@ public class LAN_Messages : MonoBehaviour
 		if( GeneralTools.playerPortraitBig != null)
 		{
 			byte[] bytesToSend = GeneralTools.playerPortraitBig.EncodeToJPG();
-			yield return new WaitForSeconds(0.4f);
 			if( bytesToSend.Length > 0)
 			{
 				networkView.RPC("ReceiveOtherPortrait", RPCMode.Others, bytesToSend, true); // true for image could be sent
@@ -210,6 +209,9 @@ public class LAN_Messages : MonoBehaviour
 			// The false flag tells the receiver there is no image so it clears its enemy portrait.
 			networkView.RPC("ReceiveOtherPortrait", RPCMode.Others, null, false); // false for image cant be sent )	
 		}
+		// Either answer leaves at the same time and has this while to arrive before either side loads the duel
+		// (which drops the lobby's messages).
+		yield return new WaitForSeconds(0.4f);
 		yield break;
 	}
 	
@@ -253,6 +255,7 @@ public class LAN_Messages : MonoBehaviour
 			if(Debug.isDebugBuild){
 				Debug.Log("ReceivePortraitActual File.WriteAllBytes byte length " + receiveDataBytes.Length + "to path : "  +   enemyPortraitPath);    }
 			
+			Directory.CreateDirectory(enemyPortraitPathFolder);
 			File.WriteAllBytes(enemyPortraitPath, receiveDataBytes);
 		
 			yield return new WaitForSeconds(0.5f);
