@@ -44,10 +44,10 @@ namespace Tests
 			public void Do(params string[] commands) { foreach (string c in commands) p.StandardInput.WriteLine(c); p.StandardInput.Flush(); }
 			public void Mark() { lock (lines) mark = lines.Count; }
 			/// <summary>
-			/// Plays a quarter second and shows the screen, once the last step is done (a tap on no object marks its end in
+			/// Plays a quarter second and shows the screen, once the last step is done (a message to no object marks its end in
 			/// the output): a slow copy falls no further behind.
 			/// </summary>
-			public void Step() { lock (lines) { if (stepsDone < steps) return; steps++; } Do("wait 0.25", "screen", "tap step-end"); }
+			public void Step() { lock (lines) { if (stepsDone < steps) return; steps++; } Do("wait 0.25", "screen", "step-end mark"); }
 			/// <summary>Whether a line since the last mark holds the text.</summary>
 			public bool Saw(string text) { lock (lines) return lines.FindIndex(mark, l => l.Contains(text)) >= 0; }
 			public string Output { get { lock (lines) return string.Join("\n", lines); } }
