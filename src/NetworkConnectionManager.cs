@@ -72,6 +72,7 @@ public class NetworkConnectionManager : MonoBehaviour
 		// stays blank.
 		if(playerNameInput.label.text != string.Empty)
 		{
+			playerNetworkName = playerNameInput.label.text;
 			PlayerPrefs.SetString("playerNName",playerNameInput.label.text);
 			PlayerPrefs.Save();
 		}
