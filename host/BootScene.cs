@@ -107,7 +107,7 @@ namespace Host
 		/// out, which hides it.</summary>
 		static void ResultButton(GameObject panel, GameObject root, string name, params string[] functions)
 		{
-			Build.Button(name, panel, root, functions).Add<UIPlayTween>(t => { t.tweenTarget = panel; t.playOnClick = true; t.clickForward = false; t.disableWhenFinished = true; });
+			Build.Button(name, panel, root, functions).PlaysOut(panel);
 		}
 
 		public static UIPlayTween Tweened(GameObject go)

@@ -37,5 +37,12 @@ namespace Host
 			foreach (string f in functions) b.Add<UIButtonMessage>(m => { m.target = target; m.functionName = f; });
 			return b;
 		}
+
+		/// <summary>The button's own tween: a click plays the panel out, which hides it.</summary>
+		public static GameObject PlaysOut(this GameObject button, GameObject panel)
+		{
+			button.Add<UIPlayTween>(t => { t.tweenTarget = panel; t.playOnClick = true; t.clickForward = false; t.disableWhenFinished = true; });
+			return button;
+		}
 	}
 }

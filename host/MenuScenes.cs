@@ -43,7 +43,7 @@ namespace Host
 			credits.Add<panelEnableAndTween>();
 			credits.Add<creditsManager>();
 			credits.Add<creditsScroller>(s => s.textLabel = credits.Child<UILabel>("CreditsText").transform);
-			Build.Button("CloseButton", credits, credits, "DestroyCreditsInstance").Add<UIPlayTween>(t => { t.tweenTarget = credits; t.playOnClick = true; t.clickForward = false; t.disableWhenFinished = true; });
+			Build.Button("CloseButton", credits, credits, "DestroyCreditsInstance").PlaysOut(credits);
 			return credits;
 		}
 

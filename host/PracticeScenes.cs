@@ -85,19 +85,10 @@ namespace Host
 				t.secondStepAnimationTapper = Anim("tutTap2");
 				t.thirdStepAnimationHandOffhand = Anim("tutHand3Off"); t.thirdStepAnimationTapper = Anim("tutTap3");
 				t.navigateStepButtons = nav;
-				t.nextButton = StepButton("NextStepButton", nav, "GoNextStep");
-				t.prevButton = StepButton("PrevStepButton", nav, "GoPrevStep");
-				StepButton("ShowAgainButton", nav, "ShowMeAgain");
+				t.nextButton = Build.Button("NextStepButton", nav, flow, "GoNextStep");
+				t.prevButton = Build.Button("PrevStepButton", nav, flow, "GoPrevStep");
+				Build.Button("ShowAgainButton", nav, flow, "ShowMeAgain");
 			});
-		}
-
-		/// <summary>A tutorial button: a tap sends its function to TutorialFlow, the parent of its row.</summary>
-		static GameObject StepButton(string name, GameObject nav, string function)
-		{
-			GameObject b = Build.Obj(name, nav);
-			b.Add<BoxCollider>();
-			b.Add<UIButtonMessage>(m => { m.target = nav.transform.parent.gameObject; m.functionName = function; });
-			return b;
 		}
 
 		static AnimationClip Anim(string name) { return new AnimationClip { name = name }; }
