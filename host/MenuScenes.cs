@@ -101,13 +101,14 @@ namespace Host
 			Engine.RegisterAsset("HelpArrowTutorial", () => { GameObject a = Build.Obj("HelpArrowTutorial"); a.Add<BoxCollider>(c => c.isTrigger = true); a.Add<PopupWarningSpecial>(); return a; });
 		}
 
-		/// <summary>A popup: title, description, the rate-us button, its panel hidden until the popup shows.</summary>
+		/// <summary>A popup: title, description, the rate-us button, its panel hidden until the popup shows; the loading popup,
+		/// which nothing raises, shows as made.</summary>
 		static GameObject Popup(string name)
 		{
 			GameObject p = Build.Obj(name);
 			p.Add<GlobalPopupActual>(g =>
 			{
-				g._myPanel = p.Add<UIPanel>(u => u.alpha = 0f);
+				g._myPanel = p.Add<UIPanel>(u => u.alpha = name == "POPUP_SIMPLE_LOADING" ? 1f : 0f);
 				g.popupTitle = Label(p, "Title");
 				g.popupDescription = Label(p, "Description");
 				g.pleaseRateUsButton = Build.Obj("RateButton", p);

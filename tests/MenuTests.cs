@@ -159,6 +159,7 @@ namespace Tests
 			GlobalPopup.SimpleLoadingPopup("", "Loading...", true, false, true);
 			Run(0.1f);
 			Assert.Single(Popups("POPUP_SIMPLE_ACHIEVEMENT"));
+			Assert.Contains("Description: Loading...", Host.Game.ScreenText());
 			Run(1.5f);
 			Assert.Empty(Popups("POPUP_SIMPLE_LOADING"));
 			Find<menuFlowController>().LoadStoryMapMenu();
