@@ -82,6 +82,7 @@ namespace Host
 		static void Send(GameObject go, string method, object arg)
 		{
 			if (!go.activeInHierarchy) throw new ArgumentException("no active object named " + go.name);
+			Engine.StartPending(); // a press reaches a new scene's objects only after their Start, as in a frame
 			if (arg == null) go.SendMessage(method, SendMessageOptions.RequireReceiver);
 			else go.SendMessage(method, arg, SendMessageOptions.RequireReceiver);
 		}

@@ -72,14 +72,7 @@ namespace UnityEngine
 			Time.frameCount++;
 			NetworkTick(dt);
 			InputBeginFrame();
-
-			foreach (MonoBehaviour mb in Behaviours())
-				if (!mb.started && mb.awoken && mb.enabledFlag && mb.go.activeInHierarchy && !mb.destroyed)
-				{
-					mb.started = true;
-					object r = CallMethod(mb, "Start", null, false);
-					if (r is IEnumerator) StartRoutine(mb, (IEnumerator)r, null);
-				}
+			StartPending();
 
 			fixedAccumulator += Time.deltaTime;
 			float frameDelta = Time.deltaTime;
@@ -105,6 +98,18 @@ namespace UnityEngine
 			ResumeCoroutines(true);
 			InputEndFrame();
 			EndOfFrame();
+		}
+
+		/// <summary>Calls Start on the behaviours that have not started, as a frame does before anything else reaches them.</summary>
+		public static void StartPending()
+		{
+			foreach (MonoBehaviour mb in Behaviours())
+				if (!mb.started && mb.awoken && mb.enabledFlag && mb.go.activeInHierarchy && !mb.destroyed)
+				{
+					mb.started = true;
+					object r = CallMethod(mb, "Start", null, false);
+					if (r is IEnumerator) StartRoutine(mb, (IEnumerator)r, null);
+				}
 		}
 
 		static void EndOfFrame()
