@@ -97,18 +97,18 @@ namespace Host
 			Engine.RegisterAsset("POPUP_SIMPLE_ROOT", () => Popup("POPUP_SIMPLE_ROOT"));
 			Engine.RegisterAsset("POPUP_SIMPLE_SMALL_ROOT", () => Popup("POPUP_SIMPLE_SMALL_ROOT"));
 			Engine.RegisterAsset("POPUP_SIMPLE_ACHIEVEMENT", () => Popup("POPUP_SIMPLE_ACHIEVEMENT"));
-			Engine.RegisterAsset("POPUP_SIMPLE_LOADING", () => Popup("POPUP_SIMPLE_LOADING"));
+			Engine.RegisterAsset("POPUP_SIMPLE_LOADING", () => Popup("POPUP_SIMPLE_LOADING", 1f));
 			Engine.RegisterAsset("HelpArrowTutorial", () => { GameObject a = Build.Obj("HelpArrowTutorial"); a.Add<BoxCollider>(c => c.isTrigger = true); a.Add<PopupWarningSpecial>(); return a; });
 		}
 
-		/// <summary>A popup: title, description, the rate-us button, its panel hidden until the popup shows; the loading popup,
-		/// which nothing raises, shows as made.</summary>
-		static GameObject Popup(string name)
+		/// <summary>A popup: title, description, the rate-us button, its panel hidden until the popup shows (alpha 0), or shown
+		/// as made (alpha 1) for the loading popup, which nothing raises.</summary>
+		static GameObject Popup(string name, float alpha = 0f)
 		{
 			GameObject p = Build.Obj(name);
 			p.Add<GlobalPopupActual>(g =>
 			{
-				g._myPanel = p.Add<UIPanel>(u => u.alpha = name == "POPUP_SIMPLE_LOADING" ? 1f : 0f);
+				g._myPanel = p.Add<UIPanel>(u => u.alpha = alpha);
 				g.popupTitle = Label(p, "Title");
 				g.popupDescription = Label(p, "Description");
 				g.pleaseRateUsButton = Build.Obj("RateButton", p);
