@@ -133,6 +133,7 @@ public class LevelScoreManager : MonoBehaviour
 		practiceTargetScore = 0;
 
 		bulletsThatShotFoeAvatarList.Clear();
+		shotOutcomeList.Clear();
 		multiplayerBulletsList_Client.Clear();
 		multiplayerBulletsList_Server.Clear();
 		fastestClientBullet = new bulletShotData();
@@ -281,8 +282,8 @@ public class LevelScoreManager : MonoBehaviour
 	/// <param name="isPlayerDead">If set to <c>true</c> is player dead.</param>
 	void CollectEndDecisionData(bool isPlayerDead)
 	{
-		// The outcome history keeps every shot, so a player death earlier in a gang hunt still
-		// makes the final result a loss once the last bounty falls.
+		// The outcome history keeps every shot of this level (StartActual clears it), so a player
+		// death earlier in a gang hunt still makes the final result a loss once the last bounty falls.
 		shotOutcomeList.Add(isPlayerDead);
 		if(isPlayerDead == true)
 		{
@@ -514,8 +515,8 @@ public class LevelScoreManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The level grows with the margin in 0.2 s steps from 0.3 to 0.9. Example: winner 0.8, loser
-	/// 0.3 gives 0.5, which is level 3. A loser who never shot (above 9.9) gives level 5.
+	/// The level grows with the winner's lead in 0.2 s steps from 0.3 to 0.9. Example: winner 0.3,
+	/// loser 0.8 gives 0.5, which is level 3. A loser who never shot (above 9.9) gives level 5.
 	/// </summary>
 	int CalculateMultiplayerWinLevel(float winnerFlick, float loserFlick)
 	{
@@ -528,7 +529,7 @@ public class LevelScoreManager : MonoBehaviour
 			return returnInt;
 		}
 
-		timeDif = winnerFlick - loserFlick;
+		timeDif = loserFlick - winnerFlick;
 		// A zero or negative difference still counts as the lowest win level.
 		if(timeDif <= 0)
 		{
