@@ -76,7 +76,8 @@ public class levelManagerPractice : MonoBehaviour
 		{
 			renderer.enabled = false;
 		}
-		// Sized before placement, which fills it from the last index down to 0.
+		// Sized before placement, which fills it from the last index down to 0; GetPlacementPositionList
+		// sizes it again when there are fewer placement markers.
 		targetControllerArray = new mainTargetController[countOfTargets];
 		bountyCountyMax = countOfTargets;
 		yield return StartCoroutine(BountyInstancePlacement());
@@ -129,7 +130,7 @@ public class levelManagerPractice : MonoBehaviour
 			}
 			RightPistol = createPlayerPistol(rightPistolRoot, playerPistolResourceMan.rightPistolID);
 			rightPistolActive = true;
-			pistolTrigger RPTrigger = RightPistol.GetComponent<pistolTrigger>();
+			pistolTrigger RPTrigger = rightPistolRoot.GetComponent<pistolTrigger>();
 			pistolTriggerArray.Add(RPTrigger);
 			GoogleAnalytics.Client.SendEventHit("PlayerPistolType", "Right Pistol Practice", RightPistol.name, 1);
 		}
@@ -145,7 +146,7 @@ public class levelManagerPractice : MonoBehaviour
 			}
 			LeftPistol = createPlayerPistol(leftPistolRoot, playerPistolResourceMan.leftPistolID);
 			leftPistolActive = true;
-			pistolTrigger LPTrigger = LeftPistol.GetComponent<pistolTrigger>();
+			pistolTrigger LPTrigger = leftPistolRoot.GetComponent<pistolTrigger>();
 			pistolTriggerArray.Add(LPTrigger);
 			GoogleAnalytics.Client.SendEventHit("PlayerPistolType", "Left Pistol Practice", LeftPistol.name, 2);
 		}
@@ -160,6 +161,7 @@ public class levelManagerPractice : MonoBehaviour
 			rightPistolRoot.gameObject.SetActive(true);
 			RightPistol = createPlayerPistol(rightPistolRoot, 1);
 			rightPistolActive = true;
+			pistolTriggerArray.Add(rightPistolRoot.GetComponent<pistolTrigger>());
 		}
 		else if (!leftPistolActive && !rightPistolActive)
 		{
@@ -228,9 +230,8 @@ public class levelManagerPractice : MonoBehaviour
 			}
 			if (placementPointsTemporary.Count > 0)
 			{
-				// The exclusive upper bound skips the last remaining point while more than one is
-				// left.
-				int positionId = Random.Range(0, placementPointsTemporary.Count - 1);
+				// The exclusive upper bound lets every remaining point be drawn.
+				int positionId = Random.Range(0, placementPointsTemporary.Count);
 				Vector3 instancePoint = placementPointsTemporary[positionId];
 				currentPlacementPosition = instancePoint;
 				placementPointsTemporary.RemoveAt(positionId);
@@ -251,7 +252,11 @@ public class levelManagerPractice : MonoBehaviour
 			int goCount = bountyPlace.transform.childCount;
 			if (goCount < countOfTargets)
 			{
+				// Fewer markers than targets: the array, the one-active pick and the respawn total
+				// all take the capped count, so no slot stays empty and no respawn runs out of points.
 				countOfTargets = goCount;
+				targetControllerArray = new mainTargetController[goCount];
+				staticTargetsLeft = (totalStaticTargetCount = (bountyCountyMax = goCount));
 			}
 			if (gridVertexPlacement)
 			{
@@ -326,13 +331,13 @@ public class levelManagerPractice : MonoBehaviour
 		if (onlyOneTargetActive)
 		{
 			// Only one reroll when the pick matches lastBountyID, so a repeat is still possible;
-			// lastBountyID is updated only on that reroll.
+			// lastBountyID keeps each pick for the next comparison.
 			int activeId = Random.Range(0, bountyCountyMax);
 			if (activeId == lastBountyID)
 			{
 				activeId = Random.Range(0, bountyCountyMax);
-				lastBountyID = activeId;
 			}
+			lastBountyID = activeId;
 			targetControllerArray[activeId].ActivateSignal();
 		}
 		else

@@ -44,10 +44,20 @@ namespace Tests
 			NoScriptErrors();
 		}
 
-		[Fact]
-		public void FreePracticeSetsUpTheBottlesAgainOnceAllAreShot()
+		[Theory]
+		[InlineData(3)]
+		[InlineData(4)]
+		public void FreePracticeSetsUpTheBottlesAgainOnceAllAreShot(int targets)
 		{
-			FromBoard("LoadPracticeFree");
+			Boot();
+			Do("BoardButton ButtonPressed");
+			Run(1f);
+			Do("MenuButtons LoadPracticeFree");
+			// the scene may ask for more bottles than it has spots (3)
+			for (int i = 0; i < 60 && Find<levelManagerPractice>() == null; i++) Run(1f / 30f);
+			Assert.Empty(UnityEngine.Object.FindObjectsOfType<explodeGlassShards>());
+			Find<levelManagerPractice>().countOfTargets = targets;
+			Run(2f);
 			StartClock();
 			Run(1f);
 			explodeGlassShards[] bottles = UnityEngine.Object.FindObjectsOfType<explodeGlassShards>();
