@@ -174,15 +174,18 @@ public class pistolTrigger : MonoBehaviour {
 	{
 		while(true)
 		{
-			if (Input.touchCount > fID)
+			// The finger is looked up by its ID each frame: its index in touches shifts when another
+			// finger lifts.
+			int tID = System.Array.FindIndex(Input.touches, t => t.fingerId == fID);
+			if (tID >= 0)
 			{
-				Vector3 touchPos = Input.touches[fID].position;
+				Vector3 touchPos = Input.touches[tID].position;
 				lastTouchPos = touchPos;
 				if (isTouchOffsetActive)
 				{
 					touchPos = new Vector3(touchPos.x, touchPos.y + 35, touchPos.z);
 				}
-				switch (Input.touches[fID].phase)
+				switch (Input.touches[tID].phase)
 				{
 				case TouchPhase.Began:
 					pistolController.isMultiShootFinished = false;

@@ -106,6 +106,23 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheDrawingFingerKeepsAimingWhenAnEarlierFingerLifts()
+		{
+			StoryDuel(0);
+			Vector3 head = Camera.main.WorldToScreenPoint(Part(Outlaw(), "Head").position);
+			Engine.TouchDown(0, 640f, 500f);
+			Engine.TouchDown(1, 1100f, 100f);
+			Run(0.1f);
+			Engine.TouchUp(0);
+			Run(0.1f);
+			Engine.TouchMove(1, head.x, head.y);
+			Run(0.2f);
+			Engine.TouchUp(1);
+			WaitFor(() => Named("SuccessPanel").activeSelf);
+			Assert.Equal("Head", Text("SuccessPanel", "Accuracy"));
+		}
+
+		[Fact]
 		public void StoryDuelLostToTheOutlawShowsTheDeadPanelAndRetries()
 		{
 			StoryDuel(0);
