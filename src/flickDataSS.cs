@@ -291,8 +291,8 @@ public class flickDataSS : MonoBehaviour {
 		curveIntensity = mpToEpDistance - spToMpDistance;
 
 
-		// The result of Remap is not stored, so curveIntensity keeps its raw value.
-		GeneralTools.Remap(curveIntensity,-0.3f,0.4f,-1,1);
+		// The raw difference is remapped from -0.3..0.4 onto -1..1.
+		curveIntensity = GeneralTools.Remap(curveIntensity,-0.3f,0.4f,-1,1);
 		//calculate left or right direction
 		curveSide = Vector3.Project(mpToEpDir,mainCam.transform.right);
 

@@ -244,6 +244,8 @@ namespace Tests
 			Assert.Matches(@"^Game Score:0\nDraw Speed:0\.[0-9]+ s$", Named("Score").GetComponent<GUIText>().text);
 			Assert.Equal("30 fps", Named("FPS").GetComponent<GUIText>().text);
 			Assert.True(Named("FlickArea").transform.Find("point0") != null);
+			flickDataSS f = Find<flickDataSS>();
+			Assert.Equal(GeneralTools.Remap(f.mpToEpDistance - f.spToMpDistance, -0.3f, 0.4f, -1f, 1f), f.curveIntensity, 4);
 			NoScriptErrors();
 		}
 	}
