@@ -65,12 +65,11 @@ if(Application.platform == RuntimePlatform.Android || Application.platform == Ru
 			if(Input.touchCount > 0){
 				if(Input.GetTouch(0).phase == TouchPhase.Began){
 					
-					StartCoroutine("timeCounter");
-					
 					ballTouchPos = mainCam.ScreenPointToRay(Input.GetTouch(0).position); 
-					// A flick only starts when the touch lands on the handle layer within 500
-					// units.
+					// A flick, and its timer, only starts when the touch lands on the handle layer
+					// within 500 units.
 					if(Physics.Raycast(ballTouchPos, out hit,500, handleTouchLayer)){	
+						StartCoroutine("timeCounter");
 						firstTouch = hit.point;
 						StartCoroutine("AddPoint");
 					}
@@ -173,7 +172,7 @@ if(Application.platform == RuntimePlatform.Android || Application.platform == Ru
 
 	
 	/// <summary>
-	/// flickTime is not cleared here; timeCounter starts it from zero at each touch.
+	/// flickTime is not cleared here; timeCounter starts it from zero at each touch on the handle layer.
 	/// </summary>
 	public bool resetData()
 	{
