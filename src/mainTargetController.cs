@@ -56,12 +56,12 @@ public class mainTargetController : MonoBehaviour {
 	IEnumerator countDeadTime(){
 
 		if(  selfActivation  ){
+			float reActivationDelay = ReActivationTime;
 			if(  randomReActivation  ){
-				// This overwrites ReActivationTime, so each random draw becomes the lower bound of
-				// the next and the delay can only grow over repeated kills.
-				ReActivationTime= Random.Range(ReActivationTime,ReActivationTime*2.0f);
+				// Each kill draws anew between ReActivationTime and twice it; the field itself is kept.
+				reActivationDelay= Random.Range(ReActivationTime,ReActivationTime*2.0f);
 			}
-			yield return new WaitForSeconds(ReActivationTime);
+			yield return new WaitForSeconds(reActivationDelay);
 			ActivateSignal();
 		}
 	}
