@@ -76,14 +76,13 @@ public class mainShootClock : MonoBehaviour
 	/// </summary>
 	public IEnumerator StartActual() {
 		MasterAudio.FadePlaylistToVolume (1.0f, 0.13f);
+		countDownTime = mainCountdownClock;
 		if (randomClock) {
 			var randomMultiplier = Random.Range (0.4f, 2.0f);
-			// Adds the random amount and cdAddonTime to the field itself, so each call grows
-			// mainCountdownClock further. cdAddonTime is then added a second time below.
-			mainCountdownClock = mainCountdownClock + randomMultiplier + cdAddonTime;
+			// Scales this start's count only, so mainCountdownClock keeps its value for the next start.
+			countDownTime = mainCountdownClock * randomMultiplier;
 		}
-		countDownTime = mainCountdownClock;
-		countDownTime = mainCountdownClock + cdAddonTime;
+		countDownTime = countDownTime + cdAddonTime;
 		if (countDownActive) {
 			StartCoroutine ("clockCountdown");
 		}
@@ -146,7 +145,7 @@ public class mainShootClock : MonoBehaviour
 		while (mainCountdownClock < countUpSeconds) {
 
 			mainCountdownClock += Time.deltaTime;
-			if (useSlider) {
+			if (useSlider && clockSlider != null) {
 				clockSlider.value = GeneralTools.Remap (mainCountdownClock, 0, countUpSeconds, 1.0f, 0);
 
 			}
