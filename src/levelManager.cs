@@ -272,9 +272,8 @@ public class levelManager : MonoBehaviour
 			yield return StartCoroutine(GetPlacementPositionList());
 			if (placementPoints.Count > 0)
 			{
-				// The upper bound is exclusive here, so the last point in the list is never drawn
-				// while more than one remains.
-				int positionId = UnityEngine.Random.Range(0, placementPoints.Count - 1);
+				// The upper bound is exclusive here, so every point left in the list can be drawn.
+				int positionId = UnityEngine.Random.Range(0, placementPoints.Count);
 				Vector3 instancePoint = placementPoints[positionId];
 				// Each point is removed once used, so two bounties never share a spot.
 				placementPoints.Remove(placementPoints[positionId]);

@@ -33,8 +33,8 @@ public class pistolResourceManager : MonoBehaviour {
 		
 		if (randomPistols){
 			//randomizer	
-			rightPistolID=UnityEngine.Random.Range(1,playerPistolsNames.Length-1);
-			leftPistolID=UnityEngine.Random.Range(1,playerPistolsNames.Length-1);
+			rightPistolID=UnityEngine.Random.Range(1,playerPistolsNames.Length);
+			leftPistolID=UnityEngine.Random.Range(1,playerPistolsNames.Length);
 		}else{
 			//defined 
 			rightPistolID=PlayerPrefs.GetInt("Acc_PistolRight")-1000;
