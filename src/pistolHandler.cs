@@ -80,8 +80,9 @@ public class pistolHandler : MonoBehaviour
 		// flick that misses that layer fires nothing.
 		if(Physics.Raycast(shootDirRay, out hit, Mathf.Infinity, shootTargetPlane))
 		{
-			// Leaves a small sphere at each hit point; these are never removed.
+			// Leaves a small sphere at each hit point for 5 seconds.
 			GameObject dddd = GameObject.CreatePrimitive(PrimitiveType.Sphere);
+			Destroy(dddd, 5);
 			
 			dddd.transform.position = hit.point;
 			dddd.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);

@@ -227,10 +227,10 @@ public class pistolHandlerRealtime : MonoBehaviour {
 					animateController.Rewind();
 					yield break;
 				}
-				}
-				// This break ends the loop after one pass, so the coroutine returns after at most
-				// one wait.
+				}else{
+				// The controller is gone, so there is no clip left to wait for.
 				yield break;
+				}
 				
 			}
 		}
