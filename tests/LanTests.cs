@@ -205,7 +205,7 @@ namespace Tests
 		static string Text(string name) { return Named(name).GetComponent<UILabel>().text; }
 
 		[Theory]
-		[InlineData(0.8f, 0.3f, 3)]
+		[InlineData(0.3f, 0.8f, 3)]
 		[InlineData(0.25f, 0.2f, 1)]
 		[InlineData(0.4f, 10f, 5)]
 		public void TheWinLevelGrowsWithTheFlickMargin(float serverFlick, float clientFlick, int level)
