@@ -205,7 +205,15 @@ namespace Tests
 			Transform calf = Find<GuiControl>().calf;
 			Assert.True(calf.root.GetComponentInChildren<KinematicRagdoll_SR>().ragdolled);
 			Assert.Equal(30f, calf.GetComponent<KillByTouch_SR>().collisionMass);
+			Assert.Equal(20f, calf.rigidbody.velocity.magnitude, 1);
 			Assert.True(Named("CannonBall").rigidbody.useGravity);
+			// the spawned skeleton's calf, set free, falls onto a static rock
+			calf = Named("Ragdoll(Clone)").transform.Find("hips/thigh/calf");
+			new GameObject("Rock").AddComponent<BoxCollider>().transform.position = calf.position + Vector3.down;
+			calf.rigidbody.isKinematic = false;
+			calf.rigidbody.velocity = Vector3.down * 5f;
+			Run(0.5f);
+			Assert.True(calf.root.GetComponent<KinematicRagdoll_SR>().ragdolled);
 			NoScriptErrors();
 		}
 

@@ -36,9 +36,9 @@ namespace SimpleRagdoll
             {
                 //Retrieve the collisionss velocity
                 collisionVelocity = collision.relativeVelocity;
-                // collision.rigidbody is null when the other collider has no Rigidbody, so this
-                // line throws for static colliders.
-                collisionMass = collision.rigidbody.mass;
+                // collision.rigidbody is null when the other collider has no Rigidbody; a static
+                // collider counts as no mass.
+                collisionMass = collision.rigidbody != null ? collision.rigidbody.mass : 0f;
 
                 //Go Ragdoll and then wait a single FixedUpdate
                 transform.root.GetComponentInChildren<KinematicRagdoll_SR>().GoRagdoll();
@@ -47,7 +47,7 @@ namespace SimpleRagdoll
                 yield return new WaitForFixedUpdate();
 
                 //With the collision velocity retrieved before ragdolling, set the velocity for a smooth transition into ragdoll
-                collision.rigidbody.velocity = collisionVelocity;
+                rigidbody.velocity = collisionVelocity;
 
                 //Mark the parent as ragdolled
                 transform.root.GetComponentInChildren<KinematicRagdoll_SR>().ragdolled = true;
