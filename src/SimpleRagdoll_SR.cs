@@ -152,9 +152,14 @@ public class SimpleRagdoll_SR : MonoBehaviour {
 					float angle;
 					Vector3 axis;
 					(masterRigidTransforms[i].rotation * Quaternion.Inverse(lastMasterRigidRotations[i])).ToAngleAxis(out angle, out axis);
+					// The angle comes in degrees from 0 to 360; past 180 it is the shorter turn the
+					// other way, and rigidbodies spin in radians per second.
+					if(angle > 180f) {
+						angle -= 360f;
+					}
 					masterRigidAngularVelocities[i] = Vector3.Lerp(
 						masterRigidAngularVelocities[i], 
-						axis.normalized * angle / Time.deltaTime, 
+						axis.normalized * angle * Mathf.Deg2Rad / Time.deltaTime, 
 						veclocityLerp
 					);
   					lastMasterRigidRotations[i] = masterRigidTransforms[i].rotation;

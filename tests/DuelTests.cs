@@ -88,6 +88,11 @@ namespace Tests
 			Run(0.5f);
 			Assert.True(outlaw.GetComponent<Animation>().IsPlaying("death_HEAD_1_001"));
 			Assert.Same(Part(outlaw, "Head"), Named("BloodDecal(Clone)").transform.parent);
+			// the death animation turns the head; the debug key B hands the pose over to the ragdoll
+			Rigidbody head = Part(Find<SimpleRagdoll_SR>().ragdoll, "Head").rigidbody;
+			for (int i = 0; i < 9; i++) { Part(outlaw, "Head").Rotate(0f, -3f, 0f); Run(1f / 30f); }
+			Do("key B");
+			Assert.InRange(head.angularVelocity.y, -0.63f, -0.3f); // eased toward 0.4 of -90 degrees a second, in radians
 			Run(8f);
 			Assert.Equal("Head", Text("SuccessPanel", "Accuracy"));
 			int reward = int.Parse(Text("SuccessPanel", "Reward"));
