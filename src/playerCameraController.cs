@@ -201,22 +201,22 @@ public class playerCameraController : MonoBehaviour {
 		{
 		case 1:
 			_myRgb.isKinematic = false;
-			_myRgb.AddForceAtPosition (-Vector3.forward * 20f, -_myRgb.transform.right);
+			_myRgb.AddForceAtPosition (-Vector3.forward * 20f, _myRgb.transform.position - _myRgb.transform.right);
 			_myRgb.useGravity = true;
 			break;
 		case 2:
 			_myRgb.isKinematic = false;
-			_myRgb.AddForceAtPosition (-Vector3.forward * 20f, _myRgb.transform.right);
+			_myRgb.AddForceAtPosition (-Vector3.forward * 20f, _myRgb.transform.position + _myRgb.transform.right);
 			_myRgb.useGravity = true;
 			break;
 		case 3:
 			_myRgb.isKinematic = false;
-			_myRgb.AddForceAtPosition (-Vector3.forward * 20f, -_myRgb.transform.up);
+			_myRgb.AddForceAtPosition (-Vector3.forward * 20f, _myRgb.transform.position - _myRgb.transform.up);
 			_myRgb.useGravity = true;
 			break;
 		case 4:
 			_myRgb.isKinematic = false;
-			_myRgb.AddForceAtPosition (-Vector3.forward * 20f, _myRgb.transform.up);
+			_myRgb.AddForceAtPosition (-Vector3.forward * 20f, _myRgb.transform.position + _myRgb.transform.up);
 			_myRgb.useGravity = true;
 			break;
 		case 5:

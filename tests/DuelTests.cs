@@ -282,6 +282,9 @@ namespace Tests
 			Assert.True(player.isPlayerDead);
 			WaitFor(() => Named("FailDeadPanel").activeSelf);
 			Assert.Equal(0, CryptoPlayerPrefs.GetInt("Enc_HealerCount"));
+			// a LAN bullet in the left arm pushes the player back at his left side
+			player.AddBulletPunchToPlayer(1);
+			Assert.True((player.rigidbody.accumulatedTorque - new Vector3(0f, -20f, 0f)).magnitude < 0.01f);
 		}
 	}
 }
