@@ -30,6 +30,8 @@ public class playerCameraController : MonoBehaviour {
 	public bool isPlayerDead;
 	public Transform[] fatalityLevelHitBoxes;
 	public BleedBehavior bleedEffectController;
+	private int punchesRunning;
+	private Quaternion punchStartRotation;
 	
 	void Start () 
 		{
@@ -182,7 +184,9 @@ public class playerCameraController : MonoBehaviour {
 		{
 			flipSide = -1;
 		}
-		Quaternion startQuaternion = mainCam.transform.rotation;
+		// Punches that overlap (two start together when the player dies) share the rotation from
+		// before the first, and the last one to end restores it.
+		if (punchesRunning++ == 0) punchStartRotation = mainCam.transform.rotation;
 		mainCam.transform.Rotate(mainCam.transform.up, 0.5f * flipSide);
 		yield return new WaitForEndOfFrame();
 		mainCam.transform.Rotate(mainCam.transform.right, 0.5f * flipSide);
@@ -191,7 +195,7 @@ public class playerCameraController : MonoBehaviour {
 		mainCam.transform.Rotate(-mainCam.transform.right, -1.0f * flipSide);
 		
 		yield return new WaitForEndOfFrame();
-		mainCam.transform.rotation = startQuaternion;
+		if (--punchesRunning == 0) mainCam.transform.rotation = punchStartRotation;
 	}
 	
 	public void AddBulletPunchToPlayer (int fatalityLevel)
