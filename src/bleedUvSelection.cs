@@ -130,7 +130,7 @@ public class bleedUvSelection : MonoBehaviour {
 		Vector2 uvOffset = new Vector2(uvOffsetX , uvOffsetY);
 		
 		// The same offset is used on both textures so the colour and normals stay aligned.
-		_myRenderer.material.SetTextureOffset("_Color" , uvOffset);
+		_myRenderer.material.SetTextureOffset("_Texture" , uvOffset);
 		_myRenderer.material.SetTextureOffset("_Normals" , uvOffset);
 	}
 	
