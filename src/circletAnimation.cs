@@ -23,11 +23,12 @@ public class circletAnimation : MonoBehaviour
 	public bool DespawnAtEnd;
 	
 	/// <summary>
-	/// A pooled object is reset on every spawn, and colour, scale and tween restart each time.
+	/// A pooled object is reset on every spawn, and alpha, colour, scale and tween restart each time.
 	/// </summary>
 	void OnSpawned()
 	{
 		currAlpha = startAlpha;
+		renderer.material.SetFloat("_alpha", currAlpha);
 		if(AnimateAtStart)
 			StartCoroutine("circletDisappear");
 
