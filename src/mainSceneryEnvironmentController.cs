@@ -100,8 +100,10 @@ public class mainSceneryEnvironmentController : MonoBehaviour
     public void StartActual()
     {
         mainCam = Camera.main;
-        // Stops loops left on this bus before the new mode starts its own.
+        // Stops loops left on this bus, and an earlier mode's thunder, before the new mode starts
+        // its own.
         MasterAudio.StopBus("EnvironmentSfxLoops");
+        StopAllCoroutines();
         environmentFxActive = true;
 
         if (randomEnvironment)
