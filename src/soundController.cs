@@ -28,8 +28,10 @@ public class soundController : MonoBehaviour
 
     public bool playFxLoop(AudioClip FxName)
     {
-        // Adds a new AudioSource on every call, and only the latest one is kept for stopping.
-        looperSource = gameObject.AddComponent("AudioSource") as AudioSource;  
+        // Adds the looping AudioSource on the first call; later calls reuse it, so stopFxLoop
+        // stops the one loop that plays.
+        if (looperSource == null)
+            looperSource = gameObject.AddComponent("AudioSource") as AudioSource;  
         looperSource.loop = true;  
         looperSource.clip = FxName;   
         looperSource.Play();
