@@ -182,9 +182,9 @@ public class PlayerCustomizationManager : MonoBehaviour {
 		ActivateCameraButton.isEnabled = true;
 		
 		yield return new WaitForEndOfFrame ();
-		// The end-of-frame waits around this broadcast give receivers time to load the saved image
-		// before GeneralTools.playerPortraitBig is read.
-		GeneralTools.sendBroadcastAll ("LoadImage");
+		// Waits for the root's reload of the saved image, which may take several frames, before
+		// GeneralTools.playerPortraitBig is read.
+		yield return ((RootGameDataSaveLoad)FindObjectOfType (typeof(RootGameDataSaveLoad))).LoadImage ();
 		yield return new WaitForEndOfFrame ();
 		
 		if (GeneralTools.playerPortraitBig != null) {

@@ -275,9 +275,9 @@ public class RootGameDataSaveLoad : MonoBehaviour
 
     }
 
-    public void LoadImage()
+    public Coroutine LoadImage()
     {
-        StartCoroutine(LoadImageFromPath());
+        return StartCoroutine(LoadImageFromPath());
     }
     
     

@@ -95,12 +95,14 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Reads file:// URLs from disk at once; any other URL ends with an error (there is no network access).</summary>
+	/// <summary>Reads file:// URLs from disk, done from the next frame on, as a read in the background; any other URL ends with
+	/// an error (there is no network access).</summary>
 	public class WWW : IEngineWait
 	{
 		public readonly string url;
 		byte[] data = new byte[0];
 		string errorText;
+		readonly int doneFrame = Time.frameCount + 1;
 
 		public WWW(string url)
 		{
@@ -114,7 +116,7 @@ namespace UnityEngine
 			else errorText = "Only file:// URLs can be read here: " + url;
 		}
 
-		public bool isDone { get { return true; } }
+		public bool isDone { get { return Time.frameCount >= doneFrame; } }
 		public float progress { get { return 1f; } }
 		public string error { get { return errorText; } }
 		public byte[] bytes { get { return data; } }
