@@ -73,6 +73,7 @@ public class PlayerCustomizationManager : MonoBehaviour {
 		}
 		// 640x480 at 12 fps is requested; the device may deliver another size, which
 		// CorrectWebcamRatio reads back.
+		Destroy (wct);
 		wct = new WebCamTexture (deviceName, 640, 480, 12);
 		
 		wct.Play ();

@@ -287,7 +287,9 @@ public class RootGameDataSaveLoad : MonoBehaviour
 
         portraitDirectory = Path.Combine(Application.persistentDataPath, "Portrait");
         PlayerPortraitImage = Path.Combine(portraitDirectory, "playerPortrait.jpg");   
-        // A fresh 400x400 texture is made on each call; loading resizes it to the image.
+        // A fresh 400x400 texture is made on each call, the previous one destroyed; loading
+        // resizes it to the image.
+        Destroy(playerPortraitBig);
         playerPortraitBig = new Texture2D(400,400);
 
         // A missing file or an empty read sets the shared portrait to null, which
