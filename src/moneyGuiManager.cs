@@ -26,8 +26,8 @@ public class moneyGuiManager : MonoBehaviour {
 	private static UISprite healerSprite;
 
 	/// <summary>
-	/// Starting at -1 makes the first refresh always write and animate every label, because stored
-	/// values are compared against it.
+	/// Starting at -1, and set back to it by each Awake, makes the first refresh always write and
+	/// animate every label of the new instance, because stored values are compared against it.
 	/// </summary>
 	private static int oldDollar = -1;
 	private static int oldGold = -1;
@@ -57,6 +57,7 @@ public class moneyGuiManager : MonoBehaviour {
 
 		healerSprite = healerRoot.GetComponent<UISprite>();        
 
+		oldDollar = oldGold = oldPrestige = oldHealer = -1;
 		ChangeMoneyLabels();
 		ChangeHealthLabel();
 	}

@@ -36,6 +36,8 @@ namespace Tests
 			Assert.Equal("UI_MainMenu_3", Application.loadedLevelName);
 			Assert.Equal("bh_fast", MasterAudio.CurrentPlaylistClip);
 			Assert.NotNull(Named("HelpArrowTutorial(Clone)"));
+			Host.Game.Boot(); // the boot scene loaded again: its new counters show the wallet too
+			Assert.Equal("1000", Named("GoldCoins").GetComponent<UILabel>().text);
 			NoScriptErrors();
 		}
 
