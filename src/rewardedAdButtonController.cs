@@ -40,11 +40,11 @@ public class rewardedAdButtonController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Passes false, so this also hides all sprites and textures, just like HideButton.
+	/// Shows again all sprites and textures that HideButton hid.
 	/// </summary>
 	public void ShowButton()
 	{
-		HideShowAllVisual(false);
+		HideShowAllVisual(true);
 		tweener.Play(true);
 	}
 	
