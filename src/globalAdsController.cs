@@ -27,6 +27,7 @@ public class globalAdsController : MonoBehaviour {
 	public List <GameObject> availableVideoPlatformGoList=new List <GameObject>();
 	public List <GameObject> availableIntersitialPlatformGoList=new List <GameObject>();
 	private bool intersititialToShowReady=false;
+	private bool videoPollingPaused=false;
 	public static int previousShownAdType=1;
 	
 	public int ShowAdInEachSinglePlayerGame = 5;
@@ -174,6 +175,7 @@ public class globalAdsController : MonoBehaviour {
 				GoogleAnalytics.Client.SendEventHit ("PlayerWantsAds", "RewardedVideo", "EarnGoldButton", 1);
 		}
 		
+			StopCoroutine("EnterCoolDownPeriod");
 			StartCoroutine("EnterCoolDownPeriod");
 	}
 	
@@ -203,15 +205,18 @@ public class globalAdsController : MonoBehaviour {
 	IEnumerator EnterCoolDownPeriod()
 	{
 		
-		// The polling loop pauses during the cooldown only when no platform is queued.
+		// The polling loop pauses during the cooldown only when no platform is queued; a new
+		// cooldown replaces a running one, and the last one's end starts the loop again.
 		if (availableVideoPlatformGoList.Count<1) {
 			StopCoroutine("CheckVideoOnPlatforms");
+			videoPollingPaused=true;
 		}
 		showMeAdButtonMainRoot.alpha=0;
 		// Hides the button for 3 to 10 seconds.
 		yield return new WaitForSeconds(Random.Range(3f,10f));
-		if (availableVideoPlatformGoList.Count<1) {
+		if (videoPollingPaused) {
 			StartCoroutine("CheckVideoOnPlatforms");
+			videoPollingPaused=false;
 		}
 		showMeAdButtonMainRoot.alpha=1;
 	}
@@ -270,6 +275,7 @@ public class globalAdsController : MonoBehaviour {
 	{
 		GeneralTools.AddGoldCoinsToAccount(gold);
 		
+		StopCoroutine("EnterCoolDownPeriod");
 		StartCoroutine("EnterCoolDownPeriod");
 	}
 	

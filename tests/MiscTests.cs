@@ -37,6 +37,16 @@ namespace Tests
 			Run(10.5f);
 			Assert.Equal(1f, Named("ShowMeAdButtonRoot").GetComponent<UIPanel>().alpha);
 			Assert.False(button.isEnabled);
+			Advertisement.TestMakeReady("rewardedVideo");
+			Run(8.5f);
+			Do("tap ShowMeAdButton");
+			for (int i = 0; i < 110 && Named("ShowMeAdButtonRoot").GetComponent<UIPanel>().alpha < 1f; i++) Run(0.1f);
+			Advertisement.TestMakeReady("rewardedVideo");
+			Run(7f);
+			Assert.False(button.isEnabled); // one poll every 8 s from the cooldown's end
+			Do("ShowMeAdButton HideButton");
+			Do("ShowMeAdButton ShowButton");
+			Assert.True(button.transform.Find("Icon").GetComponent<UISprite>().enabled);
 			NoScriptErrors();
 		}
 
