@@ -55,8 +55,8 @@ public class wantedLevelEntryVisual : MonoBehaviour
         
         Material posterMat = wantedPortraitImageToReplace.renderer.material;
         posterMat.mainTexture = wantedPortrait;
-        // The portrait is tinted black whether or not the level is locked.
-        posterMat.color = Color.black;
+        // The portrait shows untinted, and is tinted black when the level is locked.
+        posterMat.color = Color.white;
         if (lockedWanted)
         {
             lockTex.renderer.enabled = true;

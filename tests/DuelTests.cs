@@ -211,6 +211,7 @@ namespace Tests
 			Assert.Equal(new[] { false, false, false, true }, w.Select(e => e.lockedWanted));
 			Assert.False(Part(w[2].gameObject, "Lock").GetComponent<MeshRenderer>().enabled);
 			Assert.True(Part(w[3].gameObject, "Lock").GetComponent<MeshRenderer>().enabled);
+			Assert.Equal(new[] { Color.white, Color.black }, new[] { 2, 3 }.Select(i => Part(w[i].gameObject, "Portrait").renderer.material.color));
 			Assert.Same(w[1].GetComponent<wantedLevelEntryVisual>().starsArray[2], Part(w[1].gameObject, "Stars").GetComponent<MeshRenderer>().material.mainTexture);
 			Do("WantedPoster GoPrevious");
 			Assert.Equal("400", Named("PosterReward").GetComponent<UILabel>().text);
