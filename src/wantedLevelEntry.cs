@@ -53,7 +53,7 @@ public class wantedLevelEntry : MonoBehaviour
     public void AwakeNameFirst()
     {
         //translation    
-        if (bountySalutationLocKeyId != null)
+        if (!string.IsNullOrEmpty(bountySalutationLocKeyId))
         {
             bountySalutation = I2.Loc.ScriptLocalization.Get(this.bountySalutationLocKeyId);
         }
@@ -62,7 +62,7 @@ public class wantedLevelEntry : MonoBehaviour
             Debug.LogWarning("No translation ID found bountySalutation!");
         }
 
-        if (bountyNameKeyId != null)
+        if (!string.IsNullOrEmpty(bountyNameKeyId))
         {
             bountyName = I2.Loc.ScriptLocalization.Get(this.bountyNameKeyId);
         }
