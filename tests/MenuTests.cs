@@ -75,7 +75,7 @@ namespace Tests
 				Transform text = Named("CreditsText").transform;
 				float y = text.localPosition.y;
 				Run(1f);
-				Assert.True(text.localPosition.y < y);
+				Assert.True(text.localPosition.y > y);
 				Assert.Equal(menuMode.menuCredits, Find<mainMenuController>().MenuModeActual);
 				Do(i == 0 ? "tap CloseButton" : "key Escape");
 				Run(2.1f);
