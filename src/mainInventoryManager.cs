@@ -105,7 +105,8 @@ public class mainInventoryManager : MonoBehaviour
 		
 		foreach(int id in allItemsInBag)
 		{
-			if(id != 1099)
+			// An item that already has an entry gets no second one when the menu is generated again.
+			if(id != 1099 && !invEntryList.Exists(entry => entry.assetIdNumber == id))
 			{
 				GameObject invEntry = NGUITools.AddChild(gameObject, Resources.Load(id.ToString()) as GameObject);
 

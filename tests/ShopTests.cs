@@ -180,6 +180,13 @@ namespace Tests
 			Do("2099 OnClickResetContainer");
 			Assert.False(GeneralTools.isHealerActive);
 			Assert.False(moneyGuiManager.isHealerSelected);
+			mainInventoryManager first = Find<mainInventoryManager>();
+			Do("INVENTORY_BUTTONED(Clone) InstanceShop");
+			Do("Item3001 BuyAsset");
+			Do("SHOP(Clone) InstanceInventory");
+			first.SendChangePistolsMessage();
+			Run(0.2f);
+			Assert.Equal(new[] { "1001", "2099", "3001", "3002" }, first.GetComponentsInChildren<inventoryEntryItem>().Select(i => i.name).OrderBy(n => n));
 			OpenShop(true);
 			Do("SHOP(Clone) InstanceInventory");
 			Run(0.2f);
