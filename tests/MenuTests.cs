@@ -36,6 +36,8 @@ namespace Tests
 			Assert.Equal("UI_MainMenu_3", Application.loadedLevelName);
 			Assert.Equal("bh_fast", MasterAudio.CurrentPlaylistClip);
 			Assert.NotNull(Named("HelpArrowTutorial(Clone)"));
+			Host.Game.Boot(); // the boot scene loaded again: its new counters show the wallet too
+			Assert.Equal("1000", Named("GoldCoins").GetComponent<UILabel>().text);
 			NoScriptErrors();
 		}
 
@@ -73,7 +75,7 @@ namespace Tests
 				Transform text = Named("CreditsText").transform;
 				float y = text.localPosition.y;
 				Run(1f);
-				Assert.True(text.localPosition.y < y);
+				Assert.True(text.localPosition.y > y);
 				Assert.Equal(menuMode.menuCredits, Find<mainMenuController>().MenuModeActual);
 				Do(i == 0 ? "tap CloseButton" : "key Escape");
 				Run(2.1f);
