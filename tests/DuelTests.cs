@@ -204,7 +204,8 @@ namespace Tests
 			Run(2f);
 			StartClock();
 			WaitForTriggers();
-			mainBountyController[] gang = UnityEngine.Object.FindObjectsOfType<mainBountyController>();
+			// Shot in the order they draw, the fastest first, as a player would.
+			mainBountyController[] gang = UnityEngine.Object.FindObjectsOfType<mainBountyController>().OrderByDescending(b => b.randomDrawSpeed * b.bountySpeedMultiplier).ToArray();
 			Transform[] heads = gang.Select(b => Part(b.gameObject, Aim())).ToArray();
 			Assert.Equal(4, heads.Length);
 			Shoot(heads[0], 0.1f);
