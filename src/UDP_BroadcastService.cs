@@ -33,6 +33,7 @@ public class UDP_BroadcastService : MonoBehaviour {
 	
 	bool BroadcastActive ;
 	bool ListeningActive ;
+	volatile bool receivePending ;
 	
 	public int listCount;
 	#endregion
@@ -83,6 +84,14 @@ public class UDP_BroadcastService : MonoBehaviour {
 			OneTouchConnectEventHandler.AndroidReady += new OneTouchConnectEventHandler.AndroidEvent(OnAndroidReady); 
 	}
 	
+	void OnDestroy()
+	{
+		// A destroyed service is no longer called by the static event, and its sockets free their ports.
+		OneTouchConnectEventHandler.AndroidReady -= OnAndroidReady;
+		StopListening();
+		StopBroadcast();
+	}
+	
 	
 	public void OnAndroidReady()
 	{
@@ -103,11 +112,14 @@ public class UDP_BroadcastService : MonoBehaviour {
 		ServiceInfoMessageData = new byte[1024];
 
 		StopListening();
+		// An earlier broadcast or closing message stops before this one starts.
+		StopAllCoroutines();
 		
 		// ServiceActive above 0 advertises the game; 0 sends the closing message that removes it
 		// from other lists.
 		if(_myServerInfo.ServiceActive > 0)
 		{
+			StopBroadcast();
 			BroadcastActive = true;
 			
 				StartCoroutine(StartBroadcastingMessage (_myServerInfo));  // start broadcasting active game
@@ -233,14 +245,18 @@ public class UDP_BroadcastService : MonoBehaviour {
 	{
 		// Each scan starts with an empty list and sets the changed flag so the shown list is
 		// rebuilt.
-		ReceivedServiceInfoList.Clear();
-		
-		temporaryServiceInfo = null;
-		isServiceListChanged = true;
+		// The list and flags are also changed by EndAsyncReceive on a socket thread, always under this lock.
+		lock(ReceivedServiceInfoList)
+		{
+			ReceivedServiceInfoList.Clear();
+			
+			temporaryServiceInfo = null;
+			isServiceListChanged = true;
+		}
 		
 		while(ListeningActive)
 		{
-			// Starts a receive every frame while listening.
+			// Starts a receive each frame while listening, once the last one is done.
 			BeginAsyncReceive();
 			yield return null;
 		}
@@ -256,7 +272,13 @@ public class UDP_BroadcastService : MonoBehaviour {
 
 		if(listenerUDPClient != null)
 		{
-			listenerUDPClient.BeginReceive(endAsyncReceiveDelegate, null);
+			// One receive at a time, once EndAsyncReceive is done with the last one and its change was taken up. The
+			// client goes along, so the receive is ended on the client it was begun on.
+			if(!receivePending && temporaryServiceInfo == null)
+			{
+				receivePending = true;
+				listenerUDPClient.BeginReceive(endAsyncReceiveDelegate, listenerUDPClient);
+			}
 		}
 		else
 		{
@@ -271,36 +293,49 @@ public class UDP_BroadcastService : MonoBehaviour {
 	{
 		// This runs on a socket thread, not Unity's main thread, so it only sets fields and flags
 		// for the main thread to read.
-		byte[] receivedBytes = listenerUDPClient.Receive(ref objSendersIPEndPoint);
-				
-		if(receivedBytes.Length > 0)
+		byte[] receivedBytes;
+		try
 		{
-			string receivedMessageActualText = Encoding.ASCII.GetString( receivedBytes );
-			// MessageToServiceInfo returns the same shared object each time, so the list entries
-			// and temporaryServiceInfo all refer to it.
-			objReceivedSerInf = MessageToServiceInfo(receivedMessageActualText);
+			receivedBytes = ((UdpClient)objResult.AsyncState).EndReceive(objResult, ref objSendersIPEndPoint);
+		}
+		catch(ObjectDisposedException)
+		{
+			// StopListening closed the client while this receive was pending.
+			receivePending = false;
+			return;
+		}
+		
+		lock(ReceivedServiceInfoList)
+		{
+			if(receivedBytes.Length > 0)
+			{
+				string receivedMessageActualText = Encoding.ASCII.GetString( receivedBytes );
+				// MessageToServiceInfo returns a new object for each message, so each listed game keeps its own.
+				objReceivedSerInf = MessageToServiceInfo(receivedMessageActualText);
 			
-			if(objReceivedSerInf != null)
-			{		
-				// Contains uses NetworkServiceInfo equality, so duplicate packets add one entry
-				// only if equality matches by value.
-				if(objReceivedSerInf.ServiceActive > 0   && ! ReceivedServiceInfoList.Contains(objReceivedSerInf))// for destroying things
-				{
-					ReceivedServiceInfoList.Add(objReceivedSerInf );
-					temporaryServiceInfo = objReceivedSerInf;
-					temporaryAddSignal = true;
-					isServiceListChanged = true;
-				}
-				else if(objReceivedSerInf.ServiceActive == 0  && ReceivedServiceInfoList.Contains(objReceivedSerInf)) // 0 closing signal / destroy signal
-				{
-					ReceivedServiceInfoList.Remove(objReceivedSerInf);
-					temporaryServiceInfo = objReceivedSerInf;
-					temporaryAddSignal = false;
-					isServiceListChanged = true;
+				if(objReceivedSerInf != null)
+				{		
+					// Contains uses NetworkServiceInfo equality (address and port), so duplicate packets add one
+					// entry and a closing message finds the listed game.
+					if(objReceivedSerInf.ServiceActive > 0   && ! ReceivedServiceInfoList.Contains(objReceivedSerInf))// for destroying things
+					{
+						ReceivedServiceInfoList.Add(objReceivedSerInf );
+						temporaryServiceInfo = objReceivedSerInf;
+						temporaryAddSignal = true;
+						isServiceListChanged = true;
+					}
+					else if(objReceivedSerInf.ServiceActive == 0  && ReceivedServiceInfoList.Contains(objReceivedSerInf)) // 0 closing signal / destroy signal
+					{
+						ReceivedServiceInfoList.Remove(objReceivedSerInf);
+						temporaryServiceInfo = objReceivedSerInf;
+						temporaryAddSignal = false;
+						isServiceListChanged = true;
+					}
 				}
 			}
+			listCount = ReceivedServiceInfoList.Count;	
 		}
-		listCount = ReceivedServiceInfoList.Count;	
+		receivePending = false;
 	}
 	
 	bool CheckIfListContainsIp(NetworkServiceInfo thisInfo)
@@ -344,7 +379,8 @@ public class UDP_BroadcastService : MonoBehaviour {
 
 		// Fewer than four fields returns null; extra fields are ignored.
 		if(seperatorMessage.Length > 3)
-		{receivedServiceInfo.ServiceName = seperatorMessage[0];
+		{receivedServiceInfo = new NetworkServiceInfo();
+			receivedServiceInfo.ServiceName = seperatorMessage[0];
 			receivedServiceInfo.ServiceIP = seperatorMessage[1];
 			
 			int myPort = 0;

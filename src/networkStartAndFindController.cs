@@ -79,22 +79,26 @@ public class networkStartAndFindController : MonoBehaviour
 	/// </summary>
 	void Update()
 	{
-		if(_myUdpBroadcaster.isServiceListChanged && _myUdpBroadcaster.temporaryServiceInfo != null)
+		// The broadcaster's socket thread changes these fields under the same lock.
+		lock(_myUdpBroadcaster.ReceivedServiceInfoList)
 		{
-			CrowdServiceList(_myUdpBroadcaster.temporaryServiceInfo, _myUdpBroadcaster.temporaryAddSignal);
-			
-			// Clearing both fields marks the change as consumed; if a second change lands before
-			// this frame runs, the first one is lost.
-			_myUdpBroadcaster.temporaryServiceInfo = null;
-			_myUdpBroadcaster.isServiceListChanged = false;
+			if(_myUdpBroadcaster.isServiceListChanged && _myUdpBroadcaster.temporaryServiceInfo != null)
+			{
+				CrowdServiceList(_myUdpBroadcaster.temporaryServiceInfo, _myUdpBroadcaster.temporaryAddSignal);
+				
+				// Clearing both fields marks the change as consumed; the broadcaster receives the next
+				// packet only after that.
+				_myUdpBroadcaster.temporaryServiceInfo = null;
+				_myUdpBroadcaster.isServiceListChanged = false;
+			}
 		}
 	}
 	
 	
 	
 	/// <summary>
-	/// Adds a list row for a newly found service, or removes every row whose info is the same
-	/// object reference as the one given.
+	/// Adds a list row for a newly found service, or removes every row whose info equals the one
+	/// given (the same address and port).
 	/// </summary>
 	public void CrowdServiceList(NetworkServiceInfo  serviceEntry, bool isAdd)
 	{
@@ -127,7 +131,7 @@ public class networkStartAndFindController : MonoBehaviour
 				{
 					UDP_ServiceEntry udpServiceEntry = serviceGO.GetComponentInChildren<UDP_ServiceEntry>();
 					
-					if(udpServiceEntry._myInfo == serviceEntry)
+					if(serviceEntry.Equals(udpServiceEntry._myInfo))
 					{
 						// The short delay lets the row's current frame finish before it
 						// disappears; the grid below still counts it until then.

@@ -141,11 +141,17 @@ namespace Tests
 			Run(0.5f);
 			Advertise("broken@message");
 			Advertise("Anna@127.0.0.5@1320@1");
+			Advertise("Bob@127.0.0.6@1321@1");
 			Run(1f);
 			Assert.Equal("127.0.0.5  @ 1320  Anna", Named("127.0.0.5").GetComponent<UDP_ServiceEntry>().buttonLabel.text);
+			Assert.Equal("127.0.0.6  @ 1321  Bob", Named("127.0.0.6").GetComponent<UDP_ServiceEntry>().buttonLabel.text);
 			Advertise("Anna@127.0.0.5@1320@0");
 			Run(1f);
 			Assert.Throws<ArgumentException>(() => Named("127.0.0.5"));
+			Assert.NotNull(Named("127.0.0.6"));
+			// hosting ends the search while a receive is pending
+			Do("LanLobby StartNetworkServerOTC");
+			Run(0.5f);
 			NoScriptErrors();
 		}
 

@@ -1,6 +1,5 @@
 // Stand-in for Lost Polygon's System.Net for Unity: UdpClient handed on to .NET's System.Net.Sockets.UdpClient (real UDP).
 using System;
-using System.Threading.Tasks;
 using LostPolygon.System.Net;
 
 namespace LostPolygon.System.Net.Sockets
@@ -8,9 +7,6 @@ namespace LostPolygon.System.Net.Sockets
 	public class UdpClient
 	{
 		readonly global::System.Net.Sockets.UdpClient client;
-		readonly object gate = new object();
-		Task pendingReceive;
-		volatile bool closed;
 
 		/// <summary>Bound to the port on every local address.</summary>
 		public UdpClient(int port) { client = new global::System.Net.Sockets.UdpClient(port); }
@@ -38,40 +34,31 @@ namespace LostPolygon.System.Net.Sockets
 		}
 
 		/// <summary>
-		/// Calls requestCallback on a worker thread once a datagram is waiting (it is left for Receive to read).
-		/// While one such wait is pending, a further call returns the same one. Nothing is called after Close.
+		/// Begins to receive the next datagram; requestCallback runs on a worker thread once it came or the client was
+		/// closed, and EndReceive gives it (after Close it throws). An exception the callback lets out is logged, as
+		/// Unity logs one thrown on a worker thread, and kept with the scripts' exceptions.
 		/// </summary>
 		public IAsyncResult BeginReceive(AsyncCallback requestCallback, object state)
 		{
-			lock (gate)
+			return client.BeginReceive(requestCallback == null ? null : new AsyncCallback(result =>
 			{
-				if (pendingReceive != null && !pendingReceive.IsCompleted) return pendingReceive;
-				Task task = null;
-				task = new Task(_ => WaitThenCall(requestCallback, task), state);
-				pendingReceive = task;
-				task.Start();
-				return task;
-			}
+				try { requestCallback(result); }
+				catch (Exception e)
+				{
+					lock (UnityEngine.Engine.Exceptions) UnityEngine.Engine.Exceptions.Add(e);
+					UnityEngine.Debug.LogException(e);
+				}
+			}), state);
 		}
 
-		void WaitThenCall(AsyncCallback requestCallback, IAsyncResult result)
+		public byte[] EndReceive(IAsyncResult asyncResult, ref IPEndPoint remoteEP)
 		{
-			try
-			{
-				while (!closed && !client.Client.Poll(100000, global::System.Net.Sockets.SelectMode.SelectRead)) { }
-				if (closed || client.Available == 0) return;
-				if (requestCallback != null) requestCallback(result);
-			}
-			catch (Exception e)
-			{
-				if (!closed) UnityEngine.Debug.LogException(e);
-			}
+			global::System.Net.IPEndPoint from = null;
+			byte[] data = client.EndReceive(asyncResult, ref from);
+			remoteEP = new IPEndPoint(from);
+			return data;
 		}
 
-		public void Close()
-		{
-			closed = true;
-			client.Close();
-		}
+		public void Close() { client.Close(); }
 	}
 }
