@@ -31,21 +31,23 @@ public class UDP_MessageSender : MonoBehaviour {
 			// Random.Range is called with max before min, so this range is reversed.
 			IPEndPoint ipep = new IPEndPoint(IPAddress.Any, UnityEngine.Random.Range(portMaxNumber ,portMinNumber ));
 			
-			// A new client is made every loop and is never closed.
+			// A new client is made every loop and closed once the range is sent, so its port is free again.
 			UdpClient udpClient = new UdpClient(ipep);
+			udpClient.EnableBroadcast = true;
 			
 			string messageActual = "Welcome to my test server";
 			data = Encoding.ASCII.GetBytes(messageActual);
 			
 			
-			IPEndPoint sender = new IPEndPoint(IPAddress.Any, portMinNumber);
+			IPEndPoint sender = new IPEndPoint(IPAddress.Broadcast, portMinNumber);
 			
 			for(int i = portMinNumber ; i < portMaxNumber ; i++)
 			{
-				sender = new IPEndPoint(IPAddress.Any, i);
+				sender = new IPEndPoint(IPAddress.Broadcast, i);
 			
 				udpClient.Send(data, data.Length, sender);
 			}
+			udpClient.Close();
 			// The whole port range is sent once per second.
 			yield return new WaitForSeconds(1.0f); // after sending something in one port, wait a bit 
 			
@@ -64,8 +66,12 @@ public class UDP_MessageSender : MonoBehaviour {
 			IPEndPoint ipep = new IPEndPoint(IPAddress.Any, UnityEngine.Random.Range(portMaxNumber ,portMinNumber ));
 			UdpClient udpClient = new UdpClient(ipep);
 			
-			// Receive blocks the main thread until a packet arrives on this randomly chosen port.
-			data = udpClient.Receive(ref ipep);
+			// The packet is received on a socket thread; the game goes on a frame at a time until it has come.
+			System.IAsyncResult receiving = udpClient.BeginReceive(null, null);
+			while(!receiving.IsCompleted)
+				yield return null;
+			data = udpClient.EndReceive(receiving, ref ipep);
+			udpClient.Close();
 			
 			if(Debug.isDebugBuild){
 				Debug.Log( Encoding.ASCII.GetString(data, 0, data.Length) ); }
