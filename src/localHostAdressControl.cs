@@ -17,6 +17,7 @@ public class localHostAdressControl : MonoBehaviour {
 	{
 
 		Network.InitializeServer(2, 10000, false);//The number indicates the max amount of players that can join the game.
+		serverStarter = Network.player;
 		inputField.value=serverStarter.ipAddress;
 
 	}
