@@ -562,8 +562,11 @@ public class levelManager_Lan_OTC : MonoBehaviour
 				StartCoroutine(playerCamController.PlayerHeadIsShot());
 				DisableGameplayControllers();
 			}
-			// A head shot is always fatal, punched or not.
-			IamDead();
+			// A head shot is always fatal, punched or not; a punched one has already died above.
+			if (!punched)
+			{
+				IamDead();
+			}
 			break;
 		case 5:
 			if (punched)
@@ -577,9 +580,12 @@ public class levelManager_Lan_OTC : MonoBehaviour
 				StartCoroutine(playerCamController.PlayerBodyIsShot());
 				DisableGameplayControllers();
 			}
-			// On a body shot, death waits half a second so the hit effect can play.
+			// On a body shot, death waits half a second so the hit effect can play; a punched one has already died above.
 			yield return new WaitForSeconds(0.5f);
-			IamDead();
+			if (!punched)
+			{
+				IamDead();
+			}
 			break;
 		}
 	}

@@ -184,9 +184,9 @@ namespace Tests
 
 		/// <summary>
 		/// This copy hosts alone (what it sends to all runs here too): the opponent "peer" named Bob has joined with a saved
-		/// tally, the duel scene is in, and the shots that landed and the deaths are as given. Then the server decides.
+		/// tally and the duel scene is in.
 		/// </summary>
-		ResultSpy DecideAlone(string savedTally, float serverFlick, float clientFlick, bool serverDead, bool clientDead)
+		void HostAlone(string savedTally)
 		{
 			Boot();
 			Engine.NetworkRealTime = false;
@@ -196,6 +196,12 @@ namespace Tests
 			Find<LAN_Messages>().GetPlayerInfo("peer", "Bob", 3, false);
 			Find<networkStartAndFindController>().StartMultiplayerDuel();
 			Run(3f);
+		}
+
+		/// <summary>As HostAlone, with the shots that landed and the deaths as given. Then the server decides.</summary>
+		ResultSpy DecideAlone(string savedTally, float serverFlick, float clientFlick, bool serverDead, bool clientDead)
+		{
+			HostAlone(savedTally);
 			LAN_GameManager game = Find<LAN_GameManager>();
 			if (serverFlick < 10f) game.mpBulletsList_Server.Add(new bulletShotData { flickTimeOfBullet = serverFlick, shotHBType = 4 });
 			if (clientFlick < 10f) game.mpBulletsList_Client.Add(new bulletShotData { flickTimeOfBullet = clientFlick, shotHBType = 5 });
@@ -205,6 +211,25 @@ namespace Tests
 			Find<LevelScoreManager>().MultiplayerDuelFinished();
 			Run(3.5f);
 			return spy;
+		}
+
+		[Theory]
+		[InlineData(4)]
+		[InlineData(5)]
+		public void APunchedHeadOrBodyShotReportsTheDeathOnce(int fatality)
+		{
+			HostAlone(null);
+			Find<LAN_Messages>().ReadySignal(false);
+			Do("mainController CountStartActual");
+			Run(13f);
+			Assert.Equal(4, GeneralTools.countDownClockMode);
+			StringWriter log = new StringWriter();
+			TextWriter console = Console.Out;
+			Engine.DebugBuild = true;
+			Console.SetOut(log);
+			try { Find<LAN_GameManager>().ReceiveShotData(fatality, true, true, 0.3f); Run(3f); }
+			finally { Console.SetOut(console); Engine.DebugBuild = false; }
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "A dead player received"));
 		}
 
 		static string Tally() { return PlayerDataSave.GetString(PlayerDataSave.saveFileType.mpIdList, SystemInfo.deviceUniqueIdentifier + ",peer", "none"); }
