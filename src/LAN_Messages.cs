@@ -207,7 +207,7 @@ public class LAN_Messages : MonoBehaviour
 		else
 		{
 			// The false flag tells the receiver there is no image so it clears its enemy portrait.
-			networkView.RPC("ReceiveOtherPortrait", RPCMode.Others, null, false); // false for image cant be sent )	
+			networkView.RPC("ReceiveOtherPortrait", RPCMode.Others, new byte[0], false); // false for image cant be sent )	
 		}
 		// Either answer leaves at the same time and has this while to arrive before either side loads the duel
 		// (which drops the lobby's messages).
@@ -279,6 +279,7 @@ public class LAN_Messages : MonoBehaviour
 						Debug.Log("ReceivePortraitActual loading the image fileReq.is NOT Done from path " + enemyPortraitPath); }
 					GeneralTools.enemyPortraitBig = null;
 				}
+				fileReq.Dispose();
 			}
 
 			yield break;
@@ -405,7 +406,11 @@ public class LAN_Messages : MonoBehaviour
 			Network.SetSendingEnabled(0, false); 
 			Network.isMessageQueueRunning = false; 
 			Network.SetLevelPrefix(levelPrefix);
-			menuFlowManager.Load_WIFI_LAN_GameLevel(); 
+			// The main menu is asked for by its name; the duel level by any other.
+			if(level == "UI_MainMenu_3")
+				menuFlowManager.LoadMainMenu();
+			else
+				menuFlowManager.Load_WIFI_LAN_GameLevel(); 
 			yield return new WaitForSeconds(0.5f); 
 			Network.isMessageQueueRunning = true; 
 			Network.SetSendingEnabled(0, true); 

@@ -184,7 +184,7 @@ namespace Tests
 
 		/// <summary>
 		/// This copy hosts alone (what it sends to all runs here too): the opponent "peer" named Bob has joined with a saved
-		/// tally and the duel scene is in.
+		/// tally and is ready, and the duel scene is in.
 		/// </summary>
 		void HostAlone(string savedTally)
 		{
@@ -196,6 +196,7 @@ namespace Tests
 			Find<LAN_Messages>().GetPlayerInfo("peer", "Bob", 3, false);
 			Find<networkStartAndFindController>().StartMultiplayerDuel();
 			Run(3f);
+			Find<LAN_Messages>().ReadySignal(false);
 		}
 
 		/// <summary>As HostAlone, with the shots that landed and the deaths as given. Then the server decides.</summary>
@@ -219,7 +220,6 @@ namespace Tests
 		public void APunchedHeadOrBodyShotReportsTheDeathOnce(int fatality)
 		{
 			HostAlone(null);
-			Find<LAN_Messages>().ReadySignal(false);
 			Do("mainController CountStartActual");
 			Run(13f);
 			Assert.Equal(4, GeneralTools.countDownClockMode);
@@ -268,6 +268,10 @@ namespace Tests
 			Assert.Equal("5", Text("ClientScore"));
 			Assert.True(Named("Lost").activeSelf);
 			Assert.Equal("2,6", Tally());
+			// the server's closing call takes this side back to the main menu
+			Find<LAN_Messages>().CloseConnectionAndExitMainMenu();
+			Run(2f);
+			Assert.Equal("UI_MainMenu_3", Application.loadedLevelName);
 			NoScriptErrors();
 		}
 	}

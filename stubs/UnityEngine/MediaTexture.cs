@@ -121,6 +121,8 @@ namespace UnityEngine
 		public string text { get { return Encoding.UTF8.GetString(data); } }
 		public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); t.LoadImage(data); return t; } }
 		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(data); }
+		/// <summary>Lets go of what was read.</summary>
+		public void Dispose() { data = new byte[0]; }
 
 		bool IEngineWait.KeepWaiting { get { return !isDone; } }
 	}
