@@ -27,9 +27,9 @@ public class NetworkConnectionManager : MonoBehaviour
 	void Start()
 	{
 		StartServerButton.SetActive(true);
-		// Random.Range with ints excludes the upper bound, so only the first 19 of the 20 names
-		// can be picked.
-		playerNetworkName = playerNameArray[UnityEngine.Random.Range(0,19)];
+		// Random.Range with ints excludes the upper bound, so the array length lets any of the names
+		// be picked.
+		playerNetworkName = playerNameArray[UnityEngine.Random.Range(0,playerNameArray.Length)];
 		// A saved, non-empty name overrides the random one; either way the final name is written
 		// back so later runs reuse it.
 		if(PlayerPrefs.HasKey("playerNName") && PlayerPrefs.GetString("playerNName") != string.Empty)
@@ -80,7 +80,7 @@ public class NetworkConnectionManager : MonoBehaviour
 		{
 			PlayerPrefs.DeleteKey("playerNName");
 			PlayerPrefs.Save();
-			playerNetworkName = playerNameArray[UnityEngine.Random.Range(0,19)];
+			playerNetworkName = playerNameArray[UnityEngine.Random.Range(0,playerNameArray.Length)];
 			playerNameInput.label.text = playerNetworkName;
 		
 		}
