@@ -173,9 +173,10 @@ public class levelManager_Lan_OTC : MonoBehaviour
 				ServerEyesTexture[i].mainTexture = eyesTextureController.bountyEyes[lanGameController.ServerBountyId];
 			}
 		}
-		// Setting the mode to -1 makes the next Update differ from oldMode whenever sTime is 0 or
+		// Setting the old mode to -1 makes the next Update differ from it whenever sTime is 0 or
 		// more. That forces the countdown branch for the current mode to run again.
 		dataSynchedMode = -1;
+		oldMode = -1;
 		mainCam = Camera.main;
 		if (eyesTextureController != null)
 		{
@@ -216,9 +217,9 @@ public class levelManager_Lan_OTC : MonoBehaviour
 			bountyIdSelected = lanGameController.ClientBountyId;
 		}
 		bountyActual = Instantiate(Resources.Load(bountyPrefabId[bountyIdSelected]), bountyPlace.transform.position, Quaternion.identity) as GameObject;
-		// Turns the opponent toward the camera. Only the y axis follows the camera when they share
-		// a height.
-		bountyActual.transform.LookAt(mainCam.transform.position, Vector3.up);
+		// Turns the opponent toward the camera around the y axis only, looking at the camera's
+		// point at the opponent's own height, so it stays upright.
+		bountyActual.transform.LookAt(new Vector3(mainCam.transform.position.x, bountyActual.transform.position.y, mainCam.transform.position.z), Vector3.up);
 		pistolPHController = bountyActual.GetComponent<bountyMainWeaponController>();
 		pistolHolsterPlaceholder = pistolPHController.pistolHolsterPlaceholder;
 		GameObject bountyWeapon = Instantiate(bountyPistol, pistolHolsterPlaceholder.position, pistolHolsterPlaceholder.rotation) as GameObject;
@@ -278,6 +279,9 @@ public class levelManager_Lan_OTC : MonoBehaviour
 	{
 		pistolTriggerArray.Clear();
 		playerPistolResourceMan.StartActual();
+		// The active flags are worked out again from this call's ids.
+		rightPistolActive = false;
+		leftPistolActive = false;
 		if (RightPistol != null)
 		{
 			// Old pistols are destroyed after 0.2 s, but their fields are cleared at once, so a
