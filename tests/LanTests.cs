@@ -141,11 +141,17 @@ namespace Tests
 			Run(0.5f);
 			Advertise("broken@message");
 			Advertise("Anna@127.0.0.5@1320@1");
+			Advertise("Bob@127.0.0.6@1321@1");
 			Run(1f);
 			Assert.Equal("127.0.0.5  @ 1320  Anna", Named("127.0.0.5").GetComponent<UDP_ServiceEntry>().buttonLabel.text);
+			Assert.Equal("127.0.0.6  @ 1321  Bob", Named("127.0.0.6").GetComponent<UDP_ServiceEntry>().buttonLabel.text);
 			Advertise("Anna@127.0.0.5@1320@0");
 			Run(1f);
 			Assert.Throws<ArgumentException>(() => Named("127.0.0.5"));
+			Assert.NotNull(Named("127.0.0.6"));
+			// hosting ends the search while a receive is pending
+			Do("LanLobby StartNetworkServerOTC");
+			Run(0.5f);
 			NoScriptErrors();
 		}
 
@@ -178,9 +184,9 @@ namespace Tests
 
 		/// <summary>
 		/// This copy hosts alone (what it sends to all runs here too): the opponent "peer" named Bob has joined with a saved
-		/// tally, the duel scene is in, and the shots that landed and the deaths are as given. Then the server decides.
+		/// tally and is ready, and the duel scene is in.
 		/// </summary>
-		ResultSpy DecideAlone(string savedTally, float serverFlick, float clientFlick, bool serverDead, bool clientDead)
+		void HostAlone(string savedTally)
 		{
 			Boot();
 			Engine.NetworkRealTime = false;
@@ -190,6 +196,13 @@ namespace Tests
 			Find<LAN_Messages>().GetPlayerInfo("peer", "Bob", 3, false);
 			Find<networkStartAndFindController>().StartMultiplayerDuel();
 			Run(3f);
+			Find<LAN_Messages>().ReadySignal(false);
+		}
+
+		/// <summary>As HostAlone, with the shots that landed and the deaths as given. Then the server decides.</summary>
+		ResultSpy DecideAlone(string savedTally, float serverFlick, float clientFlick, bool serverDead, bool clientDead)
+		{
+			HostAlone(savedTally);
 			LAN_GameManager game = Find<LAN_GameManager>();
 			if (serverFlick < 10f) game.mpBulletsList_Server.Add(new bulletShotData { flickTimeOfBullet = serverFlick, shotHBType = 4 });
 			if (clientFlick < 10f) game.mpBulletsList_Client.Add(new bulletShotData { flickTimeOfBullet = clientFlick, shotHBType = 5 });
@@ -199,6 +212,24 @@ namespace Tests
 			Find<LevelScoreManager>().MultiplayerDuelFinished();
 			Run(3.5f);
 			return spy;
+		}
+
+		[Theory]
+		[InlineData(4)]
+		[InlineData(5)]
+		public void APunchedHeadOrBodyShotReportsTheDeathOnce(int fatality)
+		{
+			HostAlone(null);
+			Do("mainController CountStartActual");
+			Run(13f);
+			Assert.Equal(4, GeneralTools.countDownClockMode);
+			StringWriter log = new StringWriter();
+			TextWriter console = Console.Out;
+			Engine.DebugBuild = true;
+			Console.SetOut(log);
+			try { Find<LAN_GameManager>().ReceiveShotData(fatality, true, true, 0.3f); Run(3f); }
+			finally { Console.SetOut(console); Engine.DebugBuild = false; }
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "A dead player received"));
 		}
 
 		static string Tally() { return PlayerDataSave.GetString(PlayerDataSave.saveFileType.mpIdList, SystemInfo.deviceUniqueIdentifier + ",peer", "none"); }
@@ -237,6 +268,10 @@ namespace Tests
 			Assert.Equal("5", Text("ClientScore"));
 			Assert.True(Named("Lost").activeSelf);
 			Assert.Equal("2,6", Tally());
+			// the server's closing call takes this side back to the main menu
+			Find<LAN_Messages>().CloseConnectionAndExitMainMenu();
+			Run(2f);
+			Assert.Equal("UI_MainMenu_3", Application.loadedLevelName);
 			NoScriptErrors();
 		}
 	}
