@@ -565,10 +565,7 @@ public class levelManager_Lan_OTC : MonoBehaviour
 			{
 				StartCoroutine(playerCamController.PlayerHeadIsShot());
 				DisableGameplayControllers();
-			}
-			// A head shot is always fatal, punched or not; a punched one has already died above.
-			if (!punched)
-			{
+				// A head shot is always fatal, punched or not.
 				IamDead();
 			}
 			break;
@@ -583,11 +580,8 @@ public class levelManager_Lan_OTC : MonoBehaviour
 			{
 				StartCoroutine(playerCamController.PlayerBodyIsShot());
 				DisableGameplayControllers();
-			}
-			// On a body shot, death waits half a second so the hit effect can play; a punched one has already died above.
-			yield return new WaitForSeconds(0.5f);
-			if (!punched)
-			{
+				// On a body shot, death waits half a second so the hit effect can play.
+				yield return new WaitForSeconds(0.5f);
 				IamDead();
 			}
 			break;

@@ -43,11 +43,7 @@ namespace LostPolygon.System.Net.Sockets
 			return client.BeginReceive(requestCallback == null ? null : new AsyncCallback(result =>
 			{
 				try { requestCallback(result); }
-				catch (Exception e)
-				{
-					lock (UnityEngine.Engine.Exceptions) UnityEngine.Engine.Exceptions.Add(e);
-					UnityEngine.Debug.LogException(e);
-				}
+				catch (Exception e) { UnityEngine.Engine.Report(e); }
 			}), state);
 		}
 

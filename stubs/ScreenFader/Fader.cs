@@ -86,8 +86,7 @@ public abstract class Fader : MonoBehaviour, IFader
 		catch (Exception e)
 		{
 			// a step whose enumerator threw is dropped so the chain goes on; the throw is kept with the scripts' exceptions
-			Engine.Exceptions.Add(e);
-			Debug.LogException(e);
+			Engine.Report(e);
 			done = true;
 		}
 		if (done) current = null;

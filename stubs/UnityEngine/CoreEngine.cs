@@ -437,7 +437,8 @@ namespace UnityEngine
 			return received;
 		}
 		static void Guard(Action a) { try { a(); } catch (Exception e) { Report(e); } }
-		internal static void Report(Exception e) { Exceptions.Add(e); Debug.LogException(e); }
+		/// <summary>Keeps and logs an exception a script let out (also one thrown on a worker thread).</summary>
+		public static void Report(Exception e) { lock (Exceptions) Exceptions.Add(e); Debug.LogException(e); }
 
 		internal static Type FindType(string name)
 		{
