@@ -121,6 +121,8 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			// The world's objects are destroyed as when the player stops, so what they hold (sockets, ports) is let go.
+			foreach (GameObject go in world.ToArray()) if (go.transform.parentT == null) DestroyTree(go, go.activeInHierarchy);
 			world.Clear(); pendingDestroys.Clear(); pendingAwake.Clear(); assetCache.Clear(); Exceptions.Clear();
 			buildDepth = 0; pendingLevel = -1; fixedAccumulator = 0f; QuitRequested = false; creatingAsset = false;
 			Time.ResetClock();
