@@ -7,6 +7,7 @@ namespace LostPolygon.System.Net.Sockets
 	public class UdpClient
 	{
 		readonly global::System.Net.Sockets.UdpClient client;
+		volatile bool closed;
 
 		/// <summary>Bound to the port on every local address.</summary>
 		public UdpClient(int port) { client = new global::System.Net.Sockets.UdpClient(port); }
@@ -50,11 +51,14 @@ namespace LostPolygon.System.Net.Sockets
 		public byte[] EndReceive(IAsyncResult asyncResult, ref IPEndPoint remoteEP)
 		{
 			global::System.Net.IPEndPoint from = null;
-			byte[] data = client.EndReceive(asyncResult, ref from);
+			byte[] data;
+			// A receive that Close cancelled ends as on a disposed client, whatever the socket layer reports.
+			try { data = client.EndReceive(asyncResult, ref from); }
+			catch (global::System.Net.Sockets.SocketException) when (closed) { throw new ObjectDisposedException(GetType().FullName); }
 			remoteEP = new IPEndPoint(from);
 			return data;
 		}
 
-		public void Close() { client.Close(); }
+		public void Close() { closed = true; client.Close(); }
 	}
 }
