@@ -74,7 +74,7 @@ public class UDP_BroadcastService : MonoBehaviour {
 		_myIP = Network.player.ipAddress ;
 
 		// Random.Range with ints excludes the maximum, so ports run from 10777 to 10799.
-		objSendersIPEndPoint = new IPEndPoint(IPAddress.Any, (int) UnityEngine.Random.Range(listenerPortMin,listenerPortMax) );
+		objSendersIPEndPoint = new IPEndPoint(IPAddress.Any, UnityEngine.Random.Range(listenerPortMin,listenerPortMax) );
 		// The game is found by LAN broadcast only, so NAT punch-through is not used.
 		Network.useNat = false;
 		
@@ -149,7 +149,7 @@ public class UDP_BroadcastService : MonoBehaviour {
 		/// we need a new function that checks the receiverList before asigning this random broadcast port if it uses
 		/// a user defined port number
 		
-		serverUDPClient = new UdpClient( (int)UnityEngine.Random.Range(broadcastPortMinNumber, broadcastPortMaxNumber) );
+		serverUDPClient = new UdpClient( UnityEngine.Random.Range(broadcastPortMinNumber, broadcastPortMaxNumber) );
 		serverUDPClient.EnableBroadcast = true;
 		
 		
@@ -284,7 +284,7 @@ public class UDP_BroadcastService : MonoBehaviour {
 		{
 			// The first call binds a random listener port in the range the broadcaster sends to,
 			// then begins the receive.
-			listenerUDPClient = new UdpClient( (int)UnityEngine.Random.Range(listenerPortMin, listenerPortMax) );
+			listenerUDPClient = new UdpClient( UnityEngine.Random.Range(listenerPortMin, listenerPortMax) );
 			BeginAsyncReceive();
 		}
 	}
