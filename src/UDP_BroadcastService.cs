@@ -361,10 +361,8 @@ public class UDP_BroadcastService : MonoBehaviour {
 	public byte[] ServiceInfoToMessage( NetworkServiceInfo _myInfo)
 	{
 		string thisMessageString  = _myInfo.ServiceName + "@" + _myInfo.ServiceIP + "@" + _myInfo.ServicePort + "@" + _myInfo.ServiceActive;
-			
-			byte[] objMessage = Encoding.ASCII.GetBytes(thisMessageString);
 		
-		return objMessage;
+		return Encoding.ASCII.GetBytes(thisMessageString);
 	}
 	
 	/// <summary>
