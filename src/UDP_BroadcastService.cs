@@ -338,7 +338,7 @@ public class UDP_BroadcastService : MonoBehaviour {
 		receivePending = false;
 	}
 	
-	bool CheckIfListContainsIp(NetworkServiceInfo thisInfo)
+	bool CheckIfListContainsPort(NetworkServiceInfo thisInfo)
 	{
 		for(int i = 0; i < ReceivedServiceInfoList.Count ; i++)
 			{
