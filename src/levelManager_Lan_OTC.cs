@@ -252,8 +252,7 @@ public class levelManager_Lan_OTC : MonoBehaviour
 		UnityEngine.Object.Instantiate(sceneryPrefab[0], scenePos, Quaternion.Euler(0f, sceneryAngle, 0f));
 		// This static flag tells the loading screen that player setup is finished.
 		loadingController.playerLoadDone = true;
-		Renderer[] componentsInChildren = bountyPlace.GetComponentsInChildren<Renderer>();
-		foreach (Renderer goRenderer in componentsInChildren)
+		foreach (Renderer goRenderer in bountyPlace.GetComponentsInChildren<Renderer>())
 		{
 			goRenderer.enabled = false;
 		}
@@ -426,8 +425,7 @@ public class levelManager_Lan_OTC : MonoBehaviour
 		pistolHandler.isRifle = psd.isRifle;
 		pistolHandler.isKnife = psd.isKnife;
 		pistolHandler.pistolLoaded();
-		pistolTrigger pt = pistolRoot.GetComponent<pistolTrigger>();
-		pistolTriggerArray.Add(pt);
+		pistolTriggerArray.Add(pistolRoot.GetComponent<pistolTrigger>());
 		pistolArrayId++;
 		return pistolLoaded;
 	}
