@@ -16,7 +16,7 @@ public class localHostAdressControl : MonoBehaviour {
 	public void StartServer()
 	{
 
-		Network.InitializeServer(2, 10000, false);//The number indicates the max amount of players that can join the game.
+		Network.InitializeServer(2, connectionPort, false);//The number indicates the max amount of players that can join the game.
 		serverStarter = Network.player;
 		inputField.value=serverStarter.ipAddress;
 
