@@ -39,13 +39,13 @@ public class UDP_MessageSender : MonoBehaviour {
 			data = Encoding.ASCII.GetBytes(messageActual);
 			
 			
-			IPEndPoint sender = new IPEndPoint(IPAddress.Broadcast, portMinNumber);
+			IPEndPoint broadcastEndPoint = new IPEndPoint(IPAddress.Broadcast, portMinNumber);
 			
 			for(int i = portMinNumber ; i < portMaxNumber ; i++)
 			{
-				sender = new IPEndPoint(IPAddress.Broadcast, i);
+				broadcastEndPoint = new IPEndPoint(IPAddress.Broadcast, i);
 			
-				udpClient.Send(data, data.Length, sender);
+				udpClient.Send(data, data.Length, broadcastEndPoint);
 			}
 			udpClient.Close();
 			// The whole port range is sent once per second.
