@@ -20,7 +20,7 @@ public class UDP_ServiceEntry : MonoBehaviour {
 	void Start () 
 	{
 		_myButton = GetComponent<UIButton>();
-		buttonLabel.text = _myInfo.ServiceIP.ToString() + "  @ " + _myInfo.ServicePort.ToString() + "  " + _myInfo.ServiceName;
+		buttonLabel.text = _myInfo.ServiceIP + "  @ " + _myInfo.ServicePort.ToString() + "  " + _myInfo.ServiceName;
 	}
 	
 	
