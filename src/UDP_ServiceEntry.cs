@@ -4,7 +4,7 @@ using UnityEngine;
 /// UDP_ServiceEntry.cs
 /// This script communicates with networkStartAndFindController.cs in the game start menu.
 /// Each enabled service entry is a game server send by client devices or OneTouchConnect(Android) using
-/// UDP_BroadSerice.cs
+/// UDP_BroadcastService.cs
 /// </summary>
 public class UDP_ServiceEntry : MonoBehaviour {
 
