@@ -11,7 +11,7 @@ using System;
 /// UDP_BroadcastService
 /// 
 /// This class is the main network manager class performing UDP network scan
-/// and broadcasts using Lost Polygans .Net pack LPPlatform
+/// and broadcasts using Lost Polygon's .Net pack LPPlatform
 /// 
 /// </summary>
 public class UDP_BroadcastService : MonoBehaviour {

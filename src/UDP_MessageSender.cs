@@ -56,7 +56,7 @@ public class UDP_MessageSender : MonoBehaviour {
 		}
 	}
 	
-	//From Lost Polygans UDP Sample with some easy modifications
+	//From Lost Polygon's UDP Sample with some easy modifications
 	//http://wiki.lostpolygon.com/wiki/Releases:Lost_Polygon_System.Net._v.1.0.0.b9/lpplatform.examples_v.0.0.2.b2/net#file--p1--addresschanged 
 	public IEnumerator UdpReceiveMessage() {
 		while(true)
