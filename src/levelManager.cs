@@ -110,8 +110,8 @@ public class levelManager : MonoBehaviour
 		loadingController.playerLoadDone = true;
 		// The placement markers stay in the scene for their positions and child meshes but must
 		// not render.
-		Renderer[] componentsInChildren = bountyPlace.GetComponentsInChildren<Renderer>();
-		foreach (Renderer renderer in componentsInChildren)
+		Renderer[] markerRenderers = bountyPlace.GetComponentsInChildren<Renderer>();
+		foreach (Renderer renderer in markerRenderers)
 		{
 			renderer.enabled = false;
 		}
@@ -219,20 +219,19 @@ public class levelManager : MonoBehaviour
 					{
 						// The shadow is raised 0.07 above the spawn point so it sits above the
 						// ground.
-						Vector3 shadowPoint2 = new Vector3(pointToInst.x, pointToInst.y + 0.07f, pointToInst.z);
-						UnityEngine.Object.Instantiate(shadowPlane, shadowPoint2, Quaternion.identity);
+						Vector3 shadowPoint = new Vector3(pointToInst.x, pointToInst.y + 0.07f, pointToInst.z);
+						UnityEngine.Object.Instantiate(shadowPlane, shadowPoint, Quaternion.identity);
 					}
 				}
 				else
 				{
 					// bountyId indexes bountyPrefabId directly, so it must stay below the array
 					// length.
-					int bountyNo2 = bountyId;
-					bountyActual = UnityEngine.Object.Instantiate(Resources.Load(bountyPrefabId[bountyNo2]), pointToInst, camFaceDir) as GameObject;
+					bountyActual = UnityEngine.Object.Instantiate(Resources.Load(bountyPrefabId[bountyId]), pointToInst, camFaceDir) as GameObject;
 					if (shadowPlane != null)
 					{
-						Vector3 shadowPoint3 = new Vector3(pointToInst.x, pointToInst.y + 0.07f, pointToInst.z);
-						UnityEngine.Object.Instantiate(shadowPlane, shadowPoint3, Quaternion.identity);
+						Vector3 shadowPoint = new Vector3(pointToInst.x, pointToInst.y + 0.07f, pointToInst.z);
+						UnityEngine.Object.Instantiate(shadowPlane, shadowPoint, Quaternion.identity);
 					}
 				}
 			}
@@ -282,8 +281,7 @@ public class levelManager : MonoBehaviour
 		}
 		else
 		{
-			Vector3 instancePoint = bountyPlace.transform.position;
-			currentPlacementPosition = instancePoint;
+			currentPlacementPosition = bountyPlace.transform.position;
 		}
 		yield break;
 	}
@@ -325,8 +323,8 @@ public class levelManager : MonoBehaviour
 				int i = 0;
 				while (i < goCount)
 				{
-					Vector3 placementMesh = bountyPlace.transform.GetChild(i).transform.position;
-					placementPoints.Add(placementMesh);
+					Vector3 markerPosition = bountyPlace.transform.GetChild(i).transform.position;
+					placementPoints.Add(markerPosition);
 					i++;
 				}
 			}
@@ -341,30 +339,29 @@ public class levelManager : MonoBehaviour
 	/// </summary>
 	private GameObject createPlayerPistol(Transform pistolRoot, int pistolID)
 	{
-		GameObject pld = UnityEngine.Object.Instantiate(Resources.Load(playerPistolResourceMan.playerPistolsNames[pistolID]), pistolRoot.position, Quaternion.identity) as GameObject;
+		GameObject pistolModel = UnityEngine.Object.Instantiate(Resources.Load(playerPistolResourceMan.playerPistolsNames[pistolID]), pistolRoot.position, Quaternion.identity) as GameObject;
 		// Frees assets left unreferenced after the prefab load, before the pistol is wired up.
 		Resources.UnloadUnusedAssets();
 		GC.Collect();
-		pld.transform.parent = pistolRoot;
+		pistolModel.transform.parent = pistolRoot;
 		pistolHandler = pistolRoot.GetComponent<pistolHandlerRealtime>();
-		pistolSpecialData pld2 = pld.GetComponent<pistolSpecialData>();
-		pistolHandler.pistolModel = pld;
-		pistolHandler.bullet = pld2.bullet;
-		pistolHandler.bulletOrigin = pld2.bulletOrigin;
-		pistolHandler.muzzleFlash = pld2.muzzleFlash;
-		pistolHandler.pistolShootSound = pld2.shootSound;
-		pistolHandler.pistolTriggerSound = pld2.triggerSound;
-		pistolHandler.pistolHolsterSound = pld2.holsterSound;
-		pistolHandler.pistolSpeed = pld2.pistolSpeed;
-		pistolHandler.isPunchPistol = pld2.isPunchingPistol;
-		pistolHandler.isMultiShootPistol = pld2.isMultiShootPistol;
-		pistolHandler.pistolAmmoCount = pld2.pistolAmmoCount;
-		pistolHandler.isRifle = pld2.isRifle;
-		pistolHandler.isKnife = pld2.isKnife;
+		pistolSpecialData pistolData = pistolModel.GetComponent<pistolSpecialData>();
+		pistolHandler.pistolModel = pistolModel;
+		pistolHandler.bullet = pistolData.bullet;
+		pistolHandler.bulletOrigin = pistolData.bulletOrigin;
+		pistolHandler.muzzleFlash = pistolData.muzzleFlash;
+		pistolHandler.pistolShootSound = pistolData.shootSound;
+		pistolHandler.pistolTriggerSound = pistolData.triggerSound;
+		pistolHandler.pistolHolsterSound = pistolData.holsterSound;
+		pistolHandler.pistolSpeed = pistolData.pistolSpeed;
+		pistolHandler.isPunchPistol = pistolData.isPunchingPistol;
+		pistolHandler.isMultiShootPistol = pistolData.isMultiShootPistol;
+		pistolHandler.pistolAmmoCount = pistolData.pistolAmmoCount;
+		pistolHandler.isRifle = pistolData.isRifle;
+		pistolHandler.isKnife = pistolData.isKnife;
 		pistolHandler.pistolLoaded();
-		pistolTrigger triggerSet = pistolRoot.GetComponent<pistolTrigger>();
-		pistolTriggerArray.Add(triggerSet);
-		return pld;
+		pistolTriggerArray.Add(pistolRoot.GetComponent<pistolTrigger>());
+		return pistolModel;
 	}
 
 	/// <summary>
