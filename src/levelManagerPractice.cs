@@ -39,7 +39,7 @@ public class levelManagerPractice : MonoBehaviour
 	public bool onlyOneTargetActive;
 	public mainTargetController[] targetControllerArray;
 	public List<pistolTrigger> pistolTriggerArray = new List<pistolTrigger>();
-	private int bountyCountyMax;
+	private int bountyCountMax;
 	private int levelScoreOld;
 	private menuFlowController mainMenuFlowController;
 	private LevelScoreManager scoreController;
@@ -71,15 +71,15 @@ public class levelManagerPractice : MonoBehaviour
 		flickDataCameraHitBoxController.SetActive(false);
 		GeneratePistolsActual();
 		loadingController.playerLoadDone = true;
-		Renderer[] componentsInChildren = bountyPlace.GetComponentsInChildren<Renderer>();
-		foreach (Renderer renderer in componentsInChildren)
+		Renderer[] markerRenderers = bountyPlace.GetComponentsInChildren<Renderer>();
+		foreach (Renderer renderer in markerRenderers)
 		{
 			renderer.enabled = false;
 		}
 		// Sized before placement, which fills it from the last index down to 0; GetPlacementPositionList
 		// sizes it again when there are fewer placement markers.
 		targetControllerArray = new mainTargetController[countOfTargets];
-		bountyCountyMax = countOfTargets;
+		bountyCountMax = countOfTargets;
 		yield return StartCoroutine(BountyInstancePlacement());
 		// Started by name so it can be stopped by name; it loops for as long as this object lives.
 		StartCoroutine("OnUpdate");
@@ -130,8 +130,7 @@ public class levelManagerPractice : MonoBehaviour
 			}
 			RightPistol = createPlayerPistol(rightPistolRoot, playerPistolResourceMan.rightPistolID);
 			rightPistolActive = true;
-			pistolTrigger RPTrigger = rightPistolRoot.GetComponent<pistolTrigger>();
-			pistolTriggerArray.Add(RPTrigger);
+			pistolTriggerArray.Add(rightPistolRoot.GetComponent<pistolTrigger>());
 			GoogleAnalytics.Client.SendEventHit("PlayerPistolType", "Right Pistol Practice", RightPistol.name, 1);
 		}
 		else
@@ -146,8 +145,7 @@ public class levelManagerPractice : MonoBehaviour
 			}
 			LeftPistol = createPlayerPistol(leftPistolRoot, playerPistolResourceMan.leftPistolID);
 			leftPistolActive = true;
-			pistolTrigger LPTrigger = leftPistolRoot.GetComponent<pistolTrigger>();
-			pistolTriggerArray.Add(LPTrigger);
+			pistolTriggerArray.Add(leftPistolRoot.GetComponent<pistolTrigger>());
 			GoogleAnalytics.Client.SendEventHit("PlayerPistolType", "Left Pistol Practice", LeftPistol.name, 2);
 		}
 		else
@@ -188,8 +186,7 @@ public class levelManagerPractice : MonoBehaviour
 			}
 			else
 			{
-				int bountyNo2 = bountyId;
-				bountyActual = UnityEngine.Object.Instantiate(bountyTarget[bountyNo2], pointToInst, camFaceDir) as GameObject;
+				bountyActual = UnityEngine.Object.Instantiate(bountyTarget[bountyId], pointToInst, camFaceDir) as GameObject;
 			}
 			mainTargetController targetController = bountyActual.GetComponent<mainTargetController>();
 			targetController.selfActivation = false;
@@ -232,15 +229,13 @@ public class levelManagerPractice : MonoBehaviour
 			{
 				// The exclusive upper bound lets every remaining point be drawn.
 				int positionId = Random.Range(0, placementPointsTemporary.Count);
-				Vector3 instancePoint = placementPointsTemporary[positionId];
-				currentPlacementPosition = instancePoint;
+				currentPlacementPosition = placementPointsTemporary[positionId];
 				placementPointsTemporary.RemoveAt(positionId);
 			}
 		}
 		else
 		{
-			Vector3 instancePoint = bountyPlace.transform.position;
-			currentPlacementPosition = instancePoint;
+			currentPlacementPosition = bountyPlace.transform.position;
 		}
 		yield break;
 	}
@@ -256,7 +251,7 @@ public class levelManagerPractice : MonoBehaviour
 				// all take the capped count, so no slot stays empty and no respawn runs out of points.
 				countOfTargets = goCount;
 				targetControllerArray = new mainTargetController[goCount];
-				staticTargetsLeft = (totalStaticTargetCount = (bountyCountyMax = goCount));
+				staticTargetsLeft = (totalStaticTargetCount = (bountyCountMax = goCount));
 			}
 			if (gridVertexPlacement)
 			{
@@ -280,8 +275,8 @@ public class levelManagerPractice : MonoBehaviour
 				int i = 0;
 				while (i < goCount)
 				{
-					Vector3 placementMesh = bountyPlace.transform.GetChild(i).transform.position;
-					placementPoints.Add(placementMesh);
+					Vector3 markerPosition = bountyPlace.transform.GetChild(i).transform.position;
+					placementPoints.Add(markerPosition);
 					i++;
 				}
 			}
@@ -292,27 +287,27 @@ public class levelManagerPractice : MonoBehaviour
 
 	private GameObject createPlayerPistol(Transform pistolRoot, int pistolID)
 	{
-		GameObject pld = UnityEngine.Object.Instantiate(Resources.Load(playerPistolResourceMan.playerPistolsNames[pistolID]), pistolRoot.position, Quaternion.identity) as GameObject;
+		GameObject pistolModel = UnityEngine.Object.Instantiate(Resources.Load(playerPistolResourceMan.playerPistolsNames[pistolID]), pistolRoot.position, Quaternion.identity) as GameObject;
 		Resources.UnloadUnusedAssets();
 		System.GC.Collect();
-		pld.transform.parent = pistolRoot;
+		pistolModel.transform.parent = pistolRoot;
 		pistolHandlerRealtime pistolHandler = pistolRoot.GetComponent<pistolHandlerRealtime>();
-		pistolSpecialData pld2 = pld.GetComponent<pistolSpecialData>();
-		pistolHandler.pistolModel = pld;
-		pistolHandler.bullet = pld2.bullet;
-		pistolHandler.bulletOrigin = pld2.bulletOrigin;
-		pistolHandler.muzzleFlash = pld2.muzzleFlash;
-		pistolHandler.pistolShootSound = pld2.shootSound;
-		pistolHandler.pistolTriggerSound = pld2.triggerSound;
-		pistolHandler.pistolHolsterSound = pld2.holsterSound;
-		pistolHandler.pistolSpeed = pld2.pistolSpeed;
-		pistolHandler.isPunchPistol = pld2.isPunchingPistol;
-		pistolHandler.isMultiShootPistol = pld2.isMultiShootPistol;
-		pistolHandler.pistolAmmoCount = pld2.pistolAmmoCount;
-		pistolHandler.isRifle = pld2.isRifle;
-		pistolHandler.isKnife = pld2.isKnife;
+		pistolSpecialData pistolData = pistolModel.GetComponent<pistolSpecialData>();
+		pistolHandler.pistolModel = pistolModel;
+		pistolHandler.bullet = pistolData.bullet;
+		pistolHandler.bulletOrigin = pistolData.bulletOrigin;
+		pistolHandler.muzzleFlash = pistolData.muzzleFlash;
+		pistolHandler.pistolShootSound = pistolData.shootSound;
+		pistolHandler.pistolTriggerSound = pistolData.triggerSound;
+		pistolHandler.pistolHolsterSound = pistolData.holsterSound;
+		pistolHandler.pistolSpeed = pistolData.pistolSpeed;
+		pistolHandler.isPunchPistol = pistolData.isPunchingPistol;
+		pistolHandler.isMultiShootPistol = pistolData.isMultiShootPistol;
+		pistolHandler.pistolAmmoCount = pistolData.pistolAmmoCount;
+		pistolHandler.isRifle = pistolData.isRifle;
+		pistolHandler.isKnife = pistolData.isKnife;
 		pistolHandler.pistolLoaded();
-		return pld;
+		return pistolModel;
 	}
 
 	public IEnumerator PostWonPractice(float fastestFlickTime, int rewardBonus)
@@ -332,18 +327,17 @@ public class levelManagerPractice : MonoBehaviour
 		{
 			// Only one reroll when the pick matches lastBountyID, so a repeat is still possible;
 			// lastBountyID keeps each pick for the next comparison.
-			int activeId = Random.Range(0, bountyCountyMax);
+			int activeId = Random.Range(0, bountyCountMax);
 			if (activeId == lastBountyID)
 			{
-				activeId = Random.Range(0, bountyCountyMax);
+				activeId = Random.Range(0, bountyCountMax);
 			}
 			lastBountyID = activeId;
 			targetControllerArray[activeId].ActivateSignal();
 		}
 		else
 		{
-			mainTargetController[] array = targetControllerArray;
-			foreach (mainTargetController mtc in array)
+			foreach (mainTargetController mtc in targetControllerArray)
 			{
 				mtc.ActivateSignal();
 			}
