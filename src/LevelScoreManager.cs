@@ -35,7 +35,7 @@ public class LevelScoreManager : MonoBehaviour
 	private float                   practiceReward = 0;
 
 	private GameObject      LevelControllerGO;
-	private levelManager    levelMainControlller;
+	private levelManager    levelMainController;
 	private levelManagerPractice    levelPracticeMainController;
 
 	public UIRoot NguiHudTextRoot;
@@ -105,7 +105,7 @@ public class LevelScoreManager : MonoBehaviour
 	private int multiplayerBaseReward       = 80;
 
 	private int gangBountyCount             = 1;
-	private float aliveAliveMultiplier      = 1f;
+	private float wantedAliveMultiplier     = 1f;
 	private int prestigeEarned              = 0;
 
 	public void StartActual()
@@ -151,13 +151,13 @@ public class LevelScoreManager : MonoBehaviour
 
 		if (LevelControllerGO != null)
 		{
-			levelMainControlller = LevelControllerGO.GetComponent<levelManager>();
+			levelMainController = LevelControllerGO.GetComponent<levelManager>();
 			levelPracticeMainController = LevelControllerGO.GetComponent<levelManagerPractice>();
-			if (levelMainControlller != null)
+			if (levelMainController != null)
 			{
 				// In a gang hunt the countdown starts at the number of bounties. It reaches 0 only
 				// after each live bounty is hit once.
-				gangBountyCount = levelMainControlller.countOfBountiesStart;
+				gangBountyCount = levelMainController.countOfBountiesStart;
 			}
 		}
 		else
@@ -685,27 +685,27 @@ public class LevelScoreManager : MonoBehaviour
 
 	bool CheckPrereqsOfLevel()
 	{
-		if(fatalDamage == true && !levelMainControlller.isWantedAlive)
+		if(fatalDamage == true && !levelMainController.isWantedAlive)
 		{
 			// player won
 			// you killed wanted
 			// wanted is not alive
-			aliveAliveMultiplier = 1f;
+			wantedAliveMultiplier = 1f;
 			return true;
 		}
-		else if(fatalDamage == true && levelMainControlller.isWantedAlive == true)
+		else if(fatalDamage == true && levelMainController.isWantedAlive == true)
 		{
 			// game over
 			// wanted was required alive but the shot was fatal
-			aliveAliveMultiplier = 1f;
+			wantedAliveMultiplier = 1f;
 			return false;
 		}
-		else if(fatalDamage != true && levelMainControlller.isWantedAlive == true)
+		else if(fatalDamage != true && levelMainController.isWantedAlive == true)
 		{
-			aliveAliveMultiplier = 1.2f;
+			wantedAliveMultiplier = 1.2f;
 			return true;
 		}
-		aliveAliveMultiplier = 1f;
+		wantedAliveMultiplier = 1f;
 		return true;
 	}
 
@@ -717,7 +717,7 @@ public class LevelScoreManager : MonoBehaviour
 		{
 			if(gangHuntLevel == true)
 			{
-				int bountyCount = levelMainControlller.countOfBountiesStart;
+				int bountyCount = levelMainController.countOfBountiesStart;
 				int goldReward = 20;
 				// Gold depends on how many bounties the gang started with: 20 for 1 or 2, 50 for
 				// 3, 150 for 4 or more.
@@ -728,17 +728,17 @@ public class LevelScoreManager : MonoBehaviour
 				// The money and prestige for one kill are multiplied by the starting bounty count.
 				// Prestige is raised to at least 1 before it is multiplied.
 				int tempScore = ScoreCalculate(flickTimeActual, wantedBaseReward);
-				tempScore = tempScore * levelMainControlller.countOfBountiesStart;
+				tempScore = tempScore * levelMainController.countOfBountiesStart;
 				//Prestige add
 				prestigeEarned = PrestigeCalculate(true);
 				if(prestigeEarned < 1)
 					prestigeEarned = 1;
-				prestigeEarned = prestigeEarned * levelMainControlller.countOfBountiesStart;
+				prestigeEarned = prestigeEarned * levelMainController.countOfBountiesStart;
 				GeneralTools.AddPrestige(prestigeEarned);
 				// In a gang hunt the reward is gold and prestige, and no dollars are added here.
 				// The score is only passed to the end screen.
 				GeneralTools.AddGoldCoinsToAccount(goldReward);
-				StartCoroutine(levelMainControlller.PostWonGame(flickTimeActual, shootAccuracy, tempScore, (Mathf.CeilToInt( finalBonusReward)), finalStars, prestigeEarned, true, goldReward));
+				StartCoroutine(levelMainController.PostWonGame(flickTimeActual, shootAccuracy, tempScore, (Mathf.CeilToInt( finalBonusReward)), finalStars, prestigeEarned, true, goldReward));
 				GoogleAnalytics.Client.SendEventHit("SingleGamePlay", "Won", shootAccuracy, tempScore);
 				gamewon = true;
 			}
@@ -748,7 +748,7 @@ public class LevelScoreManager : MonoBehaviour
 				prestigeEarned = PrestigeCalculate(true);
 				GeneralTools.AddPrestige(prestigeEarned);
 				GeneralTools.AddDollar(tempScore);
-				StartCoroutine(levelMainControlller.PostWonGame(flickTimeActual, shootAccuracy, tempScore, (Mathf.CeilToInt( finalBonusReward)), finalStars, prestigeEarned, false, 0));
+				StartCoroutine(levelMainController.PostWonGame(flickTimeActual, shootAccuracy, tempScore, (Mathf.CeilToInt( finalBonusReward)), finalStars, prestigeEarned, false, 0));
 				GoogleAnalytics.Client.SendEventHit("SingleGamePlay", "Won", shootAccuracy, tempScore);
 				gamewon = true;
 			}
@@ -765,7 +765,7 @@ public class LevelScoreManager : MonoBehaviour
 			{
 				// A gang-hunt death always costs exactly 1 prestige, whatever the stars.
 				GeneralTools.AddPrestige(-1);
-				StartCoroutine(levelMainControlller.PostLostGameDead(1));
+				StartCoroutine(levelMainController.PostLostGameDead(1));
 			}
 			else
 			{
@@ -774,7 +774,7 @@ public class LevelScoreManager : MonoBehaviour
 				int tempScore = ScoreCalculate(flickTimeActual, wantedBaseReward);
 				prestigeEarned = PrestigeCalculate(false);
 				GeneralTools.AddPrestige(prestigeEarned);
-				StartCoroutine(levelMainControlller.PostLostGameDead(prestigeEarned));
+				StartCoroutine(levelMainController.PostLostGameDead(prestigeEarned));
 			}
 			// prestigeEarned is not set in the gang-hunt branch, so this may report a value left
 			// from an earlier calculation.
@@ -791,7 +791,7 @@ public class LevelScoreManager : MonoBehaviour
 		{
 			prestigeEarned = PrestigeCalculate(false);
 			GeneralTools.AddPrestige(prestigeEarned);
-			StartCoroutine(levelMainControlller.PostLostGamePrereq(prestigeEarned));
+			StartCoroutine(levelMainController.PostLostGamePrereq(prestigeEarned));
 			GoogleAnalytics.Client.SendEventHit("SingleGamePlay", "Lost", "Shot Foe Dead", prestigeEarned);
 			gamelost = true;
 		}
@@ -857,11 +857,11 @@ public class LevelScoreManager : MonoBehaviour
 			wantedBaseReward = 30;
 		else if(multiplayerLevel == true)
 		{
-			wantedBaseReward = 80;
+			wantedBaseReward = multiplayerBaseReward;
 			flickTimeActual = flickTime;
 		}
 		else
-			wantedBaseReward = levelMainControlller.bountyReward;
+			wantedBaseReward = levelMainController.bountyReward;
 
 		// Flick time is clamped to 0..1 and inverted, so faster shots earn more. Example: base
 		// 100, flick 0.25, damage 100, multiplier 1 gives 100 + 0.75*60 + 50 = 195, so the bonus
@@ -870,7 +870,7 @@ public class LevelScoreManager : MonoBehaviour
 		
 		// accuracyDamage is the last hit's damage, 5 or 100, so a fatal hit adds 50 before the
 		// alive multiplier is applied.
-		finalScore = (wantedBaseReward + (flickTimeRevised * (wantedBaseReward * 0.6f)) + (accuracyDamage /2f)) * aliveAliveMultiplier;
+		finalScore = (wantedBaseReward + (flickTimeRevised * (wantedBaseReward * 0.6f)) + (accuracyDamage /2f)) * wantedAliveMultiplier;
 		// The bonus is what the score earns above the base reward, and it is never negative.
 		finalBonusReward = finalScore - wantedBaseReward;
 		if(finalBonusReward < 0f)
