@@ -10,13 +10,13 @@ public class explodeGlassShards : MonoBehaviour {
 		if(glassShardsParticle != null)
 		{
 			MasterAudio.PlaySoundAndForget("BottleSmash");
-			GameObject g = Instantiate(glassShardsParticle,transform.position,Quaternion.identity) as GameObject;
+			GameObject shards = Instantiate(glassShardsParticle,transform.position,Quaternion.identity) as GameObject;
 
 			// The glass colour is copied onto the spawned shards' material.
-			g.renderer.material.SetColor ("_EmisColor", glassColor); 
+			shards.renderer.material.SetColor ("_EmisColor", glassColor); 
 			
 			Destroy(gameObject,2);
-			Destroy(g,3);
+			Destroy(shards,3);
 			
 		}
 	}
