@@ -52,7 +52,7 @@ public class flickDataSS : MonoBehaviour {
 	public Transform detectionAreaObject;
 	
 
-	bool flickFinished;
+	bool flickInProgress;
 	
 	public GameObject flickDataListener;
 
@@ -143,13 +143,13 @@ public class flickDataSS : MonoBehaviour {
 						StartCoroutine("AddPoint");
 						// The flag ties a release to a press that started inside the area, so
 						// releases from elsewhere are ignored.
-						flickFinished = true;
+						flickInProgress = true;
 					}
 				}
 			
 				if(Input.touchCount > 0)
 				{
-					if(Input.GetTouch(0).phase == TouchPhase.Ended && flickFinished)
+					if(Input.GetTouch(0).phase == TouchPhase.Ended && flickInProgress)
 					{
 						StopCoroutine("timeCounter");
 						StopCoroutine("AddPoint");
@@ -160,7 +160,7 @@ public class flickDataSS : MonoBehaviour {
 							// finished.
 							flickDataListener.SendMessage("ShootWeapon");
 						}
-						flickFinished = false;
+						flickInProgress = false;
 					}
 				}
 			}
@@ -170,10 +170,10 @@ public class flickDataSS : MonoBehaviour {
 					yield return StartCoroutine("resetData");
 					StartCoroutine("timeCounter");
 					StartCoroutine("AddPoint");
-					flickFinished = true;
+					flickInProgress = true;
 				}
 			
-				if(Input.GetMouseButtonUp(0) && flickFinished){
+				if(Input.GetMouseButtonUp(0) && flickInProgress){
 				
 					StopCoroutine("timeCounter");
 					StopCoroutine("AddPoint");
@@ -183,7 +183,7 @@ public class flickDataSS : MonoBehaviour {
 						yield return StartCoroutine(mainCalculator());
 						flickDataListener.SendMessage("ShootWeapon");
 					}
-					flickFinished = false;
+					flickInProgress = false;
 				}
 			}
 			yield return null;
