@@ -81,11 +81,11 @@ public class pistolHandler : MonoBehaviour
 		if(Physics.Raycast(shootDirRay, out hit, Mathf.Infinity, shootTargetPlane))
 		{
 			// Leaves a small sphere at each hit point for 5 seconds.
-			GameObject dddd = GameObject.CreatePrimitive(PrimitiveType.Sphere);
-			Destroy(dddd, 5);
+			GameObject hitMarker = GameObject.CreatePrimitive(PrimitiveType.Sphere);
+			Destroy(hitMarker, 5);
 			
-			dddd.transform.position = hit.point;
-			dddd.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+			hitMarker.transform.position = hit.point;
+			hitMarker.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 			
 			StartCoroutine(Shoot(hit.point, flickDataGenerator.flickTime));
 		}
