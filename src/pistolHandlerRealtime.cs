@@ -508,14 +508,14 @@ public class pistolHandlerRealtime : MonoBehaviour {
 		// Pool instances are given back after 4 seconds whether they hit or not.
 		PoolManager.Pools["screenDrops"].Despawn(bulletInst,4);
 
-		MoverBullet bulletData=bulletInst.GetComponent<MoverBullet>();
+		MoverBullet bulletMover=bulletInst.GetComponent<MoverBullet>();
 		
 		//shoot with linked data, for bullet
 		bulletShotData newBullet=new bulletShotData();
 		newBullet.flickTimeOfBullet=flickTime;
 		newBullet.isPunchingPistol=pistolsData.isPunchingPistol;
-		bulletData.isNullBullet=false;
-		bulletData.BulletSpawned(newBullet,levelScoreController);
+		bulletMover.isNullBullet=false;
+		bulletMover.BulletSpawned(newBullet,levelScoreController);
 		
 		// The flash and light last about one and a half frames.
 		yield return new WaitForSeconds(Time.deltaTime*1.5f);
@@ -626,7 +626,7 @@ public class pistolHandlerRealtime : MonoBehaviour {
 	}
 
 	private void CreateReticleTap (Vector3 tapPos) {
-		Transform instancedReticleMini=PoolManager.Pools["screenDrops"].Spawn("TargetReticle",TouchPointPositionGUI(tapPos),Quaternion.LookRotation(mainCam.transform.forward),transform);
+		PoolManager.Pools["screenDrops"].Spawn("TargetReticle",TouchPointPositionGUI(tapPos),Quaternion.LookRotation(mainCam.transform.forward),transform);
 	}
 
 	private void CreateShootCirclet () {
@@ -635,7 +635,7 @@ public class pistolHandlerRealtime : MonoBehaviour {
 	}
 
 	private void CreateShootCirclet (Vector3 tapPos) {
-		Transform instancedShootCircletMini=PoolManager.Pools["screenDrops"].Spawn("TargetShootCirclet",TouchPointPositionGUI(tapPos),Quaternion.LookRotation(mainCam.transform.forward),transform);
+		PoolManager.Pools["screenDrops"].Spawn("TargetShootCirclet",TouchPointPositionGUI(tapPos),Quaternion.LookRotation(mainCam.transform.forward),transform);
 	}
 
 	private void CreateOcular () {
