@@ -176,16 +176,16 @@ public class pistolTrigger : MonoBehaviour {
 		{
 			// The finger is looked up by its ID each frame: its index in touches shifts when another
 			// finger lifts.
-			int tID = System.Array.FindIndex(Input.touches, t => t.fingerId == fID);
-			if (tID >= 0)
+			int touchIndex = System.Array.FindIndex(Input.touches, t => t.fingerId == fID);
+			if (touchIndex >= 0)
 			{
-				Vector3 touchPos = Input.touches[tID].position;
+				Vector3 touchPos = Input.touches[touchIndex].position;
 				lastTouchPos = touchPos;
 				if (isTouchOffsetActive)
 				{
 					touchPos = new Vector3(touchPos.x, touchPos.y + 35, touchPos.z);
 				}
-				switch (Input.touches[tID].phase)
+				switch (Input.touches[touchIndex].phase)
 				{
 				case TouchPhase.Began:
 					pistolController.isMultiShootFinished = false;
