@@ -56,8 +56,8 @@ public class hitBoxController : MonoBehaviour {
     {
             if (isHitboxActive)
             {
-                // A hitbox with no bounty or target parent reports the shot to scoring as a miss,
-                // with the third argument set to true.
+                // A hitbox with no bounty or target parent is one of the player's: it reports the
+                // shot to scoring as a hit on the player (the third argument, isPlayer, is true).
                 if (bountyMain != null || targetMain != null)
                 {
                     if (bountyMain != null)
