@@ -83,7 +83,7 @@ public class wantedLevelLoader : MonoBehaviour {
 		
 		mainLevelController.randomBounty = true;
 		mainLevelController.randomBountyPlacement = true;
-		mainLevelController.randomBountyDifficulty = true;;
+		mainLevelController.randomBountyDifficulty = true;
 		
 		predeterminedBounty = null;
 		bountyName = "Random Bounty";
@@ -103,10 +103,10 @@ public class wantedLevelLoader : MonoBehaviour {
 			isWantedAlive = true;
 		}
 
-		float bountyAddonTimeRndm = Random.Range(-1f, 1f);
+		float rewardDraw = Random.Range(-1f, 1f);
 		// Negative draws clamp to 0, so about half of random bounties pay nothing. For example,
 		// 0.4 × 300 gives 120.
-		float rewardMultiplier = Mathf.Clamp01(bountyAddonTimeRndm);
+		float rewardMultiplier = Mathf.Clamp01(rewardDraw);
 
 		bountyReward = Mathf.RoundToInt(Random.Range(100f, 500f) * rewardMultiplier);
 		
@@ -117,7 +117,7 @@ public class wantedLevelLoader : MonoBehaviour {
 
 		yield break;
 	}
-	public IEnumerator GangDuelLoadAwakeActual(int difficultyLevel){
+	public IEnumerator GangDuelLoadAwakeActual(int bountyCount){
 
 		if (Debug.isDebugBuild) { Debug.Log("instant duel loader started"); }
 		GameObject mainController = GameObject.FindGameObjectWithTag("mainController");
@@ -128,7 +128,7 @@ public class wantedLevelLoader : MonoBehaviour {
 		
 		mainLevelController.randomBounty = true;
 		mainLevelController.randomBountyPlacement = true;
-		mainLevelController.randomBountyDifficulty = true;;
+		mainLevelController.randomBountyDifficulty = true;
 		
 		predeterminedBounty = null;
 		bountyName = "Random Bounty";
@@ -145,14 +145,13 @@ public class wantedLevelLoader : MonoBehaviour {
 			isWantedAlive = true;
 		}
 		
-		float bountyAddonTimeRndm = Random.Range(-1f, 1f);
-		float rewardMultiplier = Mathf.Clamp01(bountyAddonTimeRndm);
+		float rewardDraw = Random.Range(-1f, 1f);
+		float rewardMultiplier = Mathf.Clamp01(rewardDraw);
 		
 		bountyReward = Mathf.RoundToInt(Random.Range(100f, 500f) * rewardMultiplier);
 		
 		bountyCdAddonTime = Random.Range(-3f, 3f);
-		// Here difficultyLevel is passed as the bounty count.
-		yield return StartCoroutine(LevelManagerAssign(true, difficultyLevel));
+		yield return StartCoroutine(LevelManagerAssign(true, bountyCount));
 		yield return StartCoroutine(MainClockAssign(true));
 		
 		yield break;
