@@ -21,8 +21,7 @@ public class bountyWeapon : MonoBehaviour {
 	/// </summary>
 	public void OnStartActual() {
 		mainCam = Camera.main;
-		GameObject levelScoreControllerObj = GameObject.FindGameObjectWithTag("mainController");
-		levelScoreController = levelScoreControllerObj.GetComponent<LevelScoreManager>();	
+		levelScoreController = GameObject.FindGameObjectWithTag("mainController").GetComponent<LevelScoreManager>();	
 		
 		if (muzzleFlash !=null) {
 			muzzleFlashChildren = muzzleFlash.GetComponentsInChildren<Renderer>();
