@@ -52,7 +52,7 @@ public class mainBountyController : MonoBehaviour
 	public string animationToPlay = string.Empty;
 	
 	private bool multiplayerGame = false;
-	private int shootCountTemp = 0;
+	private int hitCount = 0;
 	private bool isDead = false;
 	
 	public Rigidbody headRb;
@@ -289,12 +289,12 @@ public class mainBountyController : MonoBehaviour
 		
 		if(!isPunchPistol)
 		{
-			if(shootCountTemp <= 0)
+			if(hitCount <= 0)
 			{
 				if( animateController != null )
 					animateController.Play( animationToPlay );
 				
-				shootCountTemp +=1;
+				hitCount +=1;
 			}
 			else
 			{
