@@ -132,7 +132,7 @@ yield return null;
 		}
 	}
 	
-	Vector3 touchpos;
+	Vector3 touchScreenPos;
 	
 		public Transform aimingSight;
 	
@@ -146,11 +146,11 @@ yield return null;
 if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer){
 			pitchPlanePos = mainCam.ScreenPointToRay(Input.GetTouch(0).position );
 			
-			touchpos =  Input.GetTouch(0).position ;
+			touchScreenPos =  Input.GetTouch(0).position ;
 }else{
 		//if device is Desktop
 			pitchPlanePos = mainCam.ScreenPointToRay(Input.mousePosition );
-		touchpos =  Input.mousePosition ;
+		touchScreenPos =  Input.mousePosition ;
 }
 				if(Physics.Raycast(pitchPlanePos, out hit,500, targetSphereLayer))
 				{	
@@ -160,7 +160,7 @@ if(Application.platform == RuntimePlatform.Android || Application.platform == Ru
 				}
 
 				// The aiming sight is placed on the camera near plane, under the finger.
-				screenTouchPoint = mainCam.ScreenToWorldPoint(new Vector3(touchpos.x,touchpos.y,mainCam.nearClipPlane));
+				screenTouchPoint = mainCam.ScreenToWorldPoint(new Vector3(touchScreenPos.x,touchScreenPos.y,mainCam.nearClipPlane));
 				
 				aimingSight.position = screenTouchPoint;
 				
