@@ -24,7 +24,7 @@ public class GlobalPopup : MonoBehaviour {
 	{
 		// The prefab must sit in a Resources folder under this exact name and carry
 		// GlobalPopupActual, or the next lines fail on null.
-		GameObject temp = (GameObject)NGUITools.AddChild(myGo, Resources.Load("POPUP_SIMPLE_ROOT") as GameObject);
+		GameObject temp = NGUITools.AddChild(myGo, Resources.Load("POPUP_SIMPLE_ROOT") as GameObject);
 		
 		GlobalPopupActual globalPopupActualInstance = temp.GetComponent<GlobalPopupActual>();
 		
@@ -33,7 +33,7 @@ public class GlobalPopup : MonoBehaviour {
 	
 	public static void SimplePopupInstanceSmall(string titleText, string descriptionText, float popupDelaySecs, bool pauseGame, bool destroyOnNextSceneLoad)
 	{
-		GameObject temp = (GameObject)NGUITools.AddChild(myGo, Resources.Load("POPUP_SIMPLE_SMALL_ROOT") as GameObject);
+		GameObject temp = NGUITools.AddChild(myGo, Resources.Load("POPUP_SIMPLE_SMALL_ROOT") as GameObject);
 		
 		GlobalPopupActual globalPopupActualInstance = temp.GetComponent<GlobalPopupActual>();
 		
@@ -45,7 +45,7 @@ public class GlobalPopup : MonoBehaviour {
 		// Shows at most once per key for as long as the saved prefs last.
 		if(!PlayerPrefs.HasKey(playerPrefsKey))
 		{
-			GameObject temp = (GameObject)NGUITools.AddChild(myGo, Resources.Load("POPUP_SIMPLE_SMALL_ROOT") as GameObject);
+			GameObject temp = NGUITools.AddChild(myGo, Resources.Load("POPUP_SIMPLE_SMALL_ROOT") as GameObject);
 			
 			GlobalPopupActual globalPopupActualInstance = temp.GetComponent<GlobalPopupActual>();
 			
@@ -59,7 +59,7 @@ public class GlobalPopup : MonoBehaviour {
 	
 	public static void SimplePopupInstanceAchievement(string titleText, string descriptionText, float popupDelaySecs, bool pauseGame, bool destroyOnNextSceneLoad)
 	{
-		GameObject temp = (GameObject)NGUITools.AddChild(myGo, Resources.Load("POPUP_SIMPLE_ACHIEVEMENT") as GameObject);
+		GameObject temp = NGUITools.AddChild(myGo, Resources.Load("POPUP_SIMPLE_ACHIEVEMENT") as GameObject);
 		
 		GlobalPopupActual globalPopupActualInstance = temp.GetComponent<GlobalPopupActual>();
 		
@@ -70,7 +70,7 @@ public class GlobalPopup : MonoBehaviour {
 	
 	public static void SimpleLoadingPopup(string titleText, string descriptionText, bool isShow, bool destroyOnNextSceneLoad, bool isAutoDestroy)
 	{
-		GameObject temp = (GameObject)NGUITools.AddChild(myGo, Resources.Load("POPUP_SIMPLE_LOADING") as GameObject);
+		GameObject temp = NGUITools.AddChild(myGo, Resources.Load("POPUP_SIMPLE_LOADING") as GameObject);
 		
 		GlobalPopupActual globalPopupActualInstance = temp.GetComponent<GlobalPopupActual>();
 		
