@@ -12,11 +12,11 @@ public class GlobalPopup : MonoBehaviour {
 	/// Parent of every popup. It is set in Awake, so calls made before any instance wakes pass a
 	/// null parent. With several instances, the last one to wake wins.
 	/// </summary>
-	static GameObject myGo;
+	static GameObject popupParent;
 
 	void Awake()
 	{
-		myGo = gameObject;
+		popupParent = gameObject;
 	}
 	
 	
@@ -24,18 +24,18 @@ public class GlobalPopup : MonoBehaviour {
 	{
 		// The prefab must sit in a Resources folder under this exact name and carry
 		// GlobalPopupActual, or the next lines fail on null.
-		GameObject temp = NGUITools.AddChild(myGo, Resources.Load("POPUP_SIMPLE_ROOT") as GameObject);
+		GameObject popupGo = NGUITools.AddChild(popupParent, Resources.Load("POPUP_SIMPLE_ROOT") as GameObject);
 		
-		GlobalPopupActual globalPopupActualInstance = temp.GetComponent<GlobalPopupActual>();
+		GlobalPopupActual globalPopupActualInstance = popupGo.GetComponent<GlobalPopupActual>();
 		
 		globalPopupActualInstance.ShowPopupInstance(titleText, descriptionText, isRateButtonActive, popupDelaySecs, pauseGame, destroyOnNextSceneLoad);
 	}
 	
 	public static void SimplePopupInstanceSmall(string titleText, string descriptionText, float popupDelaySecs, bool pauseGame, bool destroyOnNextSceneLoad)
 	{
-		GameObject temp = NGUITools.AddChild(myGo, Resources.Load("POPUP_SIMPLE_SMALL_ROOT") as GameObject);
+		GameObject popupGo = NGUITools.AddChild(popupParent, Resources.Load("POPUP_SIMPLE_SMALL_ROOT") as GameObject);
 		
-		GlobalPopupActual globalPopupActualInstance = temp.GetComponent<GlobalPopupActual>();
+		GlobalPopupActual globalPopupActualInstance = popupGo.GetComponent<GlobalPopupActual>();
 		
 		globalPopupActualInstance.ShowPopupInstanceSmall(titleText, descriptionText, popupDelaySecs, pauseGame, destroyOnNextSceneLoad);
 	}
@@ -45,9 +45,9 @@ public class GlobalPopup : MonoBehaviour {
 		// Shows at most once per key for as long as the saved prefs last.
 		if(!PlayerPrefs.HasKey(playerPrefsKey))
 		{
-			GameObject temp = NGUITools.AddChild(myGo, Resources.Load("POPUP_SIMPLE_SMALL_ROOT") as GameObject);
+			GameObject popupGo = NGUITools.AddChild(popupParent, Resources.Load("POPUP_SIMPLE_SMALL_ROOT") as GameObject);
 			
-			GlobalPopupActual globalPopupActualInstance = temp.GetComponent<GlobalPopupActual>();
+			GlobalPopupActual globalPopupActualInstance = popupGo.GetComponent<GlobalPopupActual>();
 			
 			globalPopupActualInstance.ShowPopupInstanceSmall(titleText, descriptionText, popupDelaySecs, pauseGame, destroyOnNextSceneLoad);
 			
@@ -59,9 +59,9 @@ public class GlobalPopup : MonoBehaviour {
 	
 	public static void SimplePopupInstanceAchievement(string titleText, string descriptionText, float popupDelaySecs, bool pauseGame, bool destroyOnNextSceneLoad)
 	{
-		GameObject temp = NGUITools.AddChild(myGo, Resources.Load("POPUP_SIMPLE_ACHIEVEMENT") as GameObject);
+		GameObject popupGo = NGUITools.AddChild(popupParent, Resources.Load("POPUP_SIMPLE_ACHIEVEMENT") as GameObject);
 		
-		GlobalPopupActual globalPopupActualInstance = temp.GetComponent<GlobalPopupActual>();
+		GlobalPopupActual globalPopupActualInstance = popupGo.GetComponent<GlobalPopupActual>();
 		
 		// Uses the small show path, so the rate button is never touched.
 		globalPopupActualInstance.ShowPopupInstanceSmall(titleText, descriptionText, popupDelaySecs, pauseGame, destroyOnNextSceneLoad);
@@ -70,9 +70,9 @@ public class GlobalPopup : MonoBehaviour {
 	
 	public static void SimpleLoadingPopup(string titleText, string descriptionText, bool isShow, bool destroyOnNextSceneLoad, bool isAutoDestroy)
 	{
-		GameObject temp = NGUITools.AddChild(myGo, Resources.Load("POPUP_SIMPLE_LOADING") as GameObject);
+		GameObject popupGo = NGUITools.AddChild(popupParent, Resources.Load("POPUP_SIMPLE_LOADING") as GameObject);
 		
-		GlobalPopupActual globalPopupActualInstance = temp.GetComponent<GlobalPopupActual>();
+		GlobalPopupActual globalPopupActualInstance = popupGo.GetComponent<GlobalPopupActual>();
 		
 		globalPopupActualInstance.SimpleLoadingPopup(titleText, descriptionText, isShow, destroyOnNextSceneLoad, isAutoDestroy);
 	}
