@@ -156,8 +156,8 @@ public class RootGameDataSaveLoad : MonoBehaviour
             // Each later launch raises the play count, which gates the second gift once it passes
             // 3.
             PlayerPrefs.SetInt("GamePlayCount",PlayerPrefs.GetInt("GamePlayCount") + 1);
-            int _cLevel = CryptoPlayerPrefs.GetInt("Enc_currLevel");             
-            PlayerPrefs.SetInt("PlayersCurrentStoryLevel",_cLevel);
+            int currentLevel = CryptoPlayerPrefs.GetInt("Enc_currLevel");             
+            PlayerPrefs.SetInt("PlayersCurrentStoryLevel",currentLevel);
             PlayerPrefs.Save();
         }
 
@@ -202,11 +202,11 @@ public class RootGameDataSaveLoad : MonoBehaviour
 
             // The tutorial arrow shows once, lasts 6 seconds, and its loaded asset is released
             // afterwards.
-            GameObject _tw = NGUITools.AddChild(RootNGUIforInstances,Resources.Load("HelpArrowTutorial") as GameObject);
+            GameObject helpArrow = NGUITools.AddChild(RootNGUIforInstances,Resources.Load("HelpArrowTutorial") as GameObject);
             PlayerPrefs.SetInt("TutorialWarnArrowShown",1);
 
-            Destroy(_tw,6);
-            _tw = null;
+            Destroy(helpArrow,6);
+            helpArrow = null;
 
             System.GC.Collect();
             Resources.UnloadUnusedAssets();
