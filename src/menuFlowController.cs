@@ -205,10 +205,10 @@ public class menuFlowController : MonoBehaviour {
 	
 	IEnumerator ParentAllWantedEntry (){
 		
-		foreach (wantedLevelEntry WAT in wantedArray){
+		foreach (wantedLevelEntry wantedEntry in wantedArray){
 			// Reparenting under this object keeps the entries reachable after the scene changes,
 			// which is why PurgeAllWantedEntry must destroy them explicitly.
-			WAT.transform.parent = transform;
+			wantedEntry.transform.parent = transform;
 		}
 		yield break;
 	}
@@ -216,8 +216,8 @@ public class menuFlowController : MonoBehaviour {
 	IEnumerator PurgeAllWantedEntry(){
 		
 		if (wantedArray.Length > 0){
-			foreach (wantedLevelEntry WAT in wantedArray){
-				Destroy(WAT.gameObject);
+			foreach (wantedLevelEntry wantedEntry in wantedArray){
+				Destroy(wantedEntry.gameObject);
 			}			
 		}	
 		// Reset to an empty array rather than null so the Length checks elsewhere keep working.
@@ -232,8 +232,8 @@ public class menuFlowController : MonoBehaviour {
 	IEnumerator LoadWantedInfoToPosterActual(int ID){		
 		selectedID = ID;	
 				
-		GameObject wantedEnt = GameObject.FindGameObjectWithTag("WantedPoster");
-		if (wantedEnt != null)wantedPoster = wantedEnt.GetComponent<wantedPosterInfoLoader>();
+		GameObject wantedPosterGo = GameObject.FindGameObjectWithTag("WantedPoster");
+		if (wantedPosterGo != null)wantedPoster = wantedPosterGo.GetComponent<wantedPosterInfoLoader>();
 		// Re-fetches the poster each call because it lives in the loaded scene; if no tagged
 		// poster exists, the previous reference is reused.
 		wantedPoster.InfoChange(wantedArray[ID].wantedID, wantedArray[ID].bountyReward, wantedArray[ID].bountyName, wantedArray[ID].sceneName, wantedArray[ID].huntMode, wantedArray[ID].wantedPortrait, wantedArray[ID].bountySalutation, wantedArray[ID].lockedWanted);
