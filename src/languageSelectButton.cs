@@ -3,18 +3,18 @@ using UnityEngine;
 public class languageSelectButton : MonoBehaviour {
 
 	public GlobalLanguageSelection thisButtonLanguage;
-	private LanguageLocalizationManager localGlobalController;
+	private LanguageLocalizationManager languageManager;
 	
 	// Use this for initialization
 	void Start () {
 
-		// localGlobalController stays null when no object has the ROOTDATACONTROLLER tag, and a
+		// languageManager stays null when no object has the ROOTDATACONTROLLER tag, and a
 		// click then throws.
-		GameObject ddrGo=GameObject.FindGameObjectWithTag("ROOTDATACONTROLLER");
+		GameObject rootControllerGo=GameObject.FindGameObjectWithTag("ROOTDATACONTROLLER");
 		
-		if (ddrGo != null) 
+		if (rootControllerGo != null) 
 		{
-			localGlobalController=ddrGo.GetComponent<LanguageLocalizationManager>();
+			languageManager=rootControllerGo.GetComponent<LanguageLocalizationManager>();
 		}
 	}
 	
@@ -23,10 +23,10 @@ public class languageSelectButton : MonoBehaviour {
 		// Only English and Turkish are handled; any other value does nothing.
 		switch (thisButtonLanguage) {
 		case GlobalLanguageSelection.Eng:
-			localGlobalController.ChangeLanguageToEnglish();
+			languageManager.ChangeLanguageToEnglish();
 			break;
 		case GlobalLanguageSelection.Tur:
-			localGlobalController.ChangeLanguageToTurkish();
+			languageManager.ChangeLanguageToTurkish();
 			break;
 		}
 	}
