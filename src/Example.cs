@@ -54,178 +54,178 @@ public class Example : MonoBehaviour
 
 	void OnGUI ()
 	{
-		float textLength = 35f;
-		float textHeight = 10f;
+		float rowsTop = 35f;
+		float edgeMargin = 10f;
 		// Screen.width is an int, so the halving truncates before the offset is added. For
 		// example, a width of 1025 gives 512 + 25 = 537.
 		float col2 = (Screen.width / 2) + 25;
-		float buttonWidth = 52;
-		float buttonHeight = 18f;
-		float buttonCase = 18f;
+		float labelWidth = 52;
+		float rowHeight = 18f;
+		float widgetHeight = 18f;
 		float labelHeight = 23f;
-		float buttonYSpacing = 5;
-		float textYMargin = 80;
+		float spacing = 5;
+		float slotButtonsOffset = 80;
 
 		GUIStyle style = new GUIStyle();
 		style.normal.textColor = Color.white;
 		style.fontSize = 18;
-		GUI.Label (new Rect (textHeight, buttonHeight - buttonYSpacing, buttonWidth, labelHeight), "Save All:", style);
-		GUI.Label (new Rect (col2, buttonHeight - buttonYSpacing, buttonWidth, labelHeight), "Load All:", style);
+		GUI.Label (new Rect (edgeMargin, rowHeight - spacing, labelWidth, labelHeight), "Save All:", style);
+		GUI.Label (new Rect (col2, rowHeight - spacing, labelWidth, labelHeight), "Load All:", style);
 		// The save buttons sit at x = 10 + 80 = 90, then 90 + 23 + 5 = 118, then 146. The load
 		// buttons use the same offsets from col2. Each slot name here must match the one its Load
 		// button passes.
-		if (GUI.Button (new Rect (textHeight + textYMargin, buttonHeight - buttonYSpacing, labelHeight, labelHeight), "1")){
+		if (GUI.Button (new Rect (edgeMargin + slotButtonsOffset, rowHeight - spacing, labelHeight, labelHeight), "1")){
 			Save("SavedGame1");
 		}
-		if (GUI.Button (new Rect (col2 + textYMargin, buttonHeight - buttonYSpacing, labelHeight, labelHeight), "1")){
+		if (GUI.Button (new Rect (col2 + slotButtonsOffset, rowHeight - spacing, labelHeight, labelHeight), "1")){
 			Load("SavedGame1");
 		}
-		if (GUI.Button (new Rect (textHeight + textYMargin + labelHeight + buttonYSpacing, buttonHeight - buttonYSpacing, labelHeight, labelHeight), "2")){
+		if (GUI.Button (new Rect (edgeMargin + slotButtonsOffset + labelHeight + spacing, rowHeight - spacing, labelHeight, labelHeight), "2")){
 			Save("SavedGame2");
 		}
-		if (GUI.Button (new Rect (col2 + textYMargin + labelHeight + buttonYSpacing, buttonHeight - buttonYSpacing, labelHeight, labelHeight), "2")){
+		if (GUI.Button (new Rect (col2 + slotButtonsOffset + labelHeight + spacing, rowHeight - spacing, labelHeight, labelHeight), "2")){
 			Load("SavedGame2");
 		}
-		if (GUI.Button (new Rect (textHeight + textYMargin + (labelHeight * 2f) + (buttonYSpacing * 2f), buttonHeight - buttonYSpacing, labelHeight, labelHeight), "3")){
+		if (GUI.Button (new Rect (edgeMargin + slotButtonsOffset + (labelHeight * 2f) + (spacing * 2f), rowHeight - spacing, labelHeight, labelHeight), "3")){
 			Save("SavedGame3");
 		}
-		if (GUI.Button (new Rect (col2 + textYMargin + (labelHeight * 2f) + (buttonYSpacing * 2f), buttonHeight - buttonYSpacing, labelHeight, labelHeight), "3")){
+		if (GUI.Button (new Rect (col2 + slotButtonsOffset + (labelHeight * 2f) + (spacing * 2f), rowHeight - spacing, labelHeight, labelHeight), "3")){
 			Load("SavedGame3");
 		}
 
 		//IntList
-		GUI.Label (new Rect (textHeight, textLength + buttonHeight - buttonYSpacing, buttonWidth, labelHeight), "Int List: ");
+		GUI.Label (new Rect (edgeMargin, rowsTop + rowHeight - spacing, labelWidth, labelHeight), "Int List: ");
 		for (int i = 0; i < intList.Count; i++){
-			float textYSpacing = buttonWidth;
+			float rowLabelWidth = labelWidth;
 			// Only the first five items get a widget, because at 65 px per item a sixth would run
 			// past the row. Items beyond index 4 are still saved, just not editable here.
 			if (i <= 4){
 				// Rounding keeps the list's ints whole while the slider moves continuously over
 				// 0–100. Slider x is 52 + 10 + 65·i, so it is 62, 127, 192 and so on, and the
 				// value label sits 35 px to its right.
-				intList[i] = Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (60 * i), textLength + buttonHeight, 30, buttonCase), intList[i], 0, 100));
-				GUI.Label (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + 35 + (60 * i), textLength + buttonHeight - buttonYSpacing, 30, labelHeight), intList[i].ToString());
+				intList[i] = Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (rowLabelWidth + edgeMargin + (spacing * i) + (60 * i), rowsTop + rowHeight, 30, widgetHeight), intList[i], 0, 100));
+				GUI.Label (new Rect (rowLabelWidth + edgeMargin + (spacing * i) + 35 + (60 * i), rowsTop + rowHeight - spacing, 30, labelHeight), intList[i].ToString());
 			}
 		}
 		
 		//FloatList
-		GUI.Label (new Rect (textHeight, (textLength) + (buttonHeight * 2) + buttonYSpacing - buttonYSpacing, 65, labelHeight), "Float List: ");
+		GUI.Label (new Rect (edgeMargin, (rowsTop) + (rowHeight * 2) + spacing - spacing, 65, labelHeight), "Float List: ");
 		for (int i = 0; i < floatList.Count; i++){
-			float textYSpacing = 65;
+			float rowLabelWidth = 65;
 			if (i <= 4){
-				floatList[i] = GUI.HorizontalSlider (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (60 * i), (textLength) + (buttonHeight * 2) + buttonYSpacing, 30, buttonCase), floatList[i], 0, 100);
-				GUI.Label (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + 35 + (60 * i), (textLength) + (buttonHeight * 2) + buttonYSpacing - buttonYSpacing, 30, labelHeight), floatList[i].ToString());
+				floatList[i] = GUI.HorizontalSlider (new Rect (rowLabelWidth + edgeMargin + (spacing * i) + (60 * i), (rowsTop) + (rowHeight * 2) + spacing, 30, widgetHeight), floatList[i], 0, 100);
+				GUI.Label (new Rect (rowLabelWidth + edgeMargin + (spacing * i) + 35 + (60 * i), (rowsTop) + (rowHeight * 2) + spacing - spacing, 30, labelHeight), floatList[i].ToString());
 			}
 		}
 		
 		//BoolList
-		GUI.Label (new Rect (textHeight, (textLength) + (buttonHeight * 3) + (buttonYSpacing * 2) - buttonYSpacing, 65, labelHeight), "Bool List: ");
+		GUI.Label (new Rect (edgeMargin, (rowsTop) + (rowHeight * 3) + (spacing * 2) - spacing, 65, labelHeight), "Bool List: ");
 		for (int i = 0; i < boolList.Count; i++){
-			float textYSpacing = 65;
-			float xPos = 15;
+			float rowLabelWidth = 65;
+			float widgetWidth = 15;
 			if (i <= 4){
-				boolList[i] = GUI.Toggle (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (xPos * i), (textLength) + (buttonHeight * 3) + buttonYSpacing, xPos, buttonCase), boolList[i], string.Empty);
+				boolList[i] = GUI.Toggle (new Rect (rowLabelWidth + edgeMargin + (spacing * i) + (widgetWidth * i), (rowsTop) + (rowHeight * 3) + spacing, widgetWidth, widgetHeight), boolList[i], string.Empty);
 			}
 		}
 		
 		//StringList
-		GUI.Label (new Rect (textHeight, (textLength) + (buttonHeight * 4) + (buttonYSpacing * 3) - buttonYSpacing, 68, labelHeight), "String List: ");
+		GUI.Label (new Rect (edgeMargin, (rowsTop) + (rowHeight * 4) + (spacing * 3) - spacing, 68, labelHeight), "String List: ");
 		for (int i = 0; i < stringList.Count; i++){
-			float textYSpacing = 68;
-			float xPos = 65;
+			float rowLabelWidth = 68;
+			float widgetWidth = 65;
 			if (i <= 4){
 				// Each entry is limited to 5 characters while it is typed in this field.
-				stringList[i] = GUI.TextField (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (xPos * i), (textLength) + (buttonHeight * 4) + (buttonYSpacing * 2) + 1, xPos, buttonCase + 3), stringList[i], 5);
+				stringList[i] = GUI.TextField (new Rect (rowLabelWidth + edgeMargin + (spacing * i) + (widgetWidth * i), (rowsTop) + (rowHeight * 4) + (spacing * 2) + 1, widgetWidth, widgetHeight + 3), stringList[i], 5);
 			}
 		}
 		
 		//IntArray
-		GUI.Label (new Rect (textHeight, (textLength) + (buttonHeight * 7) + (buttonYSpacing * 6) - buttonYSpacing, 60f, labelHeight), "Int Array: ");
+		GUI.Label (new Rect (edgeMargin, (rowsTop) + (rowHeight * 7) + (spacing * 6) - spacing, 60f, labelHeight), "Int Array: ");
 		for (int i = 0; i < intArray.Length; i++){
-			float textYSpacing = 60f;
+			float rowLabelWidth = 60f;
 			if (i <= 4){
-				intArray[i] = Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (60 * i), (textLength) + (buttonHeight * 7) + (buttonYSpacing * 6), 30, buttonCase), intArray[i], 0, 100));
-				GUI.Label (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + 35 + (60 * i), (textLength) + (buttonHeight * 7) + (buttonYSpacing * 6) - buttonYSpacing, 30, labelHeight), intArray[i].ToString());
+				intArray[i] = Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (rowLabelWidth + edgeMargin + (spacing * i) + (60 * i), (rowsTop) + (rowHeight * 7) + (spacing * 6), 30, widgetHeight), intArray[i], 0, 100));
+				GUI.Label (new Rect (rowLabelWidth + edgeMargin + (spacing * i) + 35 + (60 * i), (rowsTop) + (rowHeight * 7) + (spacing * 6) - spacing, 30, labelHeight), intArray[i].ToString());
 			}
 		}
 		
 		//FloatArray
-		GUI.Label (new Rect (textHeight, textLength + (buttonHeight * 8) + (buttonYSpacing * 7) - buttonYSpacing, 74, labelHeight), "Float Array: ");
+		GUI.Label (new Rect (edgeMargin, rowsTop + (rowHeight * 8) + (spacing * 7) - spacing, 74, labelHeight), "Float Array: ");
 		for (int i = 0; i < floatArray.Length; i++){
-			float textYSpacing = 74;
+			float rowLabelWidth = 74;
 			if (i <= 4){
-				floatArray[i] = GUI.HorizontalSlider (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (60 * i), textLength + (buttonHeight * 8) + (buttonYSpacing * 7), 30, buttonCase), floatArray[i], 0, 100);
-				GUI.Label (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + 35 + (60 * i), textLength + (buttonHeight * 8) + (buttonYSpacing * 7) - buttonYSpacing, 30, labelHeight), floatArray[i].ToString());
+				floatArray[i] = GUI.HorizontalSlider (new Rect (rowLabelWidth + edgeMargin + (spacing * i) + (60 * i), rowsTop + (rowHeight * 8) + (spacing * 7), 30, widgetHeight), floatArray[i], 0, 100);
+				GUI.Label (new Rect (rowLabelWidth + edgeMargin + (spacing * i) + 35 + (60 * i), rowsTop + (rowHeight * 8) + (spacing * 7) - spacing, 30, labelHeight), floatArray[i].ToString());
 			}
 		}
 		
 		//BoolArray
-		GUI.Label (new Rect (textHeight, textLength + (buttonHeight * 9) + (buttonYSpacing * 8) - buttonYSpacing, 70, labelHeight), "Bool Array: ");
+		GUI.Label (new Rect (edgeMargin, rowsTop + (rowHeight * 9) + (spacing * 8) - spacing, 70, labelHeight), "Bool Array: ");
 		for (int i = 0; i < boolArray.Length; i++){
-			float textYSpacing = 70;
-			float xPos = 15;
+			float rowLabelWidth = 70;
+			float widgetWidth = 15;
 			if (i <= 4){
-				boolArray[i] = GUI.Toggle (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (xPos * i), textLength + (buttonHeight * 9) + (buttonYSpacing * 7), xPos, buttonCase), boolArray[i], string.Empty);
+				boolArray[i] = GUI.Toggle (new Rect (rowLabelWidth + edgeMargin + (spacing * i) + (widgetWidth * i), rowsTop + (rowHeight * 9) + (spacing * 7), widgetWidth, widgetHeight), boolArray[i], string.Empty);
 			}
 		}
 		
 		//StringArray
-		GUI.Label (new Rect (textHeight, textLength + (buttonHeight * 10) + (buttonYSpacing * 9) - buttonYSpacing, 78, labelHeight), "String Array: ");
+		GUI.Label (new Rect (edgeMargin, rowsTop + (rowHeight * 10) + (spacing * 9) - spacing, 78, labelHeight), "String Array: ");
 		for (int i = 0; i < stringArray.Length; i++){
-			float textYSpacing = 78;
-			float xPos = 65;
+			float rowLabelWidth = 78;
+			float widgetWidth = 65;
 			if (i <= 4){
-				stringArray[i] = GUI.TextField (new Rect (textYSpacing + textHeight + (buttonYSpacing * i) + (xPos * i), textLength + (buttonHeight * 10) + (buttonYSpacing * 8) + 1, xPos, buttonCase + 3), stringArray[i], 5);
+				stringArray[i] = GUI.TextField (new Rect (rowLabelWidth + edgeMargin + (spacing * i) + (widgetWidth * i), rowsTop + (rowHeight * 10) + (spacing * 8) + 1, widgetWidth, widgetHeight + 3), stringArray[i], 5);
 			}
 		}		
 		
 		//Int
-		float intLength = 40;
-		GUI.Label (new Rect (textHeight, textLength + (buttonHeight * 12) + (buttonYSpacing * 11) - buttonYSpacing, intLength, labelHeight), "Int: ");
+		float shortLabelWidth = 40;
+		GUI.Label (new Rect (edgeMargin, rowsTop + (rowHeight * 12) + (spacing * 11) - spacing, shortLabelWidth, labelHeight), "Int: ");
 		// The int range here is 0–500, unlike the 0–100 of the list and array sliders.
-		inty = Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (intLength + textHeight, textLength + (buttonHeight * 12) + (buttonYSpacing * 11), 160, buttonCase), inty, 0, 500));
-		GUI.Label (new Rect (intLength + textHeight + 164, textLength + (buttonHeight * 12) + (buttonYSpacing * 11) - buttonYSpacing, 160, buttonCase), inty.ToString());
+		inty = Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (shortLabelWidth + edgeMargin, rowsTop + (rowHeight * 12) + (spacing * 11), 160, widgetHeight), inty, 0, 500));
+		GUI.Label (new Rect (shortLabelWidth + edgeMargin + 164, rowsTop + (rowHeight * 12) + (spacing * 11) - spacing, 160, widgetHeight), inty.ToString());
 
 		//Float
-		GUI.Label (new Rect (textHeight, textLength + (buttonHeight * 13) + (buttonYSpacing * 12) - buttonYSpacing, intLength, labelHeight), "Float: ");
+		GUI.Label (new Rect (edgeMargin, rowsTop + (rowHeight * 13) + (spacing * 12) - spacing, shortLabelWidth, labelHeight), "Float: ");
 		// This value is rounded even though the field is a float, so the saved Float is always a
 		// whole number between 0 and 500.
-		floaty = Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (intLength + textHeight, textLength + (buttonHeight * 13) + (buttonYSpacing * 12), 160, buttonCase), floaty, 0, 500));
-		GUI.Label (new Rect (intLength + textHeight + 164, textLength + (buttonHeight * 13) + (buttonYSpacing * 12) - buttonYSpacing, 160, buttonCase), floaty.ToString());
+		floaty = Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (shortLabelWidth + edgeMargin, rowsTop + (rowHeight * 13) + (spacing * 12), 160, widgetHeight), floaty, 0, 500));
+		GUI.Label (new Rect (shortLabelWidth + edgeMargin + 164, rowsTop + (rowHeight * 13) + (spacing * 12) - spacing, 160, widgetHeight), floaty.ToString());
 
 		//Bool
-		GUI.Label (new Rect (textHeight, textLength + (buttonHeight * 14) + (buttonYSpacing * 13) - buttonYSpacing, intLength, labelHeight), "Bool: ");
+		GUI.Label (new Rect (edgeMargin, rowsTop + (rowHeight * 14) + (spacing * 13) - spacing, shortLabelWidth, labelHeight), "Bool: ");
 		// The toggle shares the label's row offset rather than the slider rows' offset, because it
 		// is as tall as the label.
-		booly = GUI.Toggle (new Rect (intLength + textHeight, textLength + (buttonHeight * 14) + (buttonYSpacing * 13) - buttonYSpacing, intLength, labelHeight), booly, string.Empty);
+		booly = GUI.Toggle (new Rect (shortLabelWidth + edgeMargin, rowsTop + (rowHeight * 14) + (spacing * 13) - spacing, shortLabelWidth, labelHeight), booly, string.Empty);
 
 		//String
-		GUI.Label (new Rect (textHeight, textLength + (buttonHeight * 15) + (buttonYSpacing * 14) - buttonYSpacing, intLength, labelHeight), "String: ");
+		GUI.Label (new Rect (edgeMargin, rowsTop + (rowHeight * 15) + (spacing * 14) - spacing, shortLabelWidth, labelHeight), "String: ");
 		// Typed input is capped at 13 characters.
-		stringy = GUI.TextField (new Rect (intLength + textHeight, textLength + (buttonHeight * 15) + (buttonYSpacing * 14) - buttonYSpacing, intLength + 120, labelHeight), stringy, 13);	
+		stringy = GUI.TextField (new Rect (shortLabelWidth + edgeMargin, rowsTop + (rowHeight * 15) + (spacing * 14) - spacing, shortLabelWidth + 120, labelHeight), stringy, 13);	
 
 		//Vec2
-		GUI.Label (new Rect (textHeight, textLength + buttonHeight * 17f + buttonYSpacing * 16 - buttonYSpacing, 56f, labelHeight), "Vector 2: ");
+		GUI.Label (new Rect (edgeMargin, rowsTop + rowHeight * 17f + spacing * 16 - spacing, 56f, labelHeight), "Vector 2: ");
 		// Both components are rounded, so the saved vector holds whole numbers between 0 and 100.
-		vec2 = new Vector2(Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (56f + textHeight + buttonYSpacing, textLength + buttonHeight * 17f + buttonYSpacing * 16, 90, buttonCase), vec2.x, 0, 100)), Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (56f + textHeight + buttonYSpacing + 120f, textLength + buttonHeight * 17f + buttonYSpacing * 16, 90, buttonCase), vec2.y, 0, 100)));
-		GUI.Label (new Rect (56f + textHeight + buttonYSpacing + 94, textLength + buttonHeight * 17f + buttonYSpacing * 16 - buttonYSpacing, 90, buttonCase), vec2.x.ToString());
-		GUI.Label (new Rect (56f + textHeight + buttonYSpacing + 214, textLength + buttonHeight * 17f + buttonYSpacing * 16 - buttonYSpacing, 90, buttonCase), vec2.y.ToString());		
+		vec2 = new Vector2(Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (56f + edgeMargin + spacing, rowsTop + rowHeight * 17f + spacing * 16, 90, widgetHeight), vec2.x, 0, 100)), Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (56f + edgeMargin + spacing + 120f, rowsTop + rowHeight * 17f + spacing * 16, 90, widgetHeight), vec2.y, 0, 100)));
+		GUI.Label (new Rect (56f + edgeMargin + spacing + 94, rowsTop + rowHeight * 17f + spacing * 16 - spacing, 90, widgetHeight), vec2.x.ToString());
+		GUI.Label (new Rect (56f + edgeMargin + spacing + 214, rowsTop + rowHeight * 17f + spacing * 16 - spacing, 90, widgetHeight), vec2.y.ToString());		
 		
 		//Vec3
-		GUI.Label (new Rect (textHeight, textLength + buttonHeight * 18f + buttonYSpacing * 17 - buttonYSpacing, 56f, labelHeight), "Vector 3: ");
-		vec3 = new Vector3(Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (56f + textHeight + buttonYSpacing, textLength + buttonHeight * 18f + buttonYSpacing * 17, 90, buttonCase), vec3.x, 0, 100)), Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (56f + textHeight + buttonYSpacing + 120f, textLength + buttonHeight * 18f + buttonYSpacing * 17, 90, buttonCase), vec3.y, 0, 100)), Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (56f + textHeight + buttonYSpacing + 240f, textLength + buttonHeight * 18f + buttonYSpacing * 17, 90, buttonCase), vec3.z, 0, 100)));
-		GUI.Label (new Rect (56f + textHeight + buttonYSpacing + 94, textLength + buttonHeight * 18f + buttonYSpacing * 17 - buttonYSpacing, 90, buttonCase), vec3.x.ToString());
-		GUI.Label (new Rect (56f + textHeight + buttonYSpacing + 214, textLength + buttonHeight * 18f + buttonYSpacing * 17 - buttonYSpacing, 90, buttonCase), vec3.y.ToString());		
-		GUI.Label (new Rect (56f + textHeight + buttonYSpacing + 334, textLength + buttonHeight * 18f + buttonYSpacing * 17 - buttonYSpacing, 90, buttonCase), vec3.z.ToString());		
+		GUI.Label (new Rect (edgeMargin, rowsTop + rowHeight * 18f + spacing * 17 - spacing, 56f, labelHeight), "Vector 3: ");
+		vec3 = new Vector3(Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (56f + edgeMargin + spacing, rowsTop + rowHeight * 18f + spacing * 17, 90, widgetHeight), vec3.x, 0, 100)), Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (56f + edgeMargin + spacing + 120f, rowsTop + rowHeight * 18f + spacing * 17, 90, widgetHeight), vec3.y, 0, 100)), Mathf.RoundToInt(GUI.HorizontalSlider (new Rect (56f + edgeMargin + spacing + 240f, rowsTop + rowHeight * 18f + spacing * 17, 90, widgetHeight), vec3.z, 0, 100)));
+		GUI.Label (new Rect (56f + edgeMargin + spacing + 94, rowsTop + rowHeight * 18f + spacing * 17 - spacing, 90, widgetHeight), vec3.x.ToString());
+		GUI.Label (new Rect (56f + edgeMargin + spacing + 214, rowsTop + rowHeight * 18f + spacing * 17 - spacing, 90, widgetHeight), vec3.y.ToString());		
+		GUI.Label (new Rect (56f + edgeMargin + spacing + 334, rowsTop + rowHeight * 18f + spacing * 17 - spacing, 90, widgetHeight), vec3.z.ToString());		
 		
 		//Color
-		GUI.Label (new Rect (textHeight, textLength + buttonHeight * 19f + buttonYSpacing * 18f - buttonYSpacing, 70, labelHeight), "Cube Color: ");
+		GUI.Label (new Rect (edgeMargin, rowsTop + rowHeight * 19f + spacing * 18f - spacing, 70, labelHeight), "Cube Color: ");
 		// Only r, g and b are editable, each from 0 to 1, and alpha is fixed at 1. This colour is
 		// only saved here; the cube shows it after Load applies the saved colour.
-		transformColor = new Color(GUI.HorizontalSlider (new Rect (70f + textHeight + buttonYSpacing, textLength + buttonHeight * 19f + buttonYSpacing * 18, 90, buttonCase), transformColor.r, 0, 1), GUI.HorizontalSlider (new Rect (70f + textHeight + buttonYSpacing + 110f, textLength + buttonHeight * 19f + buttonYSpacing * 18, 90, buttonCase), transformColor.g, 0, 1), GUI.HorizontalSlider (new Rect (70f + textHeight + buttonYSpacing + 220f, textLength + buttonHeight * 19f + buttonYSpacing * 18, 90, buttonCase), transformColor.b, 0, 1), 1);
+		transformColor = new Color(GUI.HorizontalSlider (new Rect (70f + edgeMargin + spacing, rowsTop + rowHeight * 19f + spacing * 18, 90, widgetHeight), transformColor.r, 0, 1), GUI.HorizontalSlider (new Rect (70f + edgeMargin + spacing + 110f, rowsTop + rowHeight * 19f + spacing * 18, 90, widgetHeight), transformColor.g, 0, 1), GUI.HorizontalSlider (new Rect (70f + edgeMargin + spacing + 220f, rowsTop + rowHeight * 19f + spacing * 18, 90, widgetHeight), transformColor.b, 0, 1), 1);
 		
 		//InfoText
-		GUI.Label (new Rect (textHeight, Screen.height - buttonHeight - textHeight, 400f, 24), "(move the cube with the arrow keys or wasd)");
+		GUI.Label (new Rect (edgeMargin, Screen.height - rowHeight - edgeMargin, 400f, 24), "(move the cube with the arrow keys or wasd)");
 		
 		// OnGUI can run several times per frame, once per GUI event. The cube therefore moves 0.02
 		// units per call rather than per frame or per second, because the step is not scaled by
@@ -240,22 +240,22 @@ public class Example : MonoBehaviour
 			const float y = 35;
 			const float margin = 10;
 			GUI.Label (new Rect (col2, margin + y, 400f, labelHeight), "Int List: " + iLS);
-			GUI.Label (new Rect (col2, margin * 2+ y + buttonYSpacing, 400f, labelHeight), "Float List: " + fLS);
-			GUI.Label (new Rect (col2, margin * 3+ y + (buttonYSpacing * 2), 400f, labelHeight), "Bool List: " + bLS);
-			GUI.Label (new Rect (col2, margin * 4+ y + (buttonYSpacing * 3), 400f, labelHeight), "String List: " + sLS);		
+			GUI.Label (new Rect (col2, margin * 2+ y + spacing, 400f, labelHeight), "Float List: " + fLS);
+			GUI.Label (new Rect (col2, margin * 3+ y + (spacing * 2), 400f, labelHeight), "Bool List: " + bLS);
+			GUI.Label (new Rect (col2, margin * 4+ y + (spacing * 3), 400f, labelHeight), "String List: " + sLS);		
 			
-			GUI.Label (new Rect (col2, margin * 6+ y + (buttonYSpacing * 4), 400f, labelHeight), "Int Array: " + iAS);
-			GUI.Label (new Rect (col2, margin * 7+ y + (buttonYSpacing * 5), 400f, labelHeight), "Float Array: " + fAS);
-			GUI.Label (new Rect (col2, margin * 8+ y + (buttonYSpacing * 6), 400f, labelHeight), "Bool Array: " + bAS);
-			GUI.Label (new Rect (col2, margin * 9+ y + (buttonYSpacing * 7), 400f, labelHeight), "String Array: " + sAS);			
+			GUI.Label (new Rect (col2, margin * 6+ y + (spacing * 4), 400f, labelHeight), "Int Array: " + iAS);
+			GUI.Label (new Rect (col2, margin * 7+ y + (spacing * 5), 400f, labelHeight), "Float Array: " + fAS);
+			GUI.Label (new Rect (col2, margin * 8+ y + (spacing * 6), 400f, labelHeight), "Bool Array: " + bAS);
+			GUI.Label (new Rect (col2, margin * 9+ y + (spacing * 7), 400f, labelHeight), "String Array: " + sAS);			
 			
-			GUI.Label (new Rect (col2, margin * 11 + y + (buttonYSpacing * 8), 400f, labelHeight), "Int: " + intyLoad.ToString());	
-			GUI.Label (new Rect (col2, margin * 12 + y + (buttonYSpacing * 9), 400f, labelHeight), "Float: " + floatyLoad.ToString());
-			GUI.Label (new Rect (col2, margin * 13 + y + (buttonYSpacing * 10), 400f, labelHeight), "Bool: " + boolyLoad.ToString());
-			GUI.Label (new Rect (col2, margin * 14 + y + (buttonYSpacing * 11), 400f, labelHeight), "String: " + stringyLoad.ToString());	
+			GUI.Label (new Rect (col2, margin * 11 + y + (spacing * 8), 400f, labelHeight), "Int: " + intyLoad.ToString());	
+			GUI.Label (new Rect (col2, margin * 12 + y + (spacing * 9), 400f, labelHeight), "Float: " + floatyLoad.ToString());
+			GUI.Label (new Rect (col2, margin * 13 + y + (spacing * 10), 400f, labelHeight), "Bool: " + boolyLoad.ToString());
+			GUI.Label (new Rect (col2, margin * 14 + y + (spacing * 11), 400f, labelHeight), "String: " + stringyLoad.ToString());	
 			
-			GUI.Label (new Rect (col2, margin * 16 + y + (buttonYSpacing * 13), 400f, labelHeight), "Vector 2: " + vec2String);		
-			GUI.Label (new Rect (col2, margin * 17 + y + (buttonYSpacing * 14), 400f, labelHeight), "Vector 3: " + vec3String);		
+			GUI.Label (new Rect (col2, margin * 16 + y + (spacing * 13), 400f, labelHeight), "Vector 2: " + vec2String);		
+			GUI.Label (new Rect (col2, margin * 17 + y + (spacing * 14), 400f, labelHeight), "Vector 3: " + vec3String);		
 		}
 	}
 
