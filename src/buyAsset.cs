@@ -108,18 +108,17 @@ public class buyAsset : MonoBehaviour {
 	}
 	
 	public void StartActualAsset() {
-		int tempMaxBuyStatus = CryptoPlayerPrefs.GetInt(assetUniqueId.ToString());
+		int boughtCount = CryptoPlayerPrefs.GetInt(assetUniqueId.ToString());
 		
 		// The slider is used only for multi-buy assets. It maps the bought count from the 0 to max
 		// range onto 0 to 1.
 		if (maxNumberOfBuyableAsset > 1) {		
-			float tempMaxBuyStatusFloat = (float) tempMaxBuyStatus;
-			boughtCountSlider.value = GeneralTools.Remap(tempMaxBuyStatusFloat , 0f , (float) maxNumberOfBuyableAsset , 0 , 1);
+			boughtCountSlider.value = GeneralTools.Remap((float) boughtCount , 0f , maxNumberOfBuyableAsset , 0 , 1);
 		}
 		
 		
 		// Once the count reaches maxNumberOfBuyableAsset, the buy button is hidden.
-		if (tempMaxBuyStatus < maxNumberOfBuyableAsset) {
+		if (boughtCount < maxNumberOfBuyableAsset) {
 			assetBuyButton.SetActive(true);
 			
 			switch (purchaseWithDollarOrGold) {
@@ -169,14 +168,14 @@ public class buyAsset : MonoBehaviour {
 		
 		if (isPistol) {
 			// Pistols also pass the speed slider value and the punch and multi flags to the popup.
-			infoPopupPanel.ShowInfo(assetNameLabel.text , (Texture) assetThumbnail.mainTexture , assetInformation , false , pistolSpeed.value , pistolPunch , pistolMulti , false); 
+			infoPopupPanel.ShowInfo(assetNameLabel.text , assetThumbnail.mainTexture , assetInformation , false , pistolSpeed.value , pistolPunch , pistolMulti , false); 
 
 			
 			assetInfoPopup = infoPopupPanel.gameObject.GetComponent<UIPlayTween>();
 			assetInfoPopup.Play(true);
 		} else {
 			
-			infoPopupPanel.ShowInfo(assetNameLabel.text , (Texture) assetThumbnail.mainTexture , assetInformation , false); 
+			infoPopupPanel.ShowInfo(assetNameLabel.text , assetThumbnail.mainTexture , assetInformation , false); 
 
 			
 			
@@ -192,19 +191,19 @@ public class buyAsset : MonoBehaviour {
 				if (GeneralTools.isBankGoldCoinEnough(assetPrice) && !notEnoughPrestige) {
 					GeneralTools.purchaseAssetWithGold(assetPrice);
 					
-					int tempAssetStat = CryptoPlayerPrefs.GetInt(assetUniqueId.ToString());
+					int boughtCount = CryptoPlayerPrefs.GetInt(assetUniqueId.ToString());
 					if (!specialAsset) {
 						// A normal asset adds one to its count. A special asset stores the
 						// incremented count under specialAssetId, and sets assetUniqueId and
 						// specialPrefsEntry to specAssetPackCountToAdd.
-						CryptoPlayerPrefs.SetInt(assetUniqueId.ToString() , (1 +tempAssetStat));
+						CryptoPlayerPrefs.SetInt(assetUniqueId.ToString() , (1 +boughtCount));
 					} else {
-						CryptoPlayerPrefs.SetInt(specialAssetId.ToString() , (1 + tempAssetStat));
+						CryptoPlayerPrefs.SetInt(specialAssetId.ToString() , (1 + boughtCount));
 						CryptoPlayerPrefs.SetInt(assetUniqueId.ToString() , specAssetPackCountToAdd);
 						CryptoPlayerPrefs.SetInt(specialPrefsEntry , specAssetPackCountToAdd);
 					}
 				} else {
-					infoPopupPanel.ShowInfo(ScriptLocalization.Get("NotEnoughGoldTitle") ,(Texture) assetThumbnail.mainTexture , ScriptLocalization.Get("NotEnoughGoldDesc") , true); 
+					infoPopupPanel.ShowInfo(ScriptLocalization.Get("NotEnoughGoldTitle") ,assetThumbnail.mainTexture , ScriptLocalization.Get("NotEnoughGoldDesc") , true); 
 					assetInfoPopup = infoPopupPanel.gameObject.GetComponent<UIPlayTween>();
 					assetInfoPopup.Play(true);
 				}
@@ -214,16 +213,16 @@ public class buyAsset : MonoBehaviour {
 				if (GeneralTools.isBankDollarEnough(assetPrice) && !notEnoughPrestige) {
 					GeneralTools.purchaseAssetWithDollar(assetPrice);
 					
-					int tempAssetStat = CryptoPlayerPrefs.GetInt(assetUniqueId.ToString());
+					int boughtCount = CryptoPlayerPrefs.GetInt(assetUniqueId.ToString());
 					if (!specialAsset) {
-						CryptoPlayerPrefs.SetInt(assetUniqueId.ToString() , (1 + tempAssetStat));
+						CryptoPlayerPrefs.SetInt(assetUniqueId.ToString() , (1 + boughtCount));
 					} else {
-						CryptoPlayerPrefs.SetInt(specialAssetId.ToString() , (1 + tempAssetStat));
+						CryptoPlayerPrefs.SetInt(specialAssetId.ToString() , (1 + boughtCount));
 						CryptoPlayerPrefs.SetInt(assetUniqueId.ToString() , specAssetPackCountToAdd);
 						CryptoPlayerPrefs.SetInt(specialPrefsEntry , specAssetPackCountToAdd);
 					}
 				} else {
-					infoPopupPanel.ShowInfo(ScriptLocalization.Get("NotEnoughDollarTitle") ,(Texture) assetThumbnail.mainTexture , ScriptLocalization.Get("NotEnoughDollarsDesc") , false); 
+					infoPopupPanel.ShowInfo(ScriptLocalization.Get("NotEnoughDollarTitle") ,assetThumbnail.mainTexture , ScriptLocalization.Get("NotEnoughDollarsDesc") , false); 
 					assetInfoPopup = infoPopupPanel.gameObject.GetComponent<UIPlayTween>();
 					assetInfoPopup.Play(true);
 				}

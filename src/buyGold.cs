@@ -28,7 +28,7 @@ public class buyGold : MonoBehaviour {
 	}
 	
 	void OnClick() {
-		infoPopupPanel.ShowInfo(assetNameLabel.text , (Texture) assetThumbnail.mainTexture , assetInformation , false); 
+		infoPopupPanel.ShowInfo(assetNameLabel.text , assetThumbnail.mainTexture , assetInformation , false); 
 		assetInfoPopupTweener.Play(true);
 	}
 	
