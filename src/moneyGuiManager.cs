@@ -41,9 +41,9 @@ public class moneyGuiManager : MonoBehaviour {
 		if (Debug.isDebugBuild)Debug.Log("money controller started" );
 
 		// These reads only make sure the keys exist; the results are unused.
-		double a = CryptoPlayerPrefs.GetInt("Enc_GC"); //if encrypted player prefs doesnt have this key, it generates one with default value which is here set to jest the same value as non encrypted variation
-		double b = CryptoPlayerPrefs.GetInt("Enc_PlayersDollar");
-		double c = CryptoPlayerPrefs.GetInt("Enc_Prestige");
+		CryptoPlayerPrefs.GetInt("Enc_GC"); //if encrypted player prefs doesnt have this key, it generates one with default value which is here set to jest the same value as non encrypted variation
+		CryptoPlayerPrefs.GetInt("Enc_PlayersDollar");
+		CryptoPlayerPrefs.GetInt("Enc_Prestige");
 
 		goldLabelActual = goldCoinsLabel.GetComponent<UILabel>();
 		dollarLabelActual = dollarLabel.GetComponent<UILabel>();
