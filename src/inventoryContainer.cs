@@ -34,7 +34,7 @@ public class inventoryContainer : MonoBehaviour
         myBackpackTweener = _myBackpackScrollView.GetComponentInParent<UIPlayTween>();
         // Unity's bool conversion of a component, true only when an inventoryContainer exists
         // above the scroll view.
-        backpackContainer = (bool)_myBackpackScrollView.GetComponentInParent<inventoryContainer>();
+        backpackContainer = _myBackpackScrollView.GetComponentInParent<inventoryContainer>();
     }
 
 

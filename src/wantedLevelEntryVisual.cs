@@ -24,7 +24,7 @@ public class wantedLevelEntryVisual : MonoBehaviour
     public void AwakeActual()
     {
 		//get the main data
-		mainEntryData = (wantedLevelEntry) this.GetComponentInChildren<wantedLevelEntry>();
+		mainEntryData = this.GetComponentInChildren<wantedLevelEntry>();
         if (mainEntryData != null)
         {
             bountyReward = mainEntryData.bountyReward;
