@@ -4,12 +4,12 @@ public class assignIDtoPlayerPrefID : MonoBehaviour {
 	
 	public int ThisAssetsID ;
 	public string PlayerPrefsID ;
-	InventoryManager inventoryController;
+	InventoryManager inventoryManager;
 	
 	void Start () {
 		GameObject tempController = GameObject.FindGameObjectWithTag("INVENTORYMANAGER");
 		if (tempController != null) {
-			inventoryController = tempController.GetComponent<InventoryManager>();
+			inventoryManager = tempController.GetComponent<InventoryManager>();
 		}
 
 	}
@@ -19,7 +19,7 @@ public class assignIDtoPlayerPrefID : MonoBehaviour {
 		// and debug builds log an error.
 		if (PlayerPrefs.HasKey(PlayerPrefsID)) {
 			PlayerPrefs.SetInt(PlayerPrefsID , ThisAssetsID);
-			inventoryController.AssignTextureActual();
+			inventoryManager.AssignTextureActual();
 		} else {
 			if (Debug.isDebugBuild)
 				Debug.LogError("player prefs key not found check the startup key creator");
