@@ -56,11 +56,11 @@ public class rewardedAdButtonController : MonoBehaviour {
 	
 	void HideShowAllVisual(bool isShow)
 	{
-		foreach (UISprite g in thisButtonGo.GetComponentsInChildren<UISprite>() ) {
-			g.enabled=isShow;
+		foreach (UISprite sprite in thisButtonGo.GetComponentsInChildren<UISprite>() ) {
+			sprite.enabled=isShow;
 		}
-		foreach (UITexture t in thisButtonGo.GetComponentsInChildren<UITexture>() ) {
-			t.enabled=isShow;
+		foreach (UITexture texture in thisButtonGo.GetComponentsInChildren<UITexture>() ) {
+			texture.enabled=isShow;
 		}
 	}
 	
@@ -70,7 +70,7 @@ public class rewardedAdButtonController : MonoBehaviour {
 	/// </summary>
 	public void OnClick()
 	{
-		goldParticles.gameObject.SetActive(true);
+		goldParticles.SetActive(true);
 		
 				StartCoroutine( AutomaticLoadingPopup() );
 		
@@ -89,7 +89,7 @@ public class rewardedAdButtonController : MonoBehaviour {
 		yield return new WaitForSeconds(2);
 		EnableButtonVisual(true);
 		collider.enabled=true;
-		goldParticles.gameObject.SetActive(false);
+		goldParticles.SetActive(false);
 			loadingPopup.SetActive(false);
 		
 	}
