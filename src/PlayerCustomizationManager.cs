@@ -14,7 +14,7 @@ public class PlayerCustomizationManager : MonoBehaviour {
 	public UIPlayTween _myTweener;
 	Texture2D playerPortraitBig;
 	WebCamTexture wct;
-	int t;
+	int deviceIndex;
 	bool front_facing;
 	
 	public UIButton TakePhotoButton;
@@ -62,14 +62,14 @@ public class PlayerCustomizationManager : MonoBehaviour {
 		WebCamDevice[] devices = WebCamTexture.devices;
 		deviceName = devices [0].name;
 		
-		t = 0;
+		deviceIndex = 0;
 		front_facing = false;
 		// Stops at the first front-facing device; if none exists, the last device in the list is
 		// used.
-		while (!front_facing && t < devices.Length) {
-			deviceName = devices [t].name;
-			front_facing = devices [t].isFrontFacing;
-			t++;
+		while (!front_facing && deviceIndex < devices.Length) {
+			deviceName = devices [deviceIndex].name;
+			front_facing = devices [deviceIndex].isFrontFacing;
+			deviceIndex++;
 		}
 		// 640x480 at 12 fps is requested; the device may deliver another size, which
 		// CorrectWebcamRatio reads back.
@@ -100,18 +100,18 @@ public class PlayerCustomizationManager : MonoBehaviour {
 		}
 		yield return new WaitForEndOfFrame ();
 		
-		int widthHeight = 0;
+		int sideDifference = 0;
 		float stretchRatio = 1f;
 		
 		if (wct.height < wct.width) {
-			widthHeight = wct.width - wct.height;
+			sideDifference = wct.width - wct.height;
 		} else if (wct.width < wct.height) {
-			widthHeight = wct.height - wct.width;
+			sideDifference = wct.height - wct.width;
 		}
 		
 		// For 640x480, (640 - 480) / 640 = 0.25, so the uv width becomes 0.75 and the visible
 		// preview is square.
-		stretchRatio = (float)widthHeight / (float)wct.width;
+		stretchRatio = (float)sideDifference / wct.width;
 		
 		Rect correctedUv = new Rect (0.16f, 0, 1f - stretchRatio, cameraScreen.uvRect.height);
 		cameraScreen.uvRect = correctedUv;
@@ -143,9 +143,7 @@ public class PlayerCustomizationManager : MonoBehaviour {
 		width *= 1.1f;
 		height *= 1.1f;
 
-		Rect returnRect = new Rect(xHalfScreen - width/2, yHalfScreen - height/2,width,height);
-		
-		return returnRect;
+		return new Rect(xHalfScreen - width/2, yHalfScreen - height/2,width,height);
 
 
 
