@@ -112,16 +112,16 @@ public class mainInventoryManager : MonoBehaviour
 
 				invEntry.name = id.ToString();
 				
-				inventoryEntryItem iei = invEntry.GetComponent<inventoryEntryItem>();
+				inventoryEntryItem entryItem = invEntry.GetComponent<inventoryEntryItem>();
 				
-				iei.mainInventoryController = this;
+				entryItem.mainInventoryController = this;
 				
-				iei.HideInContainer(false);
+				entryItem.HideInContainer(false);
 				GameObject targetGrid = CategorizeInventory(invEntry);
-				iei.thisItemsBackpack = targetGrid;
+				entryItem.thisItemsBackpack = targetGrid;
 				
 				invEntry.transform.parent = targetGrid.transform;
-				invEntryList.Add(iei);
+				invEntryList.Add(entryItem);
 				invEntry = null;
 			}
 		}
