@@ -139,10 +139,8 @@ public class globalAdsController : MonoBehaviour {
 	
 		}
 		
-		bool playerWantsToSeeAds=GeneralTools.playerWantsToSeeAds;
-		
 		// The player preference gates every platform's interstitial.
-		if(playerWantsToSeeAds && (ssIntAct || cbIntAct || uaIntAct))
+		if(GeneralTools.playerWantsToSeeAds && (ssIntAct || cbIntAct || uaIntAct))
 		{
 			intersititialToShowReady=true;
 		}
