@@ -233,7 +233,7 @@ public class mainSceneryEnvironmentController : MonoBehaviour
                 {
                     Instantiate(Resources.Load("rainySky") as GameObject);
                 }
-                sceneLight = Instantiate(Resources.Load("rainySun") as GameObject) as GameObject;
+                sceneLight = Instantiate(Resources.Load("rainySun")) as GameObject;
                 GetLights();
                 fogColor = new Color32(75, 75, 77, 255);
                 RenderSettings.fogColor = fogColor;
