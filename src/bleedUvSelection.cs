@@ -21,7 +21,7 @@ public class bleedUvSelection : MonoBehaviour {
 	
 	public float dropLifeTime = 3;
 	private float transLevel = 1;
-	private float dropFallTime = 0.001f;
+	private float dropFallSpeed = 0.001f;
 	public float calcTimeStep = 3;
 	public float minScale = 0.003f;
 	Vector3 scale;
@@ -68,7 +68,7 @@ public class bleedUvSelection : MonoBehaviour {
 		
 		// Fall speed is in units per second. At 0.02 and 60 fps the drop moves about 0.0003 units
 		// a frame.
-		dropFallTime = Random.Range(0.001f,0.02f);
+		dropFallSpeed = Random.Range(0.001f,0.02f);
 		StartCoroutine("DropUpdate");
 	}
 	
@@ -77,7 +77,7 @@ public class bleedUvSelection : MonoBehaviour {
 			
 			// position animation
 			if (positionAnimate) {
-				_mytransform.localPosition = Vector3.MoveTowards(_mytransform.localPosition , -transform.up*40f , Time.deltaTime*dropFallTime);
+				_mytransform.localPosition = Vector3.MoveTowards(_mytransform.localPosition , -transform.up*40f , Time.deltaTime*dropFallSpeed);
 			}
 			
 			

@@ -22,7 +22,7 @@ public class camDropUvSelection : MonoBehaviour {
 
 
 	private float transLevel = 1;
-	private float dropFallTime = 0.001f;
+	private float dropFallSpeed = 0.001f;
 	public float calcTimeStep = 3f;
 
 	public float minScale = 0.003f;
@@ -82,14 +82,14 @@ public class camDropUvSelection : MonoBehaviour {
 		
 
 		// Gives each drop its own fall speed in the 0.001 to 0.01 range.
-		dropFallTime = Random.Range(0.001f,0.01f);
+		dropFallSpeed = Random.Range(0.001f,0.01f);
 		StartCoroutine("DropUpdate");
 	}
 	
 	public IEnumerator DropUpdate(){
 		while(true){
 			if(positionAnimate){
-				_mytransform.localPosition = Vector3.MoveTowards(_mytransform.localPosition, -_mytransform.up*10, Time.deltaTime*dropFallTime);
+				_mytransform.localPosition = Vector3.MoveTowards(_mytransform.localPosition, -_mytransform.up*10, Time.deltaTime*dropFallSpeed);
 			}
 
 			if(highQuality){
